@@ -1,0 +1,15 @@
+using UnityEngine;
+using jp.calbevo.fc;
+
+public class Global : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

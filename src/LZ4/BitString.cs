@@ -1,0 +1,7 @@
+using UnityEngine;
+
+class BitString
+{
+	public int len;
+	public int val;
+}

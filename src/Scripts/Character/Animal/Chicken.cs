@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Chicken : AnimalBase
+{
+	protected override void Start ()
+	{
+		base.Start();
+	}
+	
+	protected override void FixedUpdate ()
+	{
+		base.FixedUpdate();
+	}
+}
