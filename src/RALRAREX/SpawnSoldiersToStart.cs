@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using jp.calbevo.fc;
 
 public class SpawnSoldiersToStart : MonoBehaviour {
 	

@@ -35,7 +35,7 @@ public class CharacterEnemyCharge : CharacterEnemy
   public Transform zombieDrop;
   private Vector3 zombieDropPosition = new Vector3(0, 2, 0);
   private bool isZombieDropDropped;
-  public enum ZombieAttackType { Normal, Vomit, Explosive, Giant };
+  public enum ZombieAttackType { Normal, Vomit, Explosive, Giant, Attack };
   public Transform vomitPrefab;
   private Transform vomitPoint;
   private Transform vomit;

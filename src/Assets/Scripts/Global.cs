@@ -1,5 +1,4 @@
 using UnityEngine;
-using jp.calbevo.fc;
 
 public class Global : MonoBehaviour {
 

@@ -3,6 +3,8 @@ using UnityEngine;
 public static class LevelStatics {
 
     public static GameSettings.GameMode gameMode = GameSettings.GameMode.SingleTesting;
+    public static class GameMode { public const GameSettings.GameMode Freeplay = GameSettings.GameMode.Mission; }
+    public enum LayerType { Default = 0 }
 
     public static bool isLevelGameOn = false;       //level has ended or not, used to stop soldiers shooting.
     public static bool isLevelStarted = false;       //Level has started or not, used for level fail, to stop various scripts before resetting the level.
@@ -176,6 +178,9 @@ public static class LevelStatics {
                 break;
             case CommandPoints.CommandPointsType.EnemyGeneral:
                 enemyGeneralKillCount++;
+                break;
+            case CommandPoints.CommandPointsType.EnemyJuggernaut:
+                enemyJuggernautKillCount++;
                 break;
             case CommandPoints.CommandPointsType.EnemySuicide:
                 enemySuicideKillCount++;

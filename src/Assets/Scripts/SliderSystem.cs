@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SimpleJSON;
-using ManagedSteam;
 public class SliderSystem : MonoBehaviour
 {
     const int DELTA_BOUND = 15;

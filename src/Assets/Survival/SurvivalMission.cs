@@ -1,6 +1,4 @@
 using UnityEngine;
-using jp.calbevo.fc;
-using HutongGames.PlayMaker;
 
 public class SurvivalMission : MonoBehaviour {
 	

@@ -4,7 +4,8 @@ public static class ReleaseType {
 		STEAM,
 		STAND_ALONE_PC,
 		MAC_APP_STORE,
-		GOG
+		GOG,
+		STEAM_WIN
 	};
 	private static readonly RELEASE_TYPE releaseType = RELEASE_TYPE.STAND_ALONE_PC;
 	

@@ -114,7 +114,9 @@ using UnityEngine;
             EnemyGeneral,
             EnemyJuggernaut,
             EnemySuicide,
-            EnemySniper
+            EnemySniper,
+            LevelDependent,
+            SpecialVehicleDestroy
         }
 
         public static int GetTotalSoldierCount()
@@ -464,6 +466,7 @@ using UnityEngine;
         {
             public PlayerPurchasedStuff.ItemType type;
             public bool alive;
+            public int count { get { return PlayerPurchasedStuff.GetItemCount(type); } }
         }
 
         public static float GetHpIncreaseRelatedToStars(string rankOrSpecialist, int stars)

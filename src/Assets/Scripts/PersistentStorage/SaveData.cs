@@ -10,6 +10,44 @@ public class SaveData : ISerializable {
 
 	public SaveData(SerializationInfo info, StreamingContext ctxt) // Load
 	{
+		if ("soldiers".Equals(ctxt.Context)) {
+			List<SoldierStorage.SoldierData> living = new List<SoldierStorage.SoldierData>(256), dead = new List<SoldierStorage.SoldierData>(256);
+			LoadSoldierData(info, living, "living");
+			LoadSoldierData(info, dead, "dead");
+			SoldierStorage.SetLivingSoldierList(living);
+			SoldierStorage.SetDeadSoldierList(dead);
+			return;
+		}
+		MenuProperties.nextLevel 				= info.GetInt32("nextLevel");
+		MenuProperties.levelProgress 			= info.GetInt32("levelProgress");
+		MenuProperties.campaignProgress 		= info.GetInt32("campaignProgress");
+		MenuProperties.levelStars 				= (int[])info.GetValue("levelStars", typeof(int[]));
+		MenuProperties.isTutorialAccomplished 	= info.GetBoolean("isTutorialAccomplished");
+		MenuProperties.isChapterIntroShown 		= (bool[])info.GetValue("isChapterIntroShown", typeof(bool[]));
+		MenuProperties.isNewGamePlus 			= info.GetBoolean("isNewGamePlus");
+		MenuProperties.lastDifficultSelection 	= info.GetInt32("lastDifficultSelection");
+		CommandPoints.SetCommandPoints(info.GetInt32("commandPoints"));
+		CommandPoints.SetPermanentCommandPoints(info.GetInt32("permanentCommandPoints"));
+		DogTags.SetDogTags(info.GetInt32("dogTags"));
+		DogTags.SetPermanentDogTags(info.GetInt32("permanentDogTags"));
+		DogTags.SetAllIsCollectedDogTag((bool[,])info.GetValue("isCollectedDogTag", typeof(bool[,])));
+		Intels.SetAllIsCollectedIntel((bool[])info.GetValue("isCollectedIntel", typeof(bool[])));
+		WMDs.SetAllIsCollectedWmd((bool[])info.GetValue("isCollectedWmd", typeof(bool[])));
+		Snowmans.SetAllIsCollectedSnowman((bool[])info.GetValue("isCollectedSnowman", typeof(bool[])));
+		Array.Copy((bool[])info.GetValue("cards", typeof(bool[])), Cards.GetAllCards(), Cards.GetAllCards().Length);
+		PopupProperties.isNewGamePlusShown 		= info.GetBoolean("isNewGamePlusShown");
+		PopupProperties.isDifficultyShown 		= info.GetBoolean("isDifficultyShown");
+		PopupProperties.isAirborneShown 		= info.GetBoolean("isAirborneShown");
+		PopupProperties.isDeltaForceShown 		= info.GetBoolean("isDeltaForceShown");
+		PopupProperties.isGrenadierShown 		= info.GetBoolean("isGrenadierShown");
+		PopupProperties.isMedicShown 			= info.GetBoolean("isMedicShown");
+		PopupProperties.isMachinegunnerShown 	= info.GetBoolean("isMachinegunnerShown");
+		// Items in enum order, so the highest training package is applied last.
+		int[] items = (int[])info.GetValue("items", typeof(int[]));
+		PlayerPurchasedStuff.Start();
+		PlayerPurchasedStuff.ClearAll();
+		foreach (PlayerPurchasedStuff.ItemType item in Enum.GetValues(typeof(PlayerPurchasedStuff.ItemType)))
+			PlayerPurchasedStuff.AddItem(item, items[(int)item] - PlayerPurchasedStuff.GetItemCount(item));
 	}
 
 	private void LoadSoldierData(SerializationInfo info, List<SoldierStorage.SoldierData> data, string listName) {
@@ -79,5 +117,38 @@ public class SaveData : ISerializable {
 	{
 		//Use the AddValue method to specify serialized values.
 		info.AddValue("fileVersion", SaveSystem.FileVersion);
+		if ("soldiers".Equals(ctxt.Context)) {
+			SaveSoldierData(info, SoldierStorage.GetLivingSoldierList(), "living");
+			SaveSoldierData(info, SoldierStorage.GetDeadSoldierList(), "dead");
+			return;
+		}
+		info.AddValue("nextLevel", 				MenuProperties.nextLevel);
+		info.AddValue("levelProgress", 			MenuProperties.levelProgress);
+		info.AddValue("campaignProgress", 		MenuProperties.campaignProgress);
+		info.AddValue("levelStars", 			MenuProperties.levelStars);
+		info.AddValue("isTutorialAccomplished", MenuProperties.isTutorialAccomplished);
+		info.AddValue("isChapterIntroShown", 	MenuProperties.isChapterIntroShown);
+		info.AddValue("isNewGamePlus", 			MenuProperties.isNewGamePlus);
+		info.AddValue("lastDifficultSelection", MenuProperties.lastDifficultSelection);
+		info.AddValue("commandPoints", 			CommandPoints.GetCommandPoints());
+		info.AddValue("permanentCommandPoints", CommandPoints.GetPermanentCommandPoints());
+		info.AddValue("dogTags", 				DogTags.GetDogTags());
+		info.AddValue("permanentDogTags", 		DogTags.GetPermanentDogTags());
+		info.AddValue("isCollectedDogTag", 		DogTags.GetAllIsCollectedDogTag());
+		info.AddValue("isCollectedIntel", 		Intels.GetAllIsCollectedIntel());
+		info.AddValue("isCollectedWmd", 		WMDs.GetAllIsCollectedWmd());
+		info.AddValue("isCollectedSnowman", 	Snowmans.GetAllIsCollectedSnowman());
+		info.AddValue("cards", 					Cards.GetAllCards());
+		info.AddValue("isNewGamePlusShown", 	PopupProperties.isNewGamePlusShown);
+		info.AddValue("isDifficultyShown", 		PopupProperties.isDifficultyShown);
+		info.AddValue("isAirborneShown", 		PopupProperties.isAirborneShown);
+		info.AddValue("isDeltaForceShown", 		PopupProperties.isDeltaForceShown);
+		info.AddValue("isGrenadierShown", 		PopupProperties.isGrenadierShown);
+		info.AddValue("isMedicShown", 			PopupProperties.isMedicShown);
+		info.AddValue("isMachinegunnerShown", 	PopupProperties.isMachinegunnerShown);
+		int[] items = new int[Enum.GetValues(typeof(PlayerPurchasedStuff.ItemType)).Length];
+		foreach (KeyValuePair<PlayerPurchasedStuff.ItemType, int> item in PlayerPurchasedStuff.GetPlayerPurchasedStuff())
+			items[(int)item.Key] = item.Value;
+		info.AddValue("items", items);
 	}
 }

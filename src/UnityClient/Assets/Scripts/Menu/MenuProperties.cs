@@ -28,6 +28,7 @@ public static class MenuProperties
 	public static int selectedChapter = 0;
 
 	public static int briefingState = 0;
+	public static class BriefingState { public const int BRIEFING = 0; }
 
 	public static bool lastBriefingSingleMission = false;
 

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Scale animation of a button (AnimateButton holds a reference to it; nothing drives it yet).
+public class AnimateScale : MonoBehaviour {
+}

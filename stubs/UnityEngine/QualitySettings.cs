@@ -1,0 +1,13 @@
+// Stand-in for Unity's engine (UnityEngine): QualitySettings (Unity's default levels; the highest is current).
+namespace UnityEngine
+{
+	public static class QualitySettings
+	{
+		public static readonly string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		static int level = names.Length - 1;
+
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
+	}
+}
