@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-[AttributeUsage(AttributeTargets.Method)]
+[AttributeUsage(AttributeTargets.Method | AttributeTargets.Class, AllowMultiple = true)]
 public class SceneAttribute : Attribute
 {
 	public readonly string Name;
@@ -34,6 +34,11 @@ public static partial class Scenes
 		}
 		builders = new Dictionary<string, MethodInfo>();
 		indices = new Dictionary<string, int>();
+		// on the class: a build index whose scene has no builder here (loading it says that it is not built yet)
+		foreach (SceneAttribute a in typeof(Scenes).GetCustomAttributes<SceneAttribute>())
+		{
+			indices[a.Name] = a.BuildIndex;
+		}
 		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 		{
 			SceneAttribute a = m.GetCustomAttribute<SceneAttribute>();
@@ -75,7 +80,7 @@ public static partial class Scenes
 	public static string LevelName(int index)
 	{
 		Index();
-		return indices.Where(p => p.Value == index).Select(p => p.Key).FirstOrDefault();
+		return indices.Where(p => p.Value == index).OrderBy(p => builders.ContainsKey(p.Key) ? 0 : 1).Select(p => p.Key).FirstOrDefault();
 	}
 
 	// EngineHost.LevelIndex: scene name -> build index (-1 when it has none).

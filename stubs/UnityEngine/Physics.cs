@@ -42,6 +42,8 @@ namespace UnityEngine
 			Bounds b = c.bounds;
 			float d;
 			if (!b.IntersectRay(ray, out d) || d > maxDistance) return false;
+			// As in Unity, a ray that starts inside a collider does not hit it.
+			if (d <= 0f && b.Contains(ray.origin)) return false;
 			hit.collider = c;
 			hit.distance = d;
 			hit.point = ray.GetPoint(d);

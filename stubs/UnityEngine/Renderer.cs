@@ -27,7 +27,7 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return Instance(0); }
-			set { Material[] copy = (Material[])shared.Clone(); copy[0] = value; shared = copy; if (value != null) value.instanceOwner = this; }
+			set { Material[] copy = (Material[])shared.Clone(); copy[0] = value; shared = copy; }   // read back as this renderer's "<name> (Instance)" copy, as in Unity
 		}
 
 		public Material sharedMaterial

@@ -64,10 +64,12 @@ namespace UnityEngine
 			return texts[path] = asset;
 		}
 
-		// The Resources folder beside Game.csproj, looked for above the program's folder and the working directory.
+		// The Resources folder copied beside the program, else the one beside Game.csproj, looked for above the program's
+		// folder and the working directory.
 		static string ResourcesFolder()
 		{
 			if (root != null) return root;
+			if (Directory.Exists(Path.Combine(AppContext.BaseDirectory, "Resources"))) return root = Path.Combine(AppContext.BaseDirectory, "Resources");
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 					if (Directory.Exists(Path.Combine(d.FullName, "Resources")) && File.Exists(Path.Combine(d.FullName, "Game.csproj")))

@@ -17,6 +17,7 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
 public class UIScrollList : MonoBehaviour, IUIObject
 {
 	public Vector2 viewableArea;
+	public float itemSpacing;   // when above 0, items are placed one under another this far apart (list space)
 	protected List<IUIListObject> items = new List<IUIListObject>();
 	protected float scrollPos;
 	protected bool m_controlIsEnabled = true;
@@ -66,6 +67,10 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		((Component)item).transform.parent = transform;
 		item.Index = items.Count;
 		item.List = this;
+		if (itemSpacing > 0f)
+		{
+			((Component)item).transform.localPosition = new Vector3(0f, -item.Index * itemSpacing, 0f);
+		}
 		items.Add(item);
 	}
 

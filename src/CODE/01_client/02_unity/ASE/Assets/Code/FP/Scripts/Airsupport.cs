@@ -170,7 +170,7 @@ public class Airsupport : MonoBehaviour
 	//-----------------------------------------------------------------------------------------
 	
 	// Centre of the living soldiers (as LevelEndCheck finds the squad's centre); false when there are none.
-	private bool GetSquadPosition(out Vector3 position)
+	public static bool GetSquadPosition(out Vector3 position)
 	{
 		position = Vector3.zero;
 		int count = 0;
@@ -197,7 +197,7 @@ public class Airsupport : MonoBehaviour
 	
 	//-----------------------------------------------------------------------------------------
 	
-	private Vector3 GetGroundPoint(Vector3 position)
+	public static Vector3 GetGroundPoint(Vector3 position)
 	{
 		int layerMask = 1 << LayerMask.NameToLayer("Ground");
 		RaycastHit hit;

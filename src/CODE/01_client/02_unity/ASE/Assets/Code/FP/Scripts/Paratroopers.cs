@@ -59,12 +59,12 @@ public class Paratroopers : MonoBehaviour
 	public void CallParatrooper()
 	{
 		Vector3 squadPosition;
-		if (paratrooperPrefab == null || !GetSquadPosition(out squadPosition))
+		if (paratrooperPrefab == null || !Airsupport.GetSquadPosition(out squadPosition))
 		{
 			return;
 		}
 		
-		Vector3 groundPoint = GetGroundPoint(squadPosition);
+		Vector3 groundPoint = Airsupport.GetGroundPoint(squadPosition);
 		
 		PlaneShadow planeShadow = GetComponent<PlaneShadow>();
 		if (planeShadow != null && planeShadow.planeShadowPrefab != null)
@@ -196,48 +196,6 @@ public class Paratroopers : MonoBehaviour
 				civilian.AddObserveTarget(soldier);
 			}
 		}
-	}
-	
-	//-----------------------------------------------------------------------------------------
-	
-	// Centre of the living soldiers; false when there are none.
-	private bool GetSquadPosition(out Vector3 position)
-	{
-		position = Vector3.zero;
-		int count = 0;
-		
-		GameObject[] soldiers = GameObject.FindGameObjectsWithTag("Soldier");
-		for (int i = 0; i < soldiers.Length; i++)
-		{
-			CharacterBase soldier = soldiers[i].GetComponent<CharacterBase>();
-			if (soldier == null || !soldier.isDead)
-			{
-				position += soldiers[i].transform.position;
-				count++;
-			}
-		}
-		
-		if (count == 0)
-		{
-			return false;
-		}
-		
-		position /= count;
-		return true;
-	}
-	
-	//-----------------------------------------------------------------------------------------
-	
-	private Vector3 GetGroundPoint(Vector3 position)
-	{
-		int layerMask = 1 << LayerMask.NameToLayer("Ground");
-		RaycastHit hit;
-		if (Physics.Raycast(position + new Vector3(0f, 100f, 0f), Vector3.down, out hit, 1000f, layerMask))
-		{
-			return hit.point;
-		}
-		
-		return position;
 	}
 	
 	//-----------------------------------------------------------------------------------------
