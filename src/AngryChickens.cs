@@ -64,6 +64,9 @@ public class AngryChickens : MonoBehaviour
 			animalSpawnPoints[i] = spawns[i].GetComponent<AnimalSpawnPoint>();
 		}
 		
+		if(soldier == null && GameObject.FindGameObjectWithTag("Soldier") != null)
+			soldier = GameObject.FindGameObjectWithTag("Soldier").transform;
+		
 		//Start the turmoil
 		waveCooldownCounter = 2.0f;
 	}

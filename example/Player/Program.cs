@@ -12,7 +12,7 @@ public static class Program
 	// Frames run after each command, so the scripts react to it.
 	public const int FramesAfterCommand = 2;
 
-	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | key <KeyCode or button>"
+	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | rclick <object name> | rclick <x> <y> | key <KeyCode or button>"
 		+ " | type <text> | slide <object name> <value> | screen | quit";
 
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -130,6 +130,22 @@ public static class Program
 				{
 					return Usage("click <object name> | click <x> <y>");
 				}
+				break;
+			case "rclick":
+				// the right mouse button (Fire2): clicked at a point or on an object's screen point
+				if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, Inv, out x) && float.TryParse(words[2], NumberStyles.Float, Inv, out y))
+				{
+					Input.HostMousePosition(new Vector3(x, y, 0f));
+				}
+				else if (rest.Length > 0 && Find(rest) != null)
+				{
+					Input.HostMousePosition(ScreenPoint(Find(rest)));
+				}
+				else
+				{
+					return Usage("rclick <object name> | rclick <x> <y>");
+				}
+				Input.HostMouseButton(1);
 				break;
 			case "key":
 				if (rest.Length == 0)

@@ -15,12 +15,13 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static string DataPath;                   // Application.persistentDataPath and dataPath
 
-		// Destroys every object (DontDestroyOnLoad ones too) and clears time, input and pending loads.
+		// Destroys every object (DontDestroyOnLoad ones too) and clears time, input, the random sequence and pending loads.
 		public static void Reset()
 		{
 			Runtime.Clear();
 			Time.Reset();
 			Input.Reset();
+			Random.seed = 12345;                         // the sequence a new run starts with
 			QuitRequested = false;
 			Application.loadedLevelName = "";
 			Application.loadedLevel = 0;

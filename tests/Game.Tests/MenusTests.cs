@@ -9,7 +9,7 @@ using Xunit;
 public class MenusTests
 {
 	// What a new run of the program starts with: the profiles, menu, settings and text statics as the game declares them.
-	static void Fresh()
+	internal static void Fresh()
 	{
 		Set(typeof(ProfileCore), "profileNames", new string[ProfileCore.GetMaxNumberOfProfiles()]);
 		Set(typeof(ProfileCore), "levels", new int[ProfileCore.GetMaxNumberOfProfiles()]);

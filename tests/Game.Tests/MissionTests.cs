@@ -6,7 +6,7 @@ using Xunit;
 public class MissionTests
 {
 	// The campaign state a briefing leaves: mission n next, a squad of SoldiersGlobalData's size for it, nothing bought.
-	static void Campaign(int n, float xp = 0f)
+	internal static void Campaign(int n, float xp = 0f)
 	{
 		LevelStatics.ResetLevelStatics();
 		LevelStatics.SetLevelStars(1);
@@ -144,5 +144,108 @@ public class MissionTests
 
 		Play.Do("click ContinueButton", "wait 1");
 		Assert.Equal("Briefing", Play.Scene);
+	}
+
+	// Waits (a quarter second at a time, at most the given seconds) while the mission scene is on; true when the text showed meanwhile.
+	static bool WaitForEnd(string scene, float seconds, string text)
+	{
+		bool shown = false;
+		for (int i = 0; i < seconds * 4 && Play.Scene == scene; i++)
+		{
+			Play.Do("wait 0.25");
+			shown |= Play.Scene == scene && Play.Screen.Contains(text);
+		}
+		return shown;
+	}
+
+	[Fact]
+	public void LosingTheWholeSquadFailsTheMissionAndTheDebriefKeepsTheLevelToPlayAgain()
+	{
+		Play.Start("splash");
+		Campaign(30);
+		LevelStatics.SetLevelStars(3);
+		MenuProperties.campaignProgress = 30;
+		MenuProperties.didLastMissionFail = false;
+		SoldierStorage.SetLivingSoldierList(new System.Collections.Generic.List<SoldierStorage.SoldierData>());
+		SoldierStorage.SetDeadSoldierList(new System.Collections.Generic.List<SoldierStorage.SoldierData>());
+		Play.Do("load Level30", "wait 8");
+		Play.Do("click 512 500");   // into the middle of the enemies
+
+		Assert.True(WaitForEnd("Level30", 80f, "text NotificationBigRed(Clone) \"" + TextManager.GetText("NOTIFICATION_MISSION_FAILED") + "\""));
+		Assert.Equal("Debrief", Play.Scene);
+		Assert.Empty(Soldiers());
+		Assert.False(LevelStatics.isMissionPlayedSuccessfully);
+		Assert.True(MenuProperties.didLastMissionFail);
+		Assert.Contains("text Topic \"" + TextManager.GetText("MISSION_FAILED") + "\"", Play.Screen);
+		Assert.DoesNotContain("textmesh Star0", Play.Screen);
+		Assert.Equal(30, MenuProperties.nextLevel);
+		string[] squad = { "Trooper1", "Trooper2", "Trooper3", "Trooper4" };
+		Assert.Equal(SoldiersGlobalData.soldierCountInLevel[29], squad.Length);
+		Assert.Empty(SoldierStorage.GetLivingSoldierList());
+		Assert.Equal(squad, SoldierStorage.GetDeadSoldierList().Select(s => s.name).OrderBy(n => n));
+
+		Play.Do("click ContinueButton", "wait 1");
+		Assert.Equal("Briefing", Play.Scene);
+		Assert.Equal(30, MenuProperties.nextLevel);
+	}
+
+	[Fact]
+	public void AMissionWithATargetToEliminateEndsOnlyWhenTheTargetIsDeadToo()
+	{
+		Play.Start("splash");
+		Campaign(2);
+		Play.Do("load Level2", "wait 8");
+		LevelEndCheck end = GameObject.Find("LevelEnd").GetComponent<LevelEndCheck>();
+
+		ShootDown("Enemy1");
+		ShootDown("Enemy2");
+		Play.Do("wait 8");
+		Assert.True(end.IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.KillAllEnemies));
+		Assert.False(end.IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.Eliminate));
+		Assert.Equal("Level2", Play.Scene);
+		Assert.True(LevelStatics.isLevelGameOn);
+
+		int wallet = CommandPoints.GetCommandPoints();
+		ShootDown("Officer");
+		Assert.Equal(wallet + GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.EnemyGeneral), CommandPoints.GetCommandPoints());
+		Assert.True(WaitForEnd("Level2", 20f, "text NotificationBigYellow(Clone) \"" + TextManager.GetText("NOTIFICATION_MISSION_SUCCESS") + "\""));
+		Assert.Equal("Debrief", Play.Scene);
+		Assert.True(LevelStatics.isMissionPlayedSuccessfully);
+		Assert.Equal(3, MenuProperties.nextLevel);
+	}
+
+	[Fact]
+	public void ProgressTheDebriefSavedIsThereWhenThePlayerStartsAgainOnTheSameData()
+	{
+		MenusTests.Fresh();
+		string data = Play.Start(null);
+		Play.Do("wait 5.5", "type Anna", "click PopupNo", "load Briefing", "click StartMission", "wait 12");
+		Assert.Equal("Level1", Play.Scene);
+		ShootDown("Enemy1");
+		ShootDown("Enemy2");
+		Play.Do("wait 14");
+		Assert.Equal("Debrief", Play.Scene);
+		int wallet = CommandPoints.GetCommandPoints();
+		SoldierStorage.SoldierData[] squad = SoldierStorage.GetLivingSoldierList().ToArray();
+		Assert.Equal(3, squad.Length);
+		Assert.All(squad, s => Assert.Equal(SoldierStorage.SoldierRanks.Private, SoldierStorage.GetRank(s.xp)));
+
+		// what is in memory goes with the program; a new start reads the saves
+		CommandPoints.SetCommandPoints(0);
+		MenuProperties.levelProgress = 1;
+		MenuProperties.nextLevel = 1;
+		SoldierStorage.SetLivingSoldierList(new System.Collections.Generic.List<SoldierStorage.SoldierData>());
+		MenusTests.Fresh();
+		Play.Start(null, data);
+		Play.Do("wait 5.5");
+
+		Assert.Equal("MenuMain", Play.Scene);
+		Assert.Equal(2, MenuProperties.levelProgress);
+		Assert.Equal(1, MenuProperties.GetLevelStars(0));
+		Assert.Equal(wallet, CommandPoints.GetCommandPoints());
+		Assert.Equal(squad.Select(s => s.name + " " + s.xp), SoldierStorage.GetLivingSoldierList().Select(s => s.name + " " + s.xp));
+		Play.Do("load Briefing");
+		Assert.Contains("text LabelTitle \"2. " + TextManager.GetText("LEVEL_2_TITLE") + "\"", Play.Screen);
+		Assert.All(squad, s => Assert.Contains("text Name \"" + s.name + "\"", Play.Screen));
 	}
 }

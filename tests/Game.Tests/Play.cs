@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +16,22 @@ public static class Play
 	public static string Start(string scene, string data = null)
 	{
 		EngineHost.Reset();
+		FreshPause();
 		Log.Clear();
 		EngineHost.Log = Log.Add;
 		data = data ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Program.Setup(data);
 		Program.Begin(scene);
 		return data;
+	}
+
+	// The game's pause (PauseGame's statics) as a new run has it: not paused, the level audio's volume not yet taken.
+	static void FreshPause()
+	{
+		foreach (string name in new[] { "gamePaused", "isNormalLevelAudioSet" })
+		{
+			typeof(PauseGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		}
 	}
 
 	public static void Do(params string[] lines)

@@ -269,7 +269,8 @@ public static partial class Scenes
 		Add<MeshRenderer>(normalBar);
 		GameObject zombieBar = Obj("ZombieBar", cpBar);
 		Add<MeshRenderer>(zombieBar).enabled = false;
-		Add<CommandPointsBarInGameButtons>(cpBar, c =>
+		// on a child of the bar: hiding the HUD (the map shown) hides its parent, the bar, and leaves the map panel in place
+		Add<CommandPointsBarInGameButtons>(Obj("Counter", cpBar), c =>
 		{
 			c.commandPointsSpriteTexts = digits;
 			c.dogTagsSpriteTexts = tags;
@@ -506,6 +507,14 @@ public static partial class Scenes
 			c.shootingCooldown = 0.3f;
 			c.commandPointsType = CommandPoints.CommandPointsType.Soldier;
 		});
+		// the health a medic (or a medipack) gives shows and is counted on "HealthUp" (HealthParticle); the medic heals
+		GameObject up = Obj("HealthUp", go);
+		Add<ParticleEmitter>(up).emit = false;
+		Add<HealthParticle>(up);
+		if (name == "Medic")
+		{
+			Add<Medic>(go);
+		}
 		return go.transform;
 	}
 
@@ -519,6 +528,7 @@ public static partial class Scenes
 		Action<CharacterEnemy> set = e =>
 		{
 			e.isObserving = true;
+			e.isAutoShootingOn = true;
 			e.shootingBullet = p.EnemyBullet;
 			e.areaDamageHitPrefab = p.HitEffect;
 			e.shootingBulletSpeed = 50f;

@@ -63,9 +63,9 @@ public class SurvivalMission : MonoBehaviour {
 		
 		if( waveCooldownCounter <= 0 )
 		{
-			waveCooldownCounter = waveCooldown;
-			
 			TriggerWave();
+			
+			waveCooldownCounter = waveCooldown;
 		}
 		else
 		{

@@ -102,6 +102,15 @@ public class Drop : Blink
 				                                                                           GameSettings.notificationCollectableVisibleTime,
 				                                                                           transform.position);
 			LevelStatics.AddGrenades(1);
+			if (!Ammunition.isBootCampNextTaskDone && Application.loadedLevelName == "boot_camp")
+			{
+				BootCamp bootCamp = GameObject.FindGameObjectWithTag("LevelEnd").transform.GetComponent<BootCamp>();
+				if (bootCamp != null && bootCamp.GetTutorialTask() == BootCamp.TutorialTasks.CollectGrenades)
+				{
+					Ammunition.isBootCampNextTaskDone = true;
+					bootCamp.NextTask();
+				}
+			}
 			break;
 		  case DropTypes.DropType.Bazooka:
 			if (features != null)

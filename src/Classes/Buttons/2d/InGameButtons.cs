@@ -466,7 +466,12 @@ public class InGameButtons : MonoBehaviour {
 	{
 		if (Application.loadedLevelName == "boot_camp")
 		{
-			GameObject.FindGameObjectWithTag("LevelEnd").transform.GetComponent<BootCamp>().HideTextAndBackground();
+			BootCamp bootCamp = GameObject.FindGameObjectWithTag("LevelEnd").transform.GetComponent<BootCamp>();
+			bootCamp.HideTextAndBackground();
+			if (bootCamp.GetTutorialTask() == BootCamp.TutorialTasks.Map)
+			{
+				bootCamp.NextTask();
+			}
 		}
 		
 		if (mapMove != null)

@@ -1,0 +1,159 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The in-mission features from the Player ("Features": a level played on its own with the squad of five): special weapons,
+// the HQ support shop, drops and collectables, pause, map and abort, achievements.
+public class MissionFeaturesTests
+{
+	// A fresh game (nothing saved, nothing collected) and the Features mission with its squad on the ground.
+	static void Features()
+	{
+		MenuProperties.mainMenuLoaded = false;
+		MenuProperties.nextMissionIsZombie = false;
+		SoldierStorage.activeSoldiers = new SoldierStorage.SoldierData[0];
+		LevelStatics.ResetLevelStatics();
+		AchievementAgent.ResetData();
+		Intels.ResetIsCollectedIntel();
+		WMDs.ResetIsCollectedWmd();
+		Play.Start("Features");
+		Play.Do("wait 8");
+	}
+
+	static GameObject Named(string name)
+	{
+		return GameObject.Find(name);
+	}
+
+	static bool Dead(string name)
+	{
+		return Named(name).GetComponent<CharacterBase>().isDead;
+	}
+
+	static GameObject[] Soldiers()
+	{
+		return GameObject.FindGameObjectsWithTag("Soldier");
+	}
+
+	// The typed click on a shop item by its material (StoreGrenade, StoreAirStrike, ...).
+	static string ShopItem(string material)
+	{
+		GameObject item = EngineHost.AllGameObjects().First(g => g != null && (g.name == "A" || g.name == "B") && g.renderer != null
+			&& g.renderer.sharedMaterial != null && g.renderer.sharedMaterial.name.StartsWith(material, StringComparison.Ordinal));
+		Vector3 p = Program.ScreenPoint(item);
+		return string.Format(CultureInfo.InvariantCulture, "click {0:0} {1:0}", p.x, p.y);
+	}
+
+	// Walks the squad to the collectables (intel 2 500, dog tags 250, WMD 5 000 command points).
+	static void Collect()
+	{
+		Play.Do("click IntelTable", "wait 4", "click DogTagDesk", "wait 4", "click Wmd", "wait 3");
+	}
+
+	// ---- the jobs ----
+
+	[Fact]
+	public void AGrenadePickedUpIsSelectedAndThrownAtAnEnemyKillingItAndWithNoneLeftNothingIsThrown()
+	{
+		Features();
+		Play.Do("click GrenadeCrate", "wait 4");
+		Assert.Equal(1, LevelStatics.GetGrendeCount());
+		Assert.Contains("button GrenadeButton \"1\"", Play.Screen);
+
+		Play.Do("key GrenadeSelection", "rclick Enemy1", "wait 4");
+
+		Assert.Equal(0, LevelStatics.GetGrendeCount());
+		Assert.True(Dead("Enemy1"));
+		Assert.DoesNotContain("GrenadeButton", Play.Screen);
+		Play.Do("rclick 500 400", "frames 3");
+		Assert.Null(Named("Grenade(Clone)"));
+	}
+
+	[Fact]
+	public void TheHqShopSellsAGrenadeForCommandPointsDroppedOnAParachuteRefusesWhatTheWalletCannotPayAndClosesWithoutMovingTheSquad()
+	{
+		Features();
+		Collect();
+		int wallet = CommandPoints.GetCommandPoints();
+		Assert.InRange(wallet, UseCommandPoints.getPrice("Grenade"), UseCommandPoints.getPrice("AirStrike") - 1);
+
+		Play.Do("click HqButton", "wait 1");
+		Assert.True(PauseGame.IsPaused());
+		Play.Do(ShopItem("StoreAirStrike"));
+		Assert.Equal("DISABLED", Named("BuyButton").GetComponent<UIButton>().StateName);
+		Play.Do("click BuyButton");
+		Assert.Equal(wallet, CommandPoints.GetCommandPoints());
+
+		Play.Do(ShopItem("StoreGrenade"), "click BuyButton", "wait 1");
+		Assert.Equal(wallet - UseCommandPoints.getPrice("Grenade"), CommandPoints.GetCommandPoints());
+		Assert.False(PauseGame.IsPaused());
+		Assert.NotNull(Named("Parachute(Clone)"));
+		Assert.NotNull(Named("PlaneShadow(Clone)"));
+		Play.Do("wait 5");
+		Assert.Equal(1, LevelStatics.GetGrendeCount());
+
+		Vector3[] before = Soldiers().Select(s => s.transform.position).ToArray();
+		Play.Do("click HqButton", "wait 1", "click CloseButton", "wait 2");
+		Assert.False(PauseGame.IsPaused());
+		Assert.Equal(before, Soldiers().Select(s => s.transform.position).ToArray());
+	}
+
+	[Fact]
+	public void PickedUpCollectablesAreCountedForCommandPointsAndACollectedIntelStaysCollected()
+	{
+		Features();
+		Collect();
+		Play.Do("click BazookaCrate", "wait 6");
+
+		Assert.Equal(1, LevelStatics.GetIntelligenceGatheredCount());
+		Assert.True(1 == LevelStatics.GetSmallDogDagsIntelligenceGatheredCount(), string.Join(" ", Soldiers().Select(x => x.transform.position.ToString())) + " " + CommandPoints.GetCommandPoints());
+		Assert.Equal(1, LevelStatics.GetWMDGatheredCount());
+		Assert.Equal(1, LevelStatics.GetBazookaCount());
+		Assert.Null(Named("IntelTable"));
+		Assert.True(Intels.IsCollectedIntel(501));
+		Assert.True(WMDs.IsCollectedWmd(501));
+
+		Play.Do("load Features", "wait 1");
+		Assert.Null(Named("IntelTable"));
+		Assert.Null(Named("Wmd"));
+		Assert.NotNull(Named("DogTagDesk"));
+	}
+
+	[Fact]
+	public void TheMapPausesTheGameWithTheObjectivesAndAbortFromTheHqGoesToTheDebrief()
+	{
+		Features();
+		Play.Do("click MapButton");
+		Assert.True(PauseGame.IsPaused());
+		Assert.Contains("text Objectives \"- " + TextManager.GetText("LEVEL_OBJECTIVE_KILL_ALL_ENEMIES"), Play.Screen);
+		Play.Do("click MapCloseButton");
+		Assert.False(PauseGame.IsPaused());
+
+		Play.Do("click HqButton", "wait 1", "click AbortButton", "click AbortNo");
+		Assert.Null(Named("AbortDialog(Clone)"));
+		Play.Do("click AbortButton", "click AbortYes", "wait 3");
+		Assert.Equal("Debrief", Play.Scene);
+		Assert.False(PauseGame.IsPaused());
+	}
+
+	[Fact]
+	public void UsingAllThreeSpecialWeaponsInAMissionEarnsDiverseTacticsWithItsPopupOnce()
+	{
+		Features();
+		LevelStatics.AddBazookas(1);
+		LevelStatics.AddGrenades(1);
+		LevelStatics.AddAirStrikes(2);
+		Play.Do("frames 2", "click GrenadeButton", "rclick 500 500", "wait 1", "click BazookaButton", "rclick 500 500", "wait 1");
+		Assert.Null(Named("PopupAchievement(Clone)"));
+		Play.Do("click AirStrikeButton", "rclick 500 500", "wait 1");
+
+		string text = AchievementAgent.GetAchievementRelatedDecriptionString((int)AchievementAgent.AchievementType.DIVERSE_TACTICS);
+		Assert.Contains("text AchievementText \"" + text + "\"", Play.Screen);
+		Play.Do("wait 4");
+		Assert.Null(Named("PopupAchievement(Clone)"));
+		Play.Do("rclick 500 500", "wait 1");
+		Assert.Null(Named("PopupAchievement(Clone)"));
+	}
+}

@@ -1,0 +1,370 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Zombie mode from the Player: the waves of zombies of each kind, their points and cash, the survivors, respawns and air
+// drops between waves, the pause menu and the zombie debrief when the squad is lost.
+public class ZombieTests : System.IDisposable
+{
+	// Zombie mode stays on in the statics after a zombie level (as the game leaves it until the main menu): off for the next test.
+	public void Dispose()
+	{
+		MenuProperties.nextMissionIsZombie = false;
+		PauseGame.Unpause();
+	}
+
+	// The game as a new profile leaves it: no campaign squad (the zombie level brings two soldiers), no score yet.
+	static void Fresh()
+	{
+		LevelStatics.ResetLevelStatics();
+		LevelStatics.SetLevelStars(1);
+		LevelStatics.gameMode = GameSettings.GameMode.Mission;
+		SoldierStorage.activeSoldiers = new SoldierStorage.SoldierData[0];
+		MenuProperties.nextMissionIsZombie = false;
+		ZombieScore.ResetScore();
+		ZombieScore.SetHighScore(0);
+		PauseGame.Unpause();
+	}
+
+	// The zombie level loaded from the Player, its squad in place.
+	static void Level()
+	{
+		Fresh();
+		Play.Start("splash");
+		Play.Do("load zombie", "wait 0.5");
+	}
+
+	static ZombieEndCheck EndCheck()
+	{
+		return GameObject.FindGameObjectWithTag("LevelEnd").GetComponent<ZombieEndCheck>();
+	}
+
+	static GameObject[] Soldiers()
+	{
+		return GameObject.FindGameObjectsWithTag("Soldier");
+	}
+
+	static GameObject Live(string name)
+	{
+		return EngineHost.AllGameObjects().FirstOrDefault(g => g != null && g.name == name && g.activeInHierarchy
+			&& (g.GetComponent<CharacterBase>() == null || !g.GetComponent<CharacterBase>().isDead));
+	}
+
+	// Waits (a quarter second at a time, at most the given seconds) until the condition holds.
+	static bool WaitFor(System.Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += 0.25f)
+		{
+			Play.Do("wait 0.25");
+		}
+		return done();
+	}
+
+	// Clicks the zombie until it is dead (the squad shoots at it).
+	static void ShootDown(string name)
+	{
+		for (int i = 0; i < 12 && Live(name) != null && Live(name).GetComponent<CharacterBase>() != null; i++)
+		{
+			Play.Do("click " + name, "wait 0.3");
+		}
+	}
+
+	// The squad is lost: each soldier takes a deadly hit.
+	static void LoseSquad()
+	{
+		foreach (GameObject s in Soldiers())
+		{
+			s.GetComponent<CharacterSoldier>().HitCharacter(1000f, null, false, Vector3.zero, 0f, 0f, false, CountAreaDamage.DamageType.Zombie);
+		}
+	}
+
+	// Spawns a zombie of a kind next to the squad (as its wave's spawn point does).
+	static GameObject SpawnNearSquad(string kind, float distance)
+	{
+		EnemySpawnPoint point = Object.FindObjectsOfType(typeof(EnemySpawnPoint)).Cast<EnemySpawnPoint>().First(s => s.enemy.name == kind);
+		Vector3 squad = Soldiers()[0].transform.position;
+		Transform zombie = (Transform)Object.Instantiate(point.enemy, squad + new Vector3(0f, 0f, distance), Quaternion.Euler(0f, 180f, 0f));
+		return zombie.gameObject;
+	}
+
+	// ---- the jobs ----
+
+	[Fact]
+	public void ZombieModeStartsFromTheMainMenuThroughItsLoadingScreenAndWaveOneBegins()
+	{
+		Fresh();
+		Play.Start("MenuMain");
+		Play.Do("click PopupNo", "click Zombie", "wait 1");
+
+		Assert.Equal("LevelLoadingScene", Play.Scene);
+		Assert.Equal("zombie_loading", GameObject.Find("Background").renderer.material.mainTexture.name);
+		Assert.Contains("text TipText \"" + TextManager.GetText("ZOMBIETIP") + "\"", Play.Screen);
+
+		Play.Do("wait 3");
+		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal(2, Soldiers().Length);
+		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 1, 6f));
+		Play.Do("wait 0.5");
+		Assert.Contains("\"" + TextManager.GetText("ZOMBIE_WAVE") + ": 1\"", Play.Screen);
+		Assert.NotNull(Live("ZombieNormal(Clone)"));
+		Assert.NotNull(Live("ZombieChicken(Clone)"));
+	}
+
+	[Fact]
+	public void SoldiersKillTheZombiesOfAWaveTheirCashCountsZombiePointsAndTheNextWaveFollows()
+	{
+		Level();
+		Assert.True(WaitFor(() => Live("ZombieNormal(Clone)") != null, 6f));
+
+		ShootDown("ZombieNormal(Clone)");
+		ShootDown("ZombieChicken(Clone)");
+		int normal = GameSettings.GetZombiePointsValue(ZombiePoints.ZombiePointsType.Normal);
+		Assert.True(WaitFor(() => ZombieScore.GetScore() >= normal, 3f), "score " + ZombieScore.GetScore());
+		Assert.Contains("NotificationYellowNum(Clone) \"" + normal + "\"", Play.Screen);
+		Assert.True(GameObject.Find("ZombieBar").renderer.enabled);
+		Assert.False(GameObject.Find("NormalBar").renderer.enabled);
+
+		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 2, 8f));
+		Play.Do("wait 0.5");
+		Assert.NotNull(Live("ZombieVomit(Clone)"));
+		Assert.NotNull(Live("ZombieExplosive(Clone)"));
+	}
+
+	// Clicks the ground at the object's place: the squad walks there.
+	static void WalkTo(string name)
+	{
+		Vector3 p = Program.ScreenPoint(GameObject.Find(name));
+		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0:0} {1:0}", p.x, p.y));
+	}
+
+	static GameObject At(string point)
+	{
+		Vector3 place = GameObject.Find(point).transform.position;
+		return EngineHost.AllGameObjects().FirstOrDefault(g => g != null && g.GetComponent<CharacterSoldier>() != null
+			&& Vector3.Distance(g.transform.position, place) < 4f && !g.GetComponent<CharacterBase>().isDead);
+	}
+
+	[Fact]
+	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAndAirDropsArrive()
+	{
+		Level();
+		Assert.True(WaitFor(() => Live("ZombieNormal(Clone)") != null, 6f));
+		GameObject lost = GameObject.Find("Soldier2");
+		LoseSquadMember(lost);
+		ShootDown("ZombieNormal(Clone)");
+		ShootDown("ZombieChicken(Clone)");
+		Assert.True(WaitFor(() => GameObject.Find("MedkitBig(Clone)") != null, 4f));
+		Play.Do("wait 0.5");
+
+		// the survivor at the first survivor point is free, the dead soldier is back at the respawn point, both untagged
+		Assert.True(WaitFor(() => Play.Screen.Contains("\"" + TextManager.GetText("ZOMBIE_UNIT_AVAILABLE") + "\""), 3f), Play.Screen);
+		GameObject survivor = At("SurvivorPoint1");
+		GameObject respawned = At("RespawnPoint");
+		Assert.Equal("Untagged", survivor.tag);
+		Assert.Equal("Untagged", respawned.tag);
+
+		// the squad walks to them: each cheers and joins
+		WalkTo("SurvivorPoint1");
+		Assert.True(WaitFor(() => survivor.tag == "Soldier", 8f));
+		WalkTo("RespawnPoint");
+		Assert.True(WaitFor(() => respawned.tag == "Soldier", 8f));
+		Assert.Equal(5f, respawned.GetComponent<Health>().hitPoints);
+		Assert.Equal(3, Soldiers().Length);
+
+		// the air drops came down on their points
+		Assert.All(EngineHost.AllGameObjects().Where(g => g != null && g.name == "MedkitBig(Clone)"), m => Assert.True(m.transform.position.y < 0.5f));
+	}
+
+	static void LoseSquadMember(GameObject soldier)
+	{
+		soldier.GetComponent<CharacterSoldier>().HitCharacter(1000f, null, false, Vector3.zero, 0f, 0f, false, CountAreaDamage.DamageType.Zombie);
+	}
+
+	[Fact]
+	public void PauseShowsScoreWaveAndHighScoreAndAbortReturnsToTheMainMenu()
+	{
+		Level();
+		ZombieScore.SetHighScore(12000);
+		ZombieScore.AddScore(700);
+		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 1, 6f));
+		Play.Do("click ZombiePauseButton");
+
+		Assert.True(PauseGame.IsPaused());
+		string screen = Play.Screen;
+		Assert.Contains("text PauseScore \"700\"", screen);
+		Assert.Contains("text PauseHighScore \"12000\"", screen);
+		Assert.Contains("text PauseWave \"" + TextManager.GetText("ZOMBIE_WAVE") + ": 1\"", screen);
+		Assert.DoesNotContain("button ZombiePauseButton", screen);
+
+		Play.Do("click PauseAbort", "click AbortYes", "wait 0.5");
+		Assert.Equal("MenuMain", Play.Scene);
+		Assert.False(PauseGame.IsPaused());
+	}
+
+	[Fact]
+	public void WhenTheSquadIsLostTheZombieDebriefShowsScoreAndWaveAndReplayStartsAgain()
+	{
+		Level();
+		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 1, 6f));
+		ZombieScore.AddScore(1500);
+		LoseSquad();
+		Assert.True(WaitFor(() => Play.Screen.Contains("\"" + TextManager.GetText("NOTIFICATION_MISSION_FAILED") + "\""), 8f), Play.Screen);
+		Play.Do("wait 2");
+
+		string screen = Play.Screen;
+		Assert.Contains("text Score \"1 500\"", screen);
+		Assert.Contains("text Wave \"1\"", screen);
+		Assert.Contains("text NewHighScoreText", screen);
+		Assert.Equal(1500, ZombieScore.GetHighScore());
+		Assert.NotNull(GameObject.FindGameObjectWithTag("LevelEndMusic"));
+
+		Play.Do("click ButtonReplay", "wait 1");
+		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal(0, ZombieScore.GetScore());
+		Assert.Equal(0, EndCheck().GetZombieWaveNumber());
+		Assert.Equal(2, Soldiers().Length);
+		Assert.Null(GameObject.FindGameObjectWithTag("LevelEndMusic"));
+	}
+
+	[Fact]
+	public void FromTheZombieDebriefTheMainMenuReturns()
+	{
+		Level();
+		Play.Do("wait 1");
+		LoseSquad();
+		Assert.True(WaitFor(() => Play.Screen.Contains("button ButtonMainMenu \"MAIN MENU\" NORMAL at"), 10f));
+		Play.Do("click ButtonMainMenu", "wait 1");
+		Assert.Equal("MenuMain", Play.Scene);
+	}
+
+	// ---- the rules they rest on ----
+
+	static float SquadHitPoints()
+	{
+		return Soldiers().Sum(s => s.GetComponent<Health>().hitPoints);
+	}
+
+	[Fact]
+	public void EachZombieKindAttacksInItsOwnWay()
+	{
+		Level();
+		float full = SquadHitPoints();
+
+		// the vomit hurts the soldiers in its area again and again while it lasts
+		GameObject vomiter = SpawnNearSquad("ZombieVomit", 4f);
+		Assert.True(WaitFor(() => vomiter.GetComponentInChildren<CountVomitDamage>() != null, 3f));
+		Assert.True(WaitFor(() => full - SquadHitPoints() >= 2f, 4f), "vomit damage " + (full - SquadHitPoints()));
+		vomiter.GetComponent<CharacterEnemyCharge>().HitCharacter(1000f, null, false, Vector3.zero, 0f, 0f, true, CountAreaDamage.DamageType.Bullet);
+		Play.Do("wait 0.5");
+		float afterVomit = SquadHitPoints();
+		Play.Do("wait 1");
+		Assert.Equal(afterVomit, SquadHitPoints());
+
+		// the explosive one blows up next to the squad, and is gone
+		GameObject bomber = SpawnNearSquad("ZombieExplosive", 3f);
+		Assert.True(WaitFor(() => bomber == null, 3f));
+		Assert.True(afterVomit - SquadHitPoints() > 0f);
+	}
+
+	[Fact]
+	public void AGiantHitsHarderThanANormalZombie()
+	{
+		Level();
+		float full = SquadHitPoints();
+		SpawnNearSquad("ZombieNormal", 3f);
+		Assert.True(WaitFor(() => SquadHitPoints() < full, 3f));
+		float normal = full - SquadHitPoints();
+		LevelStatics.isLevelGameOn = false;
+		Level();
+		SpawnNearSquad("ZombieGiant", 3f);
+		Assert.True(WaitFor(() => SquadHitPoints() < full, 3f));
+		Assert.True(full - SquadHitPoints() > normal, (full - SquadHitPoints()) + " <= " + normal);
+	}
+
+	[Fact]
+	public void AWaveLastsWhileAZombieChickenLivesAndAfterTheLastWaveTheLastRepeats()
+	{
+		Level();
+		Assert.True(WaitFor(() => Live("ZombieNormal(Clone)") != null, 7f));
+		Live("ZombieNormal(Clone)").GetComponent<CharacterBase>().HitCharacter(1000f, null, false, Vector3.zero, 0f, 0f, true, CountAreaDamage.DamageType.Bullet);
+		GameObject chicken = Live("ZombieChicken(Clone)");
+		chicken.GetComponent<ZombieChicken>().isActive = false;
+		Play.Do("wait 2");
+		Assert.Equal(1, EndCheck().GetZombieWaveNumber());
+		Assert.Null(GameObject.Find("MedkitBig(Clone)"));
+
+		chicken.GetComponent<ZombieChicken>().HitAnimal(100f, null, false, CountAreaDamage.DamageType.Bullet);
+		Assert.True(WaitFor(() => GameObject.Find("MedkitBig(Clone)") != null, 2f));
+
+		// the waves past the third spawn the third again
+		Transform[] waves = EndCheck().waves;
+		EndCheck().waves = new[] { waves[2] };
+		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 2, 7f));
+		Play.Do("wait 0.5");
+		Assert.NotNull(Live("ZombieGiant(Clone)"));
+	}
+
+	[Fact]
+	public void AnAirDropPointTakesNoNewDropUntilItsMedipackIsPickedUp()
+	{
+		Level();
+		ZombieEndCheck end = EndCheck();
+		Airsupport air = GameObject.FindGameObjectWithTag("Features").GetComponent<Airsupport>();
+		System.Reflection.MethodInfo call = typeof(ZombieEndCheck).GetMethod("CallAirDrops", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		call.Invoke(end, null);
+		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
+		call.Invoke(end, null);
+		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
+
+		// a soldier picks up the first: its point gets a new one at the next break
+		Play.Do("wait 5");
+		GameObject medkit = EngineHost.AllGameObjects().First(g => g != null && g.name == "MedkitBig(Clone)" && g.transform.position.x < 0f);
+		Soldiers()[0].transform.position = medkit.transform.position;
+		Play.Do("wait 0.5");
+		Assert.Null(medkit == null ? null : medkit);
+		call.Invoke(end, null);
+		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
+	}
+
+	[Fact]
+	public void ADeadSoldierWaitsForAFreeRespawnPoint()
+	{
+		Level();
+		ZombieEndCheck end = EndCheck();
+		System.Reflection.MethodInfo endWave = typeof(ZombieEndCheck).GetMethod("EndWave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		end.SetCharacterToRespawning("Soldier1");
+		end.SetCharacterToRespawning("Soldier2");
+		endWave.Invoke(end, null);
+		Play.Do("wait 0.1");
+		GameObject first = At("RespawnPoint");
+		Assert.NotNull(first);
+
+		// the point's soldier is alive: the second waits; once it is dead the point brings the second back
+		endWave.Invoke(end, null);
+		Play.Do("wait 0.1");
+		Assert.Same(first, At("RespawnPoint"));
+		first.GetComponent<CharacterBase>().isDead = true;
+		endWave.Invoke(end, null);
+		Play.Do("wait 0.1");
+		Assert.NotNull(At("RespawnPoint"));
+		Assert.NotSame(first, At("RespawnPoint"));
+	}
+
+	[Fact]
+	public void ThePauseMenuResumesAndItsReplayStartsTheLevelAgain()
+	{
+		Level();
+		ZombieScore.AddScore(300);
+		Play.Do("click ZombiePauseButton", "click PauseResume");
+		Assert.False(PauseGame.IsPaused());
+		Assert.Contains("button ZombiePauseButton", Play.Screen);
+
+		Play.Do("click ZombiePauseButton", "click PauseReplay", "click ReplayNo");
+		Assert.True(PauseGame.IsPaused());
+		Play.Do("click PauseReplay", "click ReplayYes", "wait 1");
+		Assert.False(PauseGame.IsPaused());
+		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal(0, ZombieScore.GetScore());
+		Assert.Null(GameObject.FindGameObjectWithTag("ZombiePauseMenu"));
+	}
+}
