@@ -46,6 +46,29 @@ public class MissionFeaturesTests
 		return string.Format(CultureInfo.InvariantCulture, "click {0:0} {1:0}", p.x, p.y);
 	}
 
+	static int Alive()
+	{
+		return Soldiers().Count(s => !s.GetComponent<CharacterBase>().isDead);
+	}
+
+	// Opens the HQ support shop and selects the item (by its material: StoreMedipack, StoreParatrooper, ...).
+	static void Select(string material)
+	{
+		Play.Do("click HqButton", "wait 1");
+		Play.Do(ShopItem(material));
+	}
+
+	static string BuyButtonState()
+	{
+		return Named("BuyButton").GetComponent<UIButton>().StateName;
+	}
+
+	// A soldier hit as by enemy fire (the test's stand-in for a fight).
+	static void Hit(GameObject soldier, float force)
+	{
+		soldier.GetComponent<CharacterBase>().HitCharacter(force, null, true, soldier.transform.position, 0f, 0f, true, CountAreaDamage.DamageType.Bullet);
+	}
+
 	// Walks the squad to the collectables (intel 2 500, dog tags 250, WMD 5 000 command points).
 	static void Collect()
 	{
@@ -101,6 +124,95 @@ public class MissionFeaturesTests
 	}
 
 	[Fact]
+	public void TheShopsMedipackHealsTheSquadOncePerMissionItsBazookaIsDroppedAndItsAirStrikeIsReadyAtOnce()
+	{
+		Features();
+		CommandPoints.SetCommandPoints(40000);
+		Health wounded = Soldiers()[0].GetComponent<Health>();
+		Hit(wounded.gameObject, 4f);
+		Assert.False(wounded.IsFullHitPoints());
+
+		Select("StoreMedipack");
+		Play.Do("click BuyButton", "wait 6");
+		Assert.True(wounded.IsFullHitPoints());
+		Select("StoreMedipack");
+		Assert.Equal("DISABLED", BuyButtonState());
+
+		Play.Do(ShopItem("StoreBazooka"), "click BuyButton", "wait 6");
+		Assert.Equal(1, LevelStatics.GetBazookaCount());
+		Select("StoreAirStrike");
+		Play.Do("click BuyButton", "frames 2");
+		Assert.Equal(1, LevelStatics.GetAirStrikeCount());
+		Assert.Equal(40000 - UseCommandPoints.getPrice("Medipack") - UseCommandPoints.getPrice("Bazooka") - UseCommandPoints.getPrice("AirStrike"),
+			CommandPoints.GetCommandPoints());
+	}
+
+	[Fact]
+	public void AParatrooperIsSoldOnlyToReplaceALostSoldierAndJoinsTheSquadWhenHeLands()
+	{
+		Features();
+		CommandPoints.SetCommandPoints(40000);
+		Select("StoreParatrooper");
+		Assert.Equal("DISABLED", BuyButtonState());
+		Play.Do("click CloseButton", "wait 1");
+
+		Hit(Soldiers()[0], 50f);
+		Play.Do("wait 1");
+		Assert.Equal(4, Alive());
+		int wallet = CommandPoints.GetCommandPoints();
+		Select("StoreParatrooper");
+		Play.Do("click BuyButton", "wait 1");
+		Assert.Single(GameObject.FindGameObjectsWithTag("SoldierParatrooper"));
+		Play.Do("wait 5");
+		Assert.Equal(5, Alive());
+		Assert.Equal(wallet - UseCommandPoints.getPrice("Paratrooper"), CommandPoints.GetCommandPoints());
+
+		Select("StoreParatrooper");
+		Assert.Equal("DISABLED", BuyButtonState());
+	}
+
+	[Fact]
+	public void TheIntelPackShowsEveryEnemyOnTheMapAndIsSoldOnce()
+	{
+		Features();
+		CommandPoints.SetCommandPoints(5000);
+		Map map = Named("Features").GetComponent<Map>();
+		Assert.False(map.showAllEnemies);
+
+		Select("StoreIntelpack");
+		Play.Do("click BuyButton", "wait 1");
+		Assert.True(map.showAllEnemies);
+		Assert.Equal(5000 - UseCommandPoints.getPrice("Intelpack"), CommandPoints.GetCommandPoints());
+		Assert.Contains("button MapCloseButton", Play.Screen);
+		Assert.Equal("DISABLED", Named("IntelButton").GetComponent<UIButton>().StateName);
+
+		Play.Do("click MapCloseButton", "wait 1");
+		Select("StoreIntelpack");
+		Assert.Equal("DISABLED", BuyButtonState());
+	}
+
+	[Fact]
+	public void WithoutAirSupportInTheLevelTheSuppliesCannotBeBoughtButAParatrooperCan()
+	{
+		Features();
+		CommandPoints.SetCommandPoints(40000);
+		Named("Features").GetComponent<Airsupport>().enabled = false;
+		Hit(Soldiers()[0], 50f);
+		Play.Do("wait 1");
+		int wallet = CommandPoints.GetCommandPoints();
+
+		foreach (string supply in new[] { "StoreMedipack", "StoreBazooka", "StoreGrenade", "StoreAirStrike" })
+		{
+			Select(supply);
+			Assert.Equal("DISABLED", BuyButtonState());
+			Play.Do("click BuyButton");
+		}
+		Assert.Equal(wallet, CommandPoints.GetCommandPoints());
+		Play.Do(ShopItem("StoreParatrooper"));
+		Assert.Equal("NORMAL", BuyButtonState());
+	}
+
+	[Fact]
 	public void PickedUpCollectablesAreCountedForCommandPointsAndACollectedIntelStaysCollected()
 	{
 		Features();
@@ -122,6 +234,22 @@ public class MissionFeaturesTests
 	}
 
 	[Fact]
+	public void AKilledEnemyLeavesADropThatASoldierPicksUp()
+	{
+		Features();
+		Play.Do("click GrenadeCrate", "wait 4", "key GrenadeSelection");
+		UnityEngine.Random.seed = 4;	// DropManager's draw for Enemy1 (about one kill in eleven drops something) gives intel
+		Play.Do("rclick Enemy1", "wait 4");
+		Assert.True(Dead("Enemy1"));
+		int wallet = CommandPoints.GetCommandPoints();
+
+		Play.Do("wait 3", "click DropIntel(Clone)", "wait 8");	// the body gone, the drop is clicked on the ground
+		Assert.Null(Named("DropIntel(Clone)"));
+		Assert.Equal(1, LevelStatics.GetDropIntelligenceGatheredCount());
+		Assert.Equal(wallet + GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.DropIntelligence), CommandPoints.GetCommandPoints());
+	}
+
+	[Fact]
 	public void TheMapPausesTheGameWithTheObjectivesAndAbortFromTheHqGoesToTheDebrief()
 	{
 		Features();
@@ -136,6 +264,16 @@ public class MissionFeaturesTests
 		Play.Do("click AbortButton", "click AbortYes", "wait 3");
 		Assert.Equal("Debrief", Play.Scene);
 		Assert.False(PauseGame.IsPaused());
+	}
+
+	[Fact]
+	public void TheBazookasRocketFliesFromOverTheSquadAtTheAimedEnemyAndKillsIt()
+	{
+		Features();
+		Play.Do("click BazookaCrate", "wait 4", "click BazookaButton", "rclick Enemy1", "wait 2");
+		Assert.Equal(0, LevelStatics.GetBazookaCount());
+		Assert.True(Dead("Enemy1"));
+		Assert.Null(Named("Bazooka(Clone)"));
 	}
 
 	[Fact]
@@ -155,5 +293,6 @@ public class MissionFeaturesTests
 		Assert.Null(Named("PopupAchievement(Clone)"));
 		Play.Do("rclick 500 500", "wait 1");
 		Assert.Null(Named("PopupAchievement(Clone)"));
+		Assert.False(AchievementAgent.IsAchievementLocked((int)AchievementAgent.AchievementType.DIVERSE_TACTICS));
 	}
 }

@@ -2,14 +2,12 @@
 // AddMissionFeatures(p) gives a mission the HQ support shop (the HQ button and the support hotkey open InGameMenu on
 // "StoreLogic"; PauseMenu, Airsupport with its parachuted drops, Paratroopers and the plane's shadow on "Features"), the
 // abort dialog, the drops (DropTypes), the map's intel button, the pause hotkey's settings and the achievement popup
-// (Notifications/PopupAchievement). Helpers add the rest where a mission wants them: collectables (Intel, DogTag, Wmd),
-// a tank or technical with its turret, kill zone and activation trigger (Vehicle), civilians (Civilian), animals (Animal),
-// buildings and target boards (Building, Board), enemy activation and checkpoint triggers (EnemyTrigger), water (Water).
+// (Notifications/PopupAchievement). Helpers place collectables where a mission wants them: IntelObject (an intel table or
+// a desk's small dog tags), WmdObject, PlacedDrop (a grenade, bazooka, health or intel drop on the ground).
 //
 // "Features" (no build index) is the mission with all of them, as a level played on its own: the squad of five in the
-// south (0,0,-40) facing +z; the shop's goods near it; the collectables to its east; a tank behind an activation trigger
-// in the north east; an enemy camp to the west woken by a trigger; a barrack, a watch tower and a target board in the
-// north west; civilians and a chicken in the north; a pond on the way to the landing zone (0,0,60).
+// south (0,0,-40) facing +z; a grenade and a bazooka crate to its west; the collectables to its east (intel table and
+// WMD with save ids 501, below Intels'/WMDs' 512); Enemy1 (with a DropMaker) to the north, a sentry far in the north west.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,6 +56,12 @@ public static partial class Scenes
 			Add<SphereCollider>(grenade.gameObject, c => c.radius = 0.3f);	// it lands, and explodes soon after
 		}
 		grenade.GetComponent<AreaDamage>().waitTimeFromFirstCollision = 0.1f;
+		// the bazooka's rocket and the air strike's shells fly straight at the aimed point and explode on what they meet
+		// (AreaDamage.useTrigger): the rocket's trigger small, to reach the enemy before the ground; a shell's a metre wide,
+		// so that in its steep fall it does not pass through the ground between two frames
+		SoldierShoot shoot = p.Features.GetComponent<SoldierShoot>();
+		AmmoTrigger(shoot.bazookaPrefab, 0.2f);
+		AmmoTrigger(shoot.airStrikeAmmoPrefab, 1f);
 		Obj("ShootingTargetSpecial");	// where CharacterSoldier.FireBazooka aims the bazooka from
 
 		// the hit indicators are strips along the screen's edges: their pixel insets alone (no scale) give their size,
@@ -134,6 +138,15 @@ public static partial class Scenes
 		Resources.HostRegisterFolder("InGameMaterials/", typeof(Material));
 	}
 
+	static void AmmoTrigger(Transform ammo, float radius)
+	{
+		ammo.rigidbody.useGravity = false;
+		if (ammo.collider == null)
+		{
+			Add<SphereCollider>(ammo.gameObject, c => { c.isTrigger = true; c.radius = radius; });
+		}
+	}
+
 	static SpriteText HqText(string name, GameObject parent, Vector3 localPosition, MissionParts p)
 	{
 		SpriteText t = Text(name, parent, "");
@@ -173,12 +186,13 @@ public static partial class Scenes
 		return go.transform;
 	}
 
-	// A drop (the shop's parachuted goods, an enemy's drop): a trigger that a soldier picks up.
+	// A drop (the shop's parachuted goods, an enemy's drop): a trigger that a soldier picks up. It reaches 2 m down
+	// as well, so that an enemy's drop (DropMaker leaves it 2 m over the ground) is picked up from the ground.
 	static Transform SupplyPrefab(string name, DropTypes.DropType type)
 	{
 		GameObject go = MissionPrefab(name);
 		Add<MeshRenderer>(go);
-		Add<BoxCollider>(go, c => { c.isTrigger = true; c.center = new Vector3(0f, 1f, 0f); c.size = new Vector3(3f, 2f, 3f); });
+		Add<BoxCollider>(go, c => { c.isTrigger = true; c.size = new Vector3(4f, 4f, 4f); });
 		Add<Drop>(go, d => { d.dropType = type; d.effect = PickupEffect("DropEffect"); d.collectedAudio = new AudioClip(); });
 		MarkLabel(go, name);
 		return go.transform;
@@ -256,7 +270,8 @@ public static partial class Scenes
 		MissionParts p = MissionBase(o);
 		AddMissionFeatures(p);
 
-		Enemy(p, EnemyKind.Stand, "Enemy1", new Vector3(-6f, 0f, 30f));
+		Add<DropMaker>(Enemy(p, EnemyKind.Stand, "Enemy1", new Vector3(-6f, 0f, 30f)));	// may leave a drop when killed
+		Enemy(p, EnemyKind.Stand, "Sentry", new Vector3(-150f, 0f, 150f));	// far off: the mission goes on when Enemy1 falls
 		IntelObject("IntelTable", new Vector3(30f, 0f, -40f), Intel.IntelType.IntelTable, 501);
 		IntelObject("DogTagDesk", new Vector3(30f, 0f, -30f), Intel.IntelType.DogTagSmall, 502);
 		WmdObject("Wmd", new Vector3(40f, 0f, -40f), 501);

@@ -1,7 +1,7 @@
+// Stand-in for the Facebook and Twitter services behind SocialNetworking: sign-in and posting are outside services that
+// are not part of this build: this stand-in is never signed in and posts nothing; each call says so in the log.
 using UnityEngine;
 
-// Stand-in for the Facebook and Twitter services (SocialNetworking): Twitter and Facebook sign-in and posting are outside services that are not part of this build: this
-// stand-in is never signed in and posts nothing; each call says so in the log.
 public static class SocialNetworking {
 
 	private const string notSignedIn = "not signed in";
