@@ -12,7 +12,7 @@ public static class Program
 	// Frames run after each command, so the scripts react to it.
 	public const int FramesAfterCommand = 2;
 
-	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | rclick <object name> | rclick <x> <y> | key <KeyCode or button>"
+	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | rclick <object name> | rclick <x> <y> | drag <x1> <y1> <x2> <y2> | key <KeyCode or button>"
 		+ " | type <text> | slide <object name> <value> | screen | quit";
 
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -147,6 +147,15 @@ public static class Program
 				}
 				Input.HostMouseButton(1);
 				break;
+			case "drag":
+				float x2, y2;
+				if (words.Length != 5 || !float.TryParse(words[1], NumberStyles.Float, Inv, out x) || !float.TryParse(words[2], NumberStyles.Float, Inv, out y)
+					|| !float.TryParse(words[3], NumberStyles.Float, Inv, out x2) || !float.TryParse(words[4], NumberStyles.Float, Inv, out y2))
+				{
+					return Usage("drag <x1> <y1> <x2> <y2>");
+				}
+				Drag(new Vector3(x, y, 0f), new Vector3(x2, y2, 0f));
+				break;
 			case "key":
 				if (rest.Length == 0)
 				{
@@ -261,6 +270,47 @@ public static class Program
 	// that a camera's ray hits (cameras by depth); OnGUI buttons see the mouse in any case.
 	public static void ClickAt(Vector3 point)
 	{
+		GameObject hit = HitAt(point);
+		if (hit != null)
+		{
+			Click(hit, point);
+		}
+		else
+		{
+			Input.HostMousePosition(point);
+			Input.HostMouseButton(0);
+		}
+	}
+
+	// Presses the left button at one point, moves to the other over ten frames (OnMouseDrag to the object pressed), releases.
+	public static void Drag(Vector3 from, Vector3 to)
+	{
+		GameObject hit = HitAt(from);
+		Input.HostMousePosition(from);
+		Input.HostMouseButton(0, true);
+		if (hit != null)
+		{
+			hit.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		}
+		for (int i = 1; i <= 10; i++)
+		{
+			EngineHost.Step();
+			Input.HostMousePosition(Vector3.Lerp(from, to, i / 10f));
+			if (hit != null)
+			{
+				hit.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		Input.HostMouseButton(0, false);
+		if (hit != null)
+		{
+			hit.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	// The GUITexture/GUIText on top at a screen point, else the first collider a camera's ray hits there.
+	static GameObject HitAt(Vector3 point)
+	{
 		GameObject hit = EngineHost.AllGameObjects().Where(g => g != null && g.activeInHierarchy)
 			.Select(g => g.GetComponent<GUIElement>()).Where(e => e != null && e.enabled && e.HitTest(point))
 			.OrderByDescending(e => e.transform.position.z).Select(e => e.gameObject).FirstOrDefault();
@@ -272,15 +322,7 @@ public static class Program
 				hit = info.collider.gameObject;
 			}
 		}
-		if (hit != null)
-		{
-			Click(hit, point);
-		}
-		else
-		{
-			Input.HostMousePosition(point);
-			Input.HostMouseButton(0);
-		}
+		return hit;
 	}
 
 	// Types into the focused EZ GUI text field (the first one on the screen when none has the focus).

@@ -266,11 +266,7 @@ public class CampaignTests
 		Play.Start("SliderSystem");
 		Transform slider = Named("Slider").transform;
 		Assert.Equal("0", slider.GetChild(2).GetChild(0).GetComponent<TextMesh>().text);
-		Input.HostMousePosition(new Vector3(800f, 384f, 0f));
-		Input.HostMouseButton(0);
-		EngineHost.RunFrames(1);
-		Input.HostMousePosition(new Vector3(700f, 384f, 0f));
-		Play.Do("wait 3");
+		Play.Do("drag 800 384 600 384", "wait 3");
 		Assert.Equal("1", slider.GetChild(2).GetChild(0).GetComponent<TextMesh>().text);
 	}
 
