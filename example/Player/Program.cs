@@ -54,7 +54,8 @@ public static class Program
 	{
 		Directory.CreateDirectory(dataPath);
 		EngineHost.DataPath = dataPath;
-		EngineHost.SceneBuilder = Scenes.Build;
+		// a click that loads a scene was taken by the old one: the new scene does not see its press or release
+		EngineHost.SceneBuilder = name => { Input.HostReleaseMouse(); Scenes.Build(name); };
 		EngineHost.LevelName = Scenes.LevelName;
 		EngineHost.LevelIndex = Scenes.LevelIndex;
 	}
@@ -448,7 +449,7 @@ public static class Program
 		UIScrollList list = go.GetComponent<UIScrollList>();
 		if (list != null)
 		{
-			return "list " + go.name + " (" + list.Count + " items)";
+			return "list " + go.name + " (" + list.Count + " items)" + string.Format(Inv, " scrolled {0:0.00}", list.ScrollPosition);
 		}
 		SpriteText text = go.GetComponent<SpriteText>();
 		if (text != null && drawn && !text.IsHidden() && !labels.Contains(text) && text.Text.Trim().Length > 0)

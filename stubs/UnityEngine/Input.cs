@@ -44,6 +44,8 @@ namespace UnityEngine
 			if (pressed) mouse[button] = new Press { down = Next };
 			else if (mouse.TryGetValue(button, out Press p) && p.up < 0) p.up = Math.Max(Next, p.down + 1);
 		}
+		// Lets go of the mouse buttons at once, with no release seen (a new scene starts with them up).
+		public static void HostReleaseMouse() { mouse.Clear(); }
 		// A key or button name ("Escape", "e", "Fire1", "Pause"): down the next frame, up the frame after.
 		public static void HostKey(string name) { keys[name] = new Press { down = Next, up = Next + 1 }; }
 		// An axis value for the next frame.

@@ -106,16 +106,16 @@ public class CampaignTests
 	[Fact]
 	public void BriefingShowsTheMissionAndSquadKeepsTheDifficultyAndStartsThroughTheLoadingScreen()
 	{
-		string data = Campaign(3);
+		string data = Campaign(6);
 		Play.Start("Briefing", data);
 		string screen = Play.Screen;
-		Assert.Contains("text LabelTitle \"3. " + TextManager.GetText("LEVEL_3_TITLE") + "\"", screen);
+		Assert.Contains("text LabelTitle \"6. " + TextManager.GetText("LEVEL_6_TITLE") + "\"", screen);
 		Assert.Contains(TextManager.GetText("LEVEL_BRIEFING_OBJECTIVE"), screen);
 		SoldierStorage.SoldierData[] squad = SoldierStorage.activeSoldiers;
-		Assert.Equal(SoldiersGlobalData.soldierCountInLevel[2], squad.Length);
+		Assert.Equal(SoldiersGlobalData.soldierCountInLevel[5], squad.Length);
 		foreach (SoldierStorage.SoldierData soldier in squad)
 		{
-			Assert.Contains("text Name \"" + soldier.name + "\"", screen);
+			Assert.Contains("text Name \"" + soldier.name + "\" at ", screen);
 		}
 		Transform soldiers = Named("Soldiers").transform;
 		Assert.Contains(Enumerable.Range(0, soldiers.childCount).Select(i => soldiers.GetChild(i)),
@@ -133,7 +133,7 @@ public class CampaignTests
 		Play.Do("wait 2");
 		Assert.Equal("LevelLoadingScene", Play.Scene);
 		Play.Do("wait 1.2");
-		Assert.Equal(EngineHost.LevelName(3), Play.Scene);
+		Assert.Equal(EngineHost.LevelName(6), Play.Scene);
 	}
 
 	[Fact]
@@ -162,7 +162,7 @@ public class CampaignTests
 
 		// Back: the specialist and the upgrade are given back, the training stays; all of it is saved.
 		MenuProperties.pushMenu("ChapterSelect");
-		Play.Do("click BriefingInit", "click BackToBriefing", "click BackButton", "frames 2");
+		Play.Do("click BackToBriefing", "click BackButton", "frames 2");
 		Assert.Equal(50000, CommandPoints.GetCommandPoints());
 		MenuProperties.mainMenuLoaded = false;
 		CommandPoints.SetCommandPoints(0);
@@ -221,6 +221,14 @@ public class CampaignTests
 		Assert.Equal("ChapterSelect", Play.Scene);
 		// a single mission's briefing goes back to the chapter select itself, leaving its entry on the stack
 		Assert.Equal(new object[] { "ChapterSelect" }, MenuProperties.menuStack.ToArray());
+
+		// the campaign's briefing goes back to the OnGUI menu that opened it, which takes no click of its own
+		MenuProperties.clearStack();
+		Play.Start("Menu", data);
+		Play.Do(ClickGui("Campaign"), "frames 1");
+		Assert.Equal("Briefing", Play.Scene);
+		Play.Do("click BackButton", "wait 1");
+		Assert.Equal("Menu", Play.Scene);
 	}
 
 	[Fact]

@@ -239,11 +239,11 @@ public class MenusTests
 
 		Fresh();
 		data = Play.Start("profile");
-		Play.Do("type Anna", "click PopupYes");
+		Play.Do("type Anna", "click PopupNo");
 		Assert.Null(GameObject.Find("cursorprompt"));
 		Restart(data, "MenuMain");
 		Assert.True(GameSettings.isCursorQuestionAsked);
-		Assert.True(GameSettings.useHardwareCursor);
+		Assert.False(GameSettings.useHardwareCursor);
 	}
 
 	[Fact]

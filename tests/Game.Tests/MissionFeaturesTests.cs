@@ -8,8 +8,8 @@ using Xunit;
 // the HQ support shop, drops and collectables, pause, map and abort, achievements.
 public class MissionFeaturesTests
 {
-	// A fresh game (nothing saved, nothing collected) and the Features mission with its squad on the ground.
-	static void Features()
+	// A fresh game (nothing saved, nothing collected) and the Features mission with its squad on the ground; the data folder.
+	static string Features()
 	{
 		MenuProperties.mainMenuLoaded = false;
 		MenuProperties.nextMissionIsZombie = false;
@@ -18,8 +18,9 @@ public class MissionFeaturesTests
 		AchievementAgent.ResetData();
 		Intels.ResetIsCollectedIntel();
 		WMDs.ResetIsCollectedWmd();
-		Play.Start("Features");
+		string data = Play.Start("Features");
 		Play.Do("wait 8");
+		return data;
 	}
 
 	static GameObject Named(string name)
@@ -213,9 +214,9 @@ public class MissionFeaturesTests
 	}
 
 	[Fact]
-	public void PickedUpCollectablesAreCountedForCommandPointsAndACollectedIntelStaysCollected()
+	public void PickedUpCollectablesAreCountedForCommandPointsAndACollectedIntelStaysCollectedInTheSave()
 	{
-		Features();
+		string data = Features();
 		Collect();
 		Play.Do("click BazookaCrate", "wait 6");
 
@@ -227,7 +228,14 @@ public class MissionFeaturesTests
 		Assert.True(Intels.IsCollectedIntel(501));
 		Assert.True(WMDs.IsCollectedWmd(501));
 
-		Play.Do("load Features", "wait 1");
+		// the debrief (here after an abort) saves them: after a restart on the same data they are gone from the mission
+		Play.Do("click HqButton", "wait 1", "click AbortButton", "click AbortYes", "wait 3");
+		Assert.Equal("Debrief", Play.Scene);
+		Intels.ResetIsCollectedIntel();
+		WMDs.ResetIsCollectedWmd();
+		MenusTests.Fresh();
+		Play.Start(null, data);
+		Play.Do("wait 5.5", "load Features", "wait 1");
 		Assert.Null(Named("IntelTable"));
 		Assert.Null(Named("Wmd"));
 		Assert.NotNull(Named("DogTagDesk"));

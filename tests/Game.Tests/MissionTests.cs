@@ -102,50 +102,6 @@ public class MissionTests
 		Assert.Contains(Soldiers(), s => !s.GetComponent<Health>().IsFullHitPoints());
 	}
 
-	[Fact]
-	public void KillingAllEnemiesWinsTheMissionAndGoesToTheDebrief()
-	{
-		Play.Start("splash");
-		Campaign(1);
-		Play.Do("load Level1", "wait 8");
-
-		ShootDown("Enemy1");
-		ShootDown("Enemy2");
-		bool shown = false;
-		for (int i = 0; i < 80 && !shown && Play.Scene == "Level1"; i++)
-		{
-			Play.Do("wait 0.25");
-			shown = GameObject.Find("NotificationBigWhite(Clone)") != null
-				&& GameObject.Find("LevelEnd").GetComponent<LevelEndCheck>().IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.KillAllEnemies);
-		}
-
-		Assert.True(shown, Play.Scene + Play.Screen);
-		Play.Do("wait 8");
-		Assert.Equal("Debrief", Play.Scene);
-		Assert.True(LevelStatics.isMissionPlayedSuccessfully);
-	}
-
-	[Fact]
-	public void DebriefShowsTheResultsPromotesSavesAndLeadsToTheNextBriefing()
-	{
-		string data = Play.Start("splash");
-		Campaign(1, SoldierStorage.privateXP - 100f);
-		Play.Do("load Level1", "wait 8");
-		ShootDown("Enemy1");
-		ShootDown("Enemy2");
-		Play.Do("wait 14");
-
-		Assert.Equal("Debrief", Play.Scene);
-		string screen = Play.Screen;
-		Assert.Contains("textmesh Star0", screen);
-		Assert.Contains("text Score \"" + Functions.GetSpaceToCPAmount(LevelStatics.GetAllSummedCP().ToString()) + "\"", screen);
-		Assert.Equal(2, MenuProperties.nextLevel);
-		Assert.Equal(SoldierStorage.SoldierRanks.Private, SoldierStorage.GetRank(SoldierStorage.GetLivingSoldierList()[0].xp));
-
-		Play.Do("click ContinueButton", "wait 1");
-		Assert.Equal("Briefing", Play.Scene);
-	}
-
 	// Waits (a quarter second at a time, at most the given seconds) while the mission scene is on; true when the text showed meanwhile.
 	static bool WaitForEnd(string scene, float seconds, string text)
 	{
@@ -214,8 +170,10 @@ public class MissionTests
 		Assert.Equal(3, MenuProperties.nextLevel);
 	}
 
+	// The debrief of a won mission: its star and scores, the squad promoted, the way on to the next briefing, and the
+	// progress and soldiers it saved there after a restart on the same data.
 	[Fact]
-	public void ProgressTheDebriefSavedIsThereWhenThePlayerStartsAgainOnTheSameData()
+	public void TheDebriefScoresTheMissionLeadsToTheNextBriefingAndWhatItSavedIsThereAfterARestart()
 	{
 		MenusTests.Fresh();
 		string data = Play.Start(null);
@@ -225,10 +183,17 @@ public class MissionTests
 		ShootDown("Enemy2");
 		Play.Do("wait 14");
 		Assert.Equal("Debrief", Play.Scene);
+		string screen = Play.Screen;
+		Assert.Contains("textmesh Star0", screen);
+		Assert.DoesNotContain("textmesh Star1", screen);
+		Assert.Contains("text Score \"" + Functions.GetSpaceToCPAmount(LevelStatics.GetAllSummedCP().ToString()) + "\"", screen);
 		int wallet = CommandPoints.GetCommandPoints();
 		SoldierStorage.SoldierData[] squad = SoldierStorage.GetLivingSoldierList().ToArray();
 		Assert.Equal(3, squad.Length);
 		Assert.All(squad, s => Assert.Equal(SoldierStorage.SoldierRanks.Private, SoldierStorage.GetRank(s.xp)));
+		Play.Do("click ContinueButton", "wait 1");
+		Assert.Equal("Briefing", Play.Scene);
+		Assert.Contains("text LabelTitle \"2. " + TextManager.GetText("LEVEL_2_TITLE") + "\"", Play.Screen);
 
 		// what is in memory goes with the program; a new start reads the saves
 		CommandPoints.SetCommandPoints(0);

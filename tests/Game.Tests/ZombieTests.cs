@@ -24,6 +24,7 @@ public class ZombieTests : System.IDisposable
 		ZombieScore.ResetScore();
 		ZombieScore.SetHighScore(0);
 		PauseGame.Unpause();
+		AchievementAgent.ResetData();
 	}
 
 	// The zombie level loaded from the Player, its squad in place.
@@ -148,6 +149,9 @@ public class ZombieTests : System.IDisposable
 	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAndAirDropsArrive()
 	{
 		Level();
+		int[] counts = AchievementAgent.GetZombieData();
+		counts[2] = 9;	// nine soldiers brought back before: the tenth earns Lazarus
+		AchievementAgent.SetZombieData(counts);
 		Assert.True(WaitFor(() => Live("ZombieNormal(Clone)") != null, 6f));
 		GameObject lost = GameObject.Find("Soldier2");
 		LoseSquadMember(lost);
@@ -170,6 +174,8 @@ public class ZombieTests : System.IDisposable
 		Assert.True(WaitFor(() => respawned.tag == "Soldier", 8f));
 		Assert.Equal(5f, respawned.GetComponent<Health>().hitPoints);
 		Assert.Equal(3, Soldiers().Length);
+		string lazarus = AchievementAgent.GetZombieAchievementRelatedDecriptionString((int)AchievementAgent.ZombieAchievementType.LAZARUS);
+		Assert.Contains("text AchievementText \"" + lazarus + "\"", Play.Screen);
 
 		// the air drops came down on their points
 		Assert.All(EngineHost.AllGameObjects().Where(g => g != null && g.name == "MedkitBig(Clone)"), m => Assert.True(m.transform.position.y < 0.5f));

@@ -79,12 +79,13 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A drawn object (a quad of the menus) with a collider, so that a click at its place hits it.
+	// A drawn object (a quad of the menus) with a collider as wide as its place in a grid 12 across and 6 high, so that
+	// a click on it hits it.
 	static GameObject Quad(string name, GameObject parent, float x = 0f, float y = 0f)
 	{
 		GameObject go = At(Obj(name, parent), x, y);
 		go.AddComponent<MeshRenderer>();
-		go.AddComponent<BoxCollider>();
+		go.AddComponent<BoxCollider>().size = new Vector3(11f, 5.5f, 1f);
 		return go;
 	}
 
@@ -272,7 +273,13 @@ public static partial class Scenes
 	{
 		StartedFromMainMenu();
 		CampaignFolders();
-		Cam().transform.position = new Vector3(0f, 0f, -50f);
+		Camera main = Cam();
+		main.transform.position = new Vector3(0f, 0f, -50f);
+		main.cullingMask = ~(1 << SquadLayer);
+		// the squad (BriefingMenu places it 30 apart, up to nine wide) seen from further back
+		Camera squad = Cam("Squad Camera", "Untagged");
+		squad.transform.position = new Vector3(0f, 0f, -170f);
+		squad.cullingMask = 1 << SquadLayer;
 		LevelLoader();
 		GameObject root = Obj("BriefingRoot");
 		BriefingManager manager = Add<BriefingManager>(root);
@@ -289,6 +296,7 @@ public static partial class Scenes
 		GameObject rank = Prefab("Rank");
 		rank.AddComponent<MeshRenderer>();
 		Label("Name", rank, "").transform.localPosition = new Vector3(0f, -1f, 0f);
+		rank.layer = rank.transform.Find("Name").gameObject.layer = SquadLayer;
 		menu.rank = rank.transform;
 		menu.promoteRankParticle = Prefab("PromoteRankParticle").transform;
 
@@ -322,10 +330,14 @@ public static partial class Scenes
 		BriefingStoreScene(root, manager);
 	}
 
+	// The layer of the briefing's squad, which the squad camera draws.
+	const int SquadLayer = 9;
+
 	// A soldier of the briefing's squad: animated, the base soldier with the Cylinder002 mesh that wears the face.
 	static GameObject SoldierPrefab(string name, bool withFace)
 	{
 		GameObject soldier = Prefab(name);
+		soldier.layer = SquadLayer;
 		soldier.AddComponent<Animation>();
 		if (withFace)
 		{
@@ -333,7 +345,9 @@ public static partial class Scenes
 			body.name = "soldier_body";
 			Material face = new Material();
 			face.name = "soldier_face";
-			Child("Cylinder002", soldier).AddComponent<SkinnedMeshRenderer>().materials = new[] { body, face };
+			GameObject mesh = Child("Cylinder002", soldier);
+			mesh.layer = SquadLayer;
+			mesh.AddComponent<SkinnedMeshRenderer>().materials = new[] { body, face };
 		}
 		return soldier;
 	}

@@ -328,7 +328,8 @@ public static partial class Scenes
 	[Scene("Survival")]
 	static void SurvivalScene()
 	{
-		MissionParts p = ModeBase(true, 0);
+		// the player's squad when there is one (SpawnSoldiersToStart), else three soldiers of the level's own
+		MissionParts p = ModeBase(true, SoldierStorage.activeSoldiers == null || SoldierStorage.activeSoldiers.Length == 0 ? 3 : 0);
 		Add<SurvivalMission>(Obj("SurvivalMission"), s =>
 		{
 			s.charge = EnemyPrefab(p, EnemyKind.Charge, "Charge", 5f);
@@ -355,6 +356,7 @@ public static partial class Scenes
 		CharacterEnemy e = kind == EnemyKind.Charge ? Add<CharacterEnemyCharge>(go, c => c.observeGoToDistance = 20f)
 			: kind == EnemyKind.Suicide ? (CharacterEnemy)Add<CharacterEnemySuicide>(go) : Add<CharacterEnemyStand>(go);
 		e.isObserving = true;
+		e.isAutoShootingOn = true;
 		e.shootingBullet = p.EnemyBullet;
 		e.areaDamageHitPrefab = p.HitEffect;
 		e.shootingBulletSpeed = 50f;
