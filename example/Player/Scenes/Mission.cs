@@ -525,22 +525,7 @@ public static partial class Scenes
 		go.transform.position = position;
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		CharacterBody(go, "Enemy", hitPoints);
-		Action<CharacterEnemy> set = e =>
-		{
-			e.isObserving = true;
-			e.isAutoShootingOn = true;
-			e.shootingBullet = p.EnemyBullet;
-			e.areaDamageHitPrefab = p.HitEffect;
-			e.shootingBulletSpeed = 50f;
-			e.shootingDestroyBullet = 2f;
-			e.shootingShuffleAngle = 0f;
-			e.shootingCooldown = 1f;
-			e.shootingRoundCooldown = 2f;
-			e.maxShootCount = 3;
-			e.possibilityOfWounding = 0f;
-			e.commandPointsType = CommandPoints.CommandPointsType.Enemy;
-			e.xpType = SoldierStorage.XPType.Enemy;
-		};
+		Action<CharacterEnemy> set = e => EnemySettings(p, e);
 		switch (kind)
 		{
 			case EnemyKind.Charge:
@@ -555,5 +540,23 @@ public static partial class Scenes
 		}
 		p.Enemies.Add(go);
 		return go;
+	}
+
+	// An enemy's inspector values: it observes, shoots back when shot at and shoots the mission's enemy bullets.
+	public static void EnemySettings(MissionParts p, CharacterEnemy e)
+	{
+		e.isObserving = true;
+		e.isAutoShootingOn = true;
+		e.shootingBullet = p.EnemyBullet;
+		e.areaDamageHitPrefab = p.HitEffect;
+		e.shootingBulletSpeed = 50f;
+		e.shootingDestroyBullet = 2f;
+		e.shootingShuffleAngle = 0f;
+		e.shootingCooldown = 1f;
+		e.shootingRoundCooldown = 2f;
+		e.maxShootCount = 3;
+		e.possibilityOfWounding = 0f;
+		e.commandPointsType = CommandPoints.CommandPointsType.Enemy;
+		e.xpType = SoldierStorage.XPType.Enemy;
 	}
 }

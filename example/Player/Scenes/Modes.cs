@@ -355,22 +355,11 @@ public static partial class Scenes
 		CharacterBody(go, "Enemy", hitPoints);
 		CharacterEnemy e = kind == EnemyKind.Charge ? Add<CharacterEnemyCharge>(go, c => c.observeGoToDistance = 20f)
 			: kind == EnemyKind.Suicide ? (CharacterEnemy)Add<CharacterEnemySuicide>(go) : Add<CharacterEnemyStand>(go);
-		e.isObserving = true;
-		e.isAutoShootingOn = true;
-		e.shootingBullet = p.EnemyBullet;
-		e.areaDamageHitPrefab = p.HitEffect;
-		e.shootingBulletSpeed = 50f;
-		e.shootingDestroyBullet = 2f;
-		e.shootingShuffleAngle = 0f;
-		e.shootingCooldown = 1f;
-		e.shootingRoundCooldown = 2f;
-		e.maxShootCount = 3;
-		e.possibilityOfWounding = 0f;
-		e.commandPointsType = kind == EnemyKind.Suicide ? CommandPoints.CommandPointsType.EnemySuicide : CommandPoints.CommandPointsType.Enemy;
-		e.xpType = SoldierStorage.XPType.Enemy;
+		EnemySettings(p, e);
 		if (kind == EnemyKind.Suicide)
 		{
 			e.canShoot = false;
+			e.commandPointsType = CommandPoints.CommandPointsType.EnemySuicide;
 		}
 		return go.transform;
 	}
