@@ -152,6 +152,14 @@ public class Airsupport : MonoBehaviour
 			supply.position = groundPoint;
 		}
 		
+		LandParachute(parachute);
+	}
+	
+	//-----------------------------------------------------------------------------------------
+	
+	// The parachute lets go of what it carried and plays its landing (or goes when it has none).
+	public static void LandParachute(Transform parachute)
+	{
 		if (parachute != null)
 		{
 			parachute.parent = null;

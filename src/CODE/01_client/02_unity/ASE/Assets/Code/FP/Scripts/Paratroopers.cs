@@ -106,19 +106,7 @@ public class Paratroopers : MonoBehaviour
 	{
 		yield return new WaitForSeconds(seconds);
 		
-		if (parachute != null)
-		{
-			parachute.parent = null;
-			Parachute parachuteScript = parachute.GetComponent<Parachute>();
-			if (parachuteScript != null && parachute.animation != null && parachute.animation["parachute_land"] != null)
-			{
-				parachuteScript.StartAnimation();
-			}
-			else
-			{
-				Destroy(parachute.gameObject);
-			}
-		}
+		Airsupport.LandParachute(parachute);
 		
 		if (paratrooper != null)
 		{
