@@ -35,17 +35,8 @@ public class PopupNotificationStoreManager : MonoBehaviour {
 		popup.popupText = textGO.AddComponent<SpriteText>();
 		popup.popupText.Text = url;
 
-		popup.AddButton("PopupOpen", "Open", "OpenUrl");
-		popup.AddButton("PopupCancel", "Cancel", "Close");
-	}
-
-	private void AddButton(string buttonName, string label, string method) {
-		GameObject buttonGO = new GameObject(buttonName);
-		buttonGO.transform.parent = transform;
-		UIButton button = buttonGO.AddComponent<UIButton>();
-		button.Text = label;
-		button.scriptWithMethodToInvoke = this;
-		button.methodToInvoke = method;
+		PopupNotificationEZ.AddButton(popup, "PopupOpen", "Open", "OpenUrl");
+		PopupNotificationEZ.AddButton(popup, "PopupCancel", "Cancel", "Close");
 	}
 
 	public void OpenUrl() {

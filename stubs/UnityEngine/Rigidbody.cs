@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine (UnityEngine): Rigidbody (integrated by Physics.HostSimulate: forces, gravity, drag, velocity) and ForceMode.
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Acceleration = 5 }
 
 	public class Rigidbody : Component
 	{
@@ -21,39 +21,22 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			sleeping = false;
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingAcceleration += force / m; break;
-				case ForceMode.Acceleration: pendingAcceleration += force; break;
-				case ForceMode.Impulse: velocity += force / m; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-			}
+			pendingAcceleration += mode == ForceMode.Acceleration ? force : force / Mass();
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
+		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
 
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode)
+		public void AddTorque(Vector3 torque)
 		{
 			sleeping = false;
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingAngularAcceleration += torque / m; break;
-				case ForceMode.Acceleration: pendingAngularAcceleration += torque; break;
-				case ForceMode.Impulse: angularVelocity += torque / m; break;
-				case ForceMode.VelocityChange: angularVelocity += torque; break;
-			}
+			pendingAngularAcceleration += torque / Mass();
 		}
+
+		float Mass() { return mass > 0f ? mass : 1f; }
 
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 
 		// One physics step of dt seconds.
 		internal void Integrate(float dt)

@@ -52,21 +52,22 @@ public class PopupNotificationEZ : MonoBehaviour {
 		imageGO.AddComponent<MeshRenderer>().material.mainTexture = (Texture2D)Resources.Load(imageFolder + image, typeof(Texture2D));
 
 		if (image == imageType.Cursor) {
-			popup.AddButton("PopupYes", "Yes", "UseHardwareCursor");
-			popup.AddButton("PopupNo", "No", "UseSoftwareCursor");
+			AddButton(popup, "PopupYes", "Yes", "UseHardwareCursor");
+			AddButton(popup, "PopupNo", "No", "UseSoftwareCursor");
 		}
 		else {
-			popup.AddButton("PopupOk", "OK", "Close");
+			AddButton(popup, "PopupOk", "OK", "Close");
 		}
 		return popup;
 	}
 
-	private void AddButton(string buttonName, string label, string method) {
+	// A button under the popup that calls the popup's method when clicked (also used by PopupNotificationStoreManager).
+	public static void AddButton(MonoBehaviour popup, string buttonName, string label, string method) {
 		GameObject buttonGO = new GameObject(buttonName);
-		buttonGO.transform.parent = transform;
+		buttonGO.transform.parent = popup.transform;
 		UIButton button = buttonGO.AddComponent<UIButton>();
 		button.Text = label;
-		button.scriptWithMethodToInvoke = this;
+		button.scriptWithMethodToInvoke = popup;
 		button.methodToInvoke = method;
 	}
 
