@@ -12,7 +12,8 @@ public static class Program
 	// Frames run after each command, so the scripts react to it.
 	public const int FramesAfterCommand = 2;
 
-	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | rclick <object name> | rclick <x> <y> | drag <x1> <y1> <x2> <y2> | key <KeyCode or button>"
+	const string Help = "commands: load <scene> | frames <n> | wait <seconds> | click <object name> | click <x> <y> | rclick <object name> | rclick <x> <y> | mclick <object name> | mclick <x> <y>"
+		+ " | drag <x1> <y1> <x2> <y2> | key <KeyCode or button> | hold <KeyCode or button> | release <KeyCode or button>"
 		+ " | type <text> | slide <object name> <value> | screen | quit";
 
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -133,20 +134,26 @@ public static class Program
 				}
 				break;
 			case "rclick":
-				// the right mouse button (Fire2): clicked at a point or on an object's screen point
+			case "mclick":
+				// the right (shoot) or middle (special weapon) mouse button: clicked at a point or on an object's screen point
 				if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, Inv, out x) && float.TryParse(words[2], NumberStyles.Float, Inv, out y))
 				{
 					Input.HostMousePosition(new Vector3(x, y, 0f));
 				}
-				else if (rest.Length > 0 && Find(rest) != null)
+				else if (rest.Length > 0)
 				{
-					Input.HostMousePosition(ScreenPoint(Find(rest)));
+					GameObject target = Find(rest);
+					if (target == null)
+					{
+						return true;
+					}
+					Input.HostMousePosition(ScreenPoint(target));
 				}
 				else
 				{
-					return Usage("rclick <object name> | rclick <x> <y>");
+					return Usage(words[0] + " <object name> | " + words[0] + " <x> <y>");
 				}
-				Input.HostMouseButton(1);
+				Input.HostMouseButton(words[0].ToLowerInvariant() == "rclick" ? 1 : 2);
 				break;
 			case "drag":
 				float x2, y2;
@@ -163,6 +170,14 @@ public static class Program
 					return Usage("key <KeyCode or button name>");
 				}
 				Input.HostKey(rest);
+				break;
+			case "hold":
+			case "release":
+				if (rest.Length == 0)
+				{
+					return Usage(words[0] + " <KeyCode or button name>");
+				}
+				Input.HostKey(rest, words[0].ToLowerInvariant() == "hold");
 				break;
 			case "type":
 				TypeText(rest);

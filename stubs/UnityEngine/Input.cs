@@ -24,7 +24,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Press> keys = new Dictionary<string, Press>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<int, Press> mouse = new Dictionary<int, Press>();
 		static readonly Dictionary<string, KeyValuePair<float, int>> axes = new Dictionary<string, KeyValuePair<float, int>>(StringComparer.OrdinalIgnoreCase);
-		static readonly Dictionary<string, int> buttonMouse = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { { "Fire1", 0 }, { "Fire2", 1 }, { "Fire3", 2 } };
 
 		static int Next { get { return Time.frameCount + 1; } }
 		static bool Held(Press p) { return p != null && Time.frameCount >= p.down && (p.up < 0 || Time.frameCount < p.up); }
@@ -32,7 +31,6 @@ namespace UnityEngine
 		static bool Up(Press p) { return p != null && Time.frameCount == p.up; }
 		static Press Key(string name) { keys.TryGetValue(name, out Press p); return p; }
 		static Press Mouse(int button) { mouse.TryGetValue(button, out Press p); return p; }
-		static Press ButtonMouse(string name) { return buttonMouse.TryGetValue(name, out int b) ? Mouse(b) : null; }
 
 		// ---- host ----
 		public static void HostMousePosition(Vector3 position) { mousePosition = position; }
@@ -48,6 +46,12 @@ namespace UnityEngine
 		public static void HostReleaseMouse() { mouse.Clear(); }
 		// A key or button name ("Escape", "e", "Fire1", "Pause"): down the next frame, up the frame after.
 		public static void HostKey(string name) { keys[name] = new Press { down = Next, up = Next + 1 }; }
+		// Press and hold (pressed true) or release (pressed false) a key or button.
+		public static void HostKey(string name, bool pressed)
+		{
+			if (pressed) keys[name] = new Press { down = Next };
+			else if (keys.TryGetValue(name, out Press p) && p.up < 0) p.up = Math.Max(Next, p.down + 1);
+		}
 		// An axis value for the next frame.
 		public static void HostAxis(string name, float value) { axes[name] = new KeyValuePair<float, int>(value, Next); }
 		internal static void Reset() { keys.Clear(); mouse.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
@@ -61,10 +65,10 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) { return Down(Key(name)); }
 		public static bool GetKeyDown(KeyCode key) { return Down(Key(key.ToString())); }
 		public static bool GetKeyUp(string name) { return Up(Key(name)); }
-		// Buttons are key names; Fire1/2/3 are also mouse buttons 0/1/2, as in Unity's default input settings.
-		public static bool GetButton(string name) { return Held(Key(name)) || Held(ButtonMouse(name)); }
-		public static bool GetButtonDown(string name) { return Down(Key(name)) || Down(ButtonMouse(name)); }
-		public static bool GetButtonUp(string name) { return Up(Key(name)) || Up(ButtonMouse(name)); }
+		// Buttons are key names of their own (Fire1, Fire2), no mouse buttons, as the game reads them.
+		public static bool GetButton(string name) { return Held(Key(name)); }
+		public static bool GetButtonDown(string name) { return Down(Key(name)); }
+		public static bool GetButtonUp(string name) { return Up(Key(name)); }
 		public static float GetAxis(string name)
 		{
 			if (axes.TryGetValue(name, out var a) && a.Value == Time.frameCount) return a.Key;

@@ -86,12 +86,12 @@ public class MissionFeaturesTests
 		Assert.Equal(1, LevelStatics.GetGrendeCount());
 		Assert.Contains("button GrenadeButton \"1\"", Play.Screen);
 
-		Play.Do("key GrenadeSelection", "rclick Enemy1", "wait 4");
+		Play.Do("key GrenadeSelection", "mclick Enemy1", "wait 4");
 
 		Assert.Equal(0, LevelStatics.GetGrendeCount());
 		Assert.True(Dead("Enemy1"));
 		Assert.DoesNotContain("GrenadeButton", Play.Screen);
-		Play.Do("rclick 500 400", "frames 3");
+		Play.Do("mclick 500 400", "frames 3");
 		Assert.Null(Named("Grenade(Clone)"));
 	}
 
@@ -247,7 +247,7 @@ public class MissionFeaturesTests
 		Features();
 		Play.Do("click GrenadeCrate", "wait 4", "key GrenadeSelection");
 		UnityEngine.Random.seed = 4;	// DropManager's draw for Enemy1 (about one kill in eleven drops something) gives intel
-		Play.Do("rclick Enemy1", "wait 4");
+		Play.Do("mclick Enemy1", "wait 4");
 		Assert.True(Dead("Enemy1"));
 		int wallet = CommandPoints.GetCommandPoints();
 
@@ -278,7 +278,7 @@ public class MissionFeaturesTests
 	public void TheBazookasRocketFliesFromOverTheSquadAtTheAimedEnemyAndKillsIt()
 	{
 		Features();
-		Play.Do("click BazookaCrate", "wait 4", "click BazookaButton", "rclick Enemy1", "wait 2");
+		Play.Do("click BazookaCrate", "wait 4", "click BazookaButton", "mclick Enemy1", "wait 2");
 		Assert.Equal(0, LevelStatics.GetBazookaCount());
 		Assert.True(Dead("Enemy1"));
 		Assert.Null(Named("Bazooka(Clone)"));
@@ -291,15 +291,15 @@ public class MissionFeaturesTests
 		LevelStatics.AddBazookas(1);
 		LevelStatics.AddGrenades(1);
 		LevelStatics.AddAirStrikes(2);
-		Play.Do("frames 2", "click GrenadeButton", "rclick 500 500", "wait 1", "click BazookaButton", "rclick 500 500", "wait 1");
+		Play.Do("frames 2", "click GrenadeButton", "mclick 500 500", "wait 1", "click BazookaButton", "mclick 500 500", "wait 1");
 		Assert.Null(Named("PopupAchievement(Clone)"));
-		Play.Do("click AirStrikeButton", "rclick 500 500", "wait 1");
+		Play.Do("click AirStrikeButton", "mclick 500 500", "wait 1");
 
 		string text = AchievementAgent.GetAchievementRelatedDecriptionString((int)AchievementAgent.AchievementType.DIVERSE_TACTICS);
 		Assert.Contains("text AchievementText \"" + text + "\"", Play.Screen);
 		Play.Do("wait 4");
 		Assert.Null(Named("PopupAchievement(Clone)"));
-		Play.Do("rclick 500 500", "wait 1");
+		Play.Do("mclick 500 500", "wait 1");
 		Assert.Null(Named("PopupAchievement(Clone)"));
 		Assert.False(AchievementAgent.IsAchievementLocked((int)AchievementAgent.AchievementType.DIVERSE_TACTICS));
 	}

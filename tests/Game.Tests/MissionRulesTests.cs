@@ -206,12 +206,12 @@ public class MissionRulesTests
 		Play.Do("load Level1", "wait 8");
 		for (int i = 0; i < 10 && !Character("Enemy1").isDead; i++)
 		{
-			Play.Do("click Enemy1", "wait 0.4");
+			Play.Do("rclick Enemy1", "wait 0.4");
 		}
 		Assert.Equal(new[] { kill, SoldierStorage.privateXP + kill, kill }, SoldierStorage.activeSoldiers.Select(s => s.xp));
 		for (int i = 0; i < 10 && !Character("Enemy2").isDead; i++)
 		{
-			Play.Do("click Enemy2", "wait 0.4");
+			Play.Do("rclick Enemy2", "wait 0.4");
 		}
 		for (int i = 0; i < 80 && Play.Scene != "Debrief"; i++)
 		{

@@ -40,12 +40,12 @@ public class MissionTests
 		return GameObject.Find(name).GetComponent<CharacterBase>();
 	}
 
-	// Clicks the enemy until it is dead (a few shots at most).
+	// Right-clicks the enemy until it is dead (a few shots at most).
 	static void ShootDown(string name)
 	{
 		for (int i = 0; i < 10 && !Character(name).isDead; i++)
 		{
-			Play.Do("click " + name, "wait 0.4");
+			Play.Do("rclick " + name, "wait 0.4");
 		}
 	}
 
@@ -67,14 +67,16 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void ClickingTheGroundMovesTheSquadThere()
+	public void ClickingTheGroundMovesTheSquadThereWithoutAShot()
 	{
 		Play.Start("splash");
 		Campaign(1);
 		Play.Do("load Level1", "wait 8");
 		float before = Soldiers().Max(s => s.transform.position.x);
 
-		Play.Do("click 900 300", "wait 3");
+		Play.Do("click 900 300");
+		Assert.Null(GameObject.Find("SoldierBullet(Clone)"));
+		Play.Do("wait 3");
 
 		Assert.All(Soldiers(), s => Assert.True(s.transform.position.x > before + 5f));
 	}
@@ -97,8 +99,8 @@ public class MissionTests
 		Assert.Contains("text NotificationYellowNum(Clone) \"" + cp + "\"", Play.Screen);
 		Assert.All(SoldierStorage.activeSoldiers, s => Assert.Equal(GameSettings.GetXPValue(SoldierStorage.XPType.Enemy), s.xp));
 
-		// the other enemy (charging) spots the squad and wounds it
-		Play.Do("wait 6");
+		// the other enemy (charging) spots the squad coming near and wounds it
+		Play.Do("click Enemy2", "wait 6");
 		Assert.Contains(Soldiers(), s => !s.GetComponent<Health>().IsFullHitPoints());
 	}
 

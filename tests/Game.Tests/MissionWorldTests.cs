@@ -44,15 +44,15 @@ public class MissionWorldTests
 	static void Bazooka(string target)
 	{
 		LevelStatics.AddBazookas(1);
-		Play.Do("click BazookaButton", "rclick " + target, "wait 2.5");
+		Play.Do("click BazookaButton", "mclick " + target, "wait 2.5");
 	}
 
-	// Clicks the target (the squad shoots at it) until it is gone or dead (a few rounds at most).
+	// Right-clicks the target (the squad shoots at it) until it is gone or dead (a few rounds at most).
 	static void ShootDown(string name)
 	{
 		for (int i = 0; i < 8 && Named(name) != null && !Dead(name); i++)
 		{
-			Play.Do("click " + name, "wait 0.5");
+			Play.Do("rclick " + name, "wait 0.5");
 		}
 	}
 

@@ -17,12 +17,12 @@ public class ModesTests
 		return GameObject.Find("Text").GetComponent<SpriteText>().Text;
 	}
 
-	// Clicks the object (a board) until it is gone.
+	// Right-clicks the object (a board) until it is gone.
 	static void ShootDown(string name)
 	{
 		for (int i = 0; i < 20 && GameObject.Find(name) != null; i++)
 		{
-			Play.Do("click " + name, "wait 0.5");
+			Play.Do("rclick " + name, "wait 0.5");
 		}
 	}
 
@@ -97,7 +97,7 @@ public class ModesTests
 		Assert.Equal(BootCamp.TutorialTasks.GoToThrowGrenades, Tutorial().GetTutorialTask());
 		Assert.Equal(1, LevelStatics.GetGrendeCount());
 
-		Play.Do("click PointThrowGrenades", "wait 4", "click GrenadeButton", "wait 0.2", "rclick GrenadeBoard1", "wait 5");
+		Play.Do("click PointThrowGrenades", "wait 4", "click GrenadeButton", "wait 0.2", "mclick GrenadeBoard1", "wait 5");
 		Assert.Equal(0, LevelStatics.GetGrendeCount());
 		Assert.Null(GameObject.Find("GrenadeBoard1"));
 		ShootDown("GrenadeBoard2");
@@ -209,7 +209,7 @@ public class ModesTests
 		for (int i = 0; i < 20 && alive() == chickens[0].GetComponent<AngryChicken>(); i++)
 		{
 			Vector3 p = Program.ScreenPoint(chickens[0]);
-			Play.Do(string.Format(CultureInfo.InvariantCulture, "click {0:0} {1:0}", p.x, p.y), "wait 0.3");
+			Play.Do(string.Format(CultureInfo.InvariantCulture, "rclick {0:0} {1:0}", p.x, p.y), "wait 0.3");
 		}
 		Assert.True(chickens[0].GetComponent<AngryChicken>().isDead);
 		Play.Do("wait 3");

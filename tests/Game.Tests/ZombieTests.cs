@@ -61,12 +61,12 @@ public class ZombieTests : System.IDisposable
 		return done();
 	}
 
-	// Clicks the zombie until it is dead (the squad shoots at it).
+	// Right-clicks the zombie until it is dead (the squad shoots at it).
 	static void ShootDown(string name)
 	{
 		for (int i = 0; i < 12 && Live(name) != null && Live(name).GetComponent<CharacterBase>() != null; i++)
 		{
-			Play.Do("click " + name, "wait 0.3");
+			Play.Do("rclick " + name, "wait 0.3");
 		}
 	}
 
@@ -120,6 +120,8 @@ public class ZombieTests : System.IDisposable
 		ShootDown("ZombieNormal(Clone)");
 		ShootDown("ZombieChicken(Clone)");
 		int normal = GameSettings.GetZombiePointsValue(ZombiePoints.ZombiePointsType.Normal);
+		Assert.True(WaitFor(() => GameObject.Find("ZombieNormalCash(Clone)") != null, 3f));
+		WalkTo("ZombieNormalCash(Clone)");	// the squad picks up the cash the zombie left
 		Assert.True(WaitFor(() => ZombieScore.GetScore() >= normal, 3f), "score " + ZombieScore.GetScore());
 		Assert.Contains("NotificationYellowNum(Clone) \"" + normal + "\"", Play.Screen);
 		Assert.True(GameObject.Find("ZombieBar").renderer.enabled);

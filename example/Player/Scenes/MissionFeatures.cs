@@ -187,12 +187,13 @@ public static partial class Scenes
 	}
 
 	// A drop (the shop's parachuted goods, an enemy's drop): a trigger that a soldier picks up. It reaches 2 m down
-	// as well, so that an enemy's drop (DropMaker leaves it 2 m over the ground) is picked up from the ground.
+	// as well, so that an enemy's drop (DropMaker leaves it 2 m over the ground) is picked up from the ground, and 3 m aside, as
+	// far as the squad stops from a clicked point.
 	static Transform SupplyPrefab(string name, DropTypes.DropType type)
 	{
 		GameObject go = MissionPrefab(name);
 		Add<MeshRenderer>(go);
-		Add<BoxCollider>(go, c => { c.isTrigger = true; c.size = new Vector3(4f, 4f, 4f); });
+		Add<BoxCollider>(go, c => { c.isTrigger = true; c.size = new Vector3(6f, 4f, 6f); });
 		Add<Drop>(go, d => { d.dropType = type; d.effect = PickupEffect("DropEffect"); d.collectedAudio = new AudioClip(); });
 		MarkLabel(go, name);
 		return go.transform;
@@ -216,7 +217,8 @@ public static partial class Scenes
 
 	// ---- collectables ----
 
-	// An intel table (IntelTable) or a desk's small dog tags (DogTagSmall: the trigger is a child of the desk).
+	// An intel table (IntelTable) or a desk's small dog tags (DogTagSmall: the trigger is a child of the desk). Its trigger
+	// reaches the squad that stops within 3 m of a clicked point (CharacterBase.nextWaypointDistance); so does a WMD's.
 	public static GameObject IntelObject(string name, Vector3 position, Intel.IntelType type, int id)
 	{
 		GameObject go = Obj(name);
@@ -228,7 +230,7 @@ public static partial class Scenes
 			trigger.transform.localPosition = Vector3.zero;
 		}
 		Add<MeshRenderer>(go);
-		Add<BoxCollider>(trigger, c => { c.isTrigger = true; c.center = new Vector3(0f, 1f, 0f); c.size = new Vector3(3f, 2f, 3f); });
+		Add<BoxCollider>(trigger, c => { c.isTrigger = true; c.center = new Vector3(0f, 1f, 0f); c.size = new Vector3(6f, 2f, 6f); });
 		Add<Intel>(trigger, i => { i.intelType = type; i.intelID = id; i.effect = PickupEffect("IntelEffect"); i.collectedAudio = new AudioClip(); });
 		MarkLabel(go, name);
 		return go;
@@ -239,7 +241,7 @@ public static partial class Scenes
 		GameObject go = Obj(name);
 		go.transform.position = position;
 		Add<MeshRenderer>(go);
-		Add<BoxCollider>(go, c => { c.isTrigger = true; c.center = new Vector3(0f, 1f, 0f); c.size = new Vector3(3f, 2f, 3f); });
+		Add<BoxCollider>(go, c => { c.isTrigger = true; c.center = new Vector3(0f, 1f, 0f); c.size = new Vector3(6f, 2f, 6f); });
 		Add<WMD>(go, w => { w.wmdID = id; w.effect = PickupEffect("WmdEffect"); w.collectedAudio = new AudioClip(); });
 		MarkLabel(go, name);
 		return go;

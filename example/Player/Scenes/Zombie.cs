@@ -130,6 +130,7 @@ public static partial class Scenes
 			e.isZombie = true;
 			e.zombieAttackType = kind;
 			e.isObserving = true;
+			e.isAutoShootingOn = true;	// a shot near it sets it on the shooter (CharacterEnemy.Observe)
 			e.canShoot = false;
 			e.observeGoToDistance = reach - 1f;
 			e.maxShootingDistance = reach;
