@@ -351,7 +351,7 @@ public static class Program
 			Console.WriteLine("no text field on the screen");
 			return;
 		}
-		field.HostType(text);
+		EZInput.Dispatch(() => field.HostType(text));
 	}
 
 	static void Slide(string name, float value)
@@ -367,7 +367,7 @@ public static class Program
 			Console.WriteLine(name + " is not a slider");
 			return;
 		}
-		slider.Value = value;
+		EZInput.Dispatch(() => slider.Value = value);
 	}
 
 	// ---- the screen ----
@@ -446,10 +446,11 @@ public static class Program
 		{
 			return "textmesh " + go.name + " " + Quote(mesh.text);
 		}
+		string art = drawn ? Art(renderer) : null;
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.IsHidden())
 		{
-			return "button " + go.name + " " + Quote(LabelOf(button) != null ? LabelOf(button).Text : button.Text) + " " + button.StateName;
+			return "button " + go.name + " " + Quote(LabelOf(button) != null ? LabelOf(button).Text : button.Text) + " " + button.StateName + (art != null ? " [" + art + "]" : "");
 		}
 		UISlider slider = go.GetComponent<UISlider>();
 		if (slider != null && !slider.IsHidden())
@@ -476,7 +477,23 @@ public static class Program
 			MovieTexture movie = (MovieTexture)renderer.sharedMaterial.mainTexture;
 			return "movie " + go.name + " [" + movie.name + "] " + (movie.isPlaying ? "playing" : "stopped");
 		}
-		return null;
+		return art != null ? "renderer " + go.name + " [" + art + "]" : null;
+	}
+
+	// The art the game set on a renderer: its material's texture, else a material it loaded by name; null for none.
+	static string Art(Renderer renderer)
+	{
+		Material m = renderer != null ? renderer.sharedMaterial : null;
+		if (m == null)
+		{
+			return null;
+		}
+		if (m.mainTexture != null)
+		{
+			return m.mainTexture.name;
+		}
+		string name = m.name.Replace(" (Instance)", "");
+		return name != "Default-Material" ? name : null;
 	}
 
 	// The SpriteText that shows a control's text: its own, else the first one in its children.

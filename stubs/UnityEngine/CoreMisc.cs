@@ -8,6 +8,7 @@ namespace UnityEngine
 		public static void Log(object message) { EngineHost.Log?.Invoke(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Log("Warning: " + (message ?? "Null")); }
 		public static void LogError(object message) { Log("Error: " + (message ?? "Null")); }
+		public static void LogException(Exception exception) { Log(exception.ToString()); }
 	}
 
 	public struct LayerMask

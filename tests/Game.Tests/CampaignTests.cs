@@ -91,7 +91,7 @@ public class CampaignTests
 		Play.Start("ChapterSelect", data);
 		Play.Do("click Chapter1");
 		Assert.Equal("NORMAL", State("Level_1_button"));
-		Assert.Equal("Level_button_1_2", Named("Level_2_button").renderer.sharedMaterial.name);
+		Assert.Contains("button Level_2_button \"2\" NORMAL [Level_button_1_2] at ", Play.Screen);
 		Assert.Equal("DISABLED", State("Level_4_button"));
 		Assert.Equal("DISABLED", State("Chapter2"));
 		Assert.Contains("button Level_3_button \"3\" NORMAL", Play.Screen);
@@ -285,7 +285,8 @@ public class CampaignTests
 	{
 		string data = Campaign(1);
 		Play.Start("chapter1_intro", data);
-		Assert.Contains("text Header \"" + TextManager.GetText("CHAPTER_INTRO_HEADER_1") + "\"", Play.Screen);
+		Assert.Contains("text Header \"" + TextManager.GetText("CHAPTER_INTRO_HEADER_1") + "\" at ", Play.Screen);
+		Assert.Contains("text Name \"" + TextManager.GetText("CHAPTER_INTRO_NAME_1") + "\" at ", Play.Screen);
 		Play.Do("key Space");
 		Assert.Equal("chapter1_intro", Play.Scene);
 		Play.Do("wait 1", "key Space", "frames 1");

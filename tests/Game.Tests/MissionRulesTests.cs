@@ -225,6 +225,7 @@ public class MissionRulesTests
 		Assert.Equal(new[] { "transparent", "rank1", "transparent" }, ranks.Select(r => r.material.mainTexture.name));
 		Play.Do("wait 4");
 		Assert.Equal(new[] { "rank1", "rank1", "rank1" }, ranks.Select(r => r.material.mainTexture.name));
+		Assert.Equal(3, Play.Screen.Split('\n').Count(l => l.Contains("renderer Rank(Clone) [rank1] at ")));
 		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "PromoteRankParticle(Clone)"));
 	}
 

@@ -258,7 +258,8 @@ public static partial class Scenes
 			c.backgroundImage = background.transform;
 			c.blackFade = fade.transform;
 		});
-		GameObject text = At(Obj("Text"), 0f, 0f, 10f);
+		// the texts between the picture and the camera, which ChapterIntro.Start moves up to the picture (to z 16.6)
+		GameObject text = At(Obj("Text"), 0f, 0f, 30f);
 		GameObject text1 = Child("Text1", text);
 		At(Label("Header", text1, "").gameObject, 0f, 2f);
 		At(Label("Name", text1, "").gameObject, 0f, -2f);

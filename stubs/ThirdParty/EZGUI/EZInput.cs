@@ -46,7 +46,20 @@ public static class EZInput
 			ptr.evt = evt;
 			ptr.type = POINTER_INFO.POINTER_TYPE.MOUSE;
 			ptr.devicePos = screenPos;
-			control.OnInput(ref ptr);
+			Dispatch(() => control.OnInput(ref ptr));
+		}
+	}
+
+	// Runs the game's handling of an input as EZ GUI's manager does in its Update: an exception in it is logged and the game goes on.
+	public static void Dispatch(System.Action handler)
+	{
+		try
+		{
+			handler();
+		}
+		catch (System.Exception e)
+		{
+			Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
 		}
 	}
 }
