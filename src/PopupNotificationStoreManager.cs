@@ -35,8 +35,8 @@ public class PopupNotificationStoreManager : MonoBehaviour {
 		popup.popupText = textGO.AddComponent<SpriteText>();
 		popup.popupText.Text = url;
 
-		PopupNotificationEZ.AddButton(popup, "PopupOpen", "Open", "OpenUrl");
-		PopupNotificationEZ.AddButton(popup, "PopupCancel", "Cancel", "Close");
+		PopupNotificationEZ.AddButton(popup, "PopupOpen", TextManager.GetText("MENU_YES"), "OpenUrl");
+		PopupNotificationEZ.AddButton(popup, "PopupCancel", TextManager.GetText("MENU_NO"), "Close");
 	}
 
 	public void OpenUrl() {

@@ -81,7 +81,6 @@ public static class Program
 		switch (words[0].ToLowerInvariant())
 		{
 			case "quit":
-			case "exit":
 				return false;
 			case "help":
 				Console.WriteLine(Help);

@@ -56,12 +56,6 @@ public static partial class Scenes
 		get { return LevelName(0); }
 	}
 
-	public static bool Has(string name)
-	{
-		Index();
-		return builders.ContainsKey(name);
-	}
-
 	// EngineHost.SceneBuilder: builds the named scene, or says that it is not built yet.
 	public static void Build(string name)
 	{

@@ -57,8 +57,6 @@ namespace UnityEngine
 			set { fixedTime = value; startTime = speed != 0f ? Time.time - value / speed : Time.time; }
 		}
 
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
-
 		// Looping (Loop, PingPong, ClampForever) states play until stopped; Once/Clamp ones until their length passes.
 		public bool isPlaying
 		{
@@ -76,7 +74,6 @@ namespace UnityEngine
 
 		public void AddMixingTransform(Transform mix) { AddMixingTransform(mix, true); }
 		public void AddMixingTransform(Transform mix, bool recursive) { mixingTransforms.Add(mix); }
-		public void RemoveMixingTransform(Transform mix) { mixingTransforms.Remove(mix); }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -114,8 +111,6 @@ namespace UnityEngine
 			s.clip = clip;
 		}
 
-		public int GetClipCount() { return states.Count; }
-
 		public bool isPlaying
 		{
 			get { foreach (AnimationState s in states) if (s.isPlaying) return true; return false; }
@@ -151,8 +146,6 @@ namespace UnityEngine
 
 		public void Stop() { foreach (AnimationState s in states) s.Stop(); }
 		public void Stop(string name) { AnimationState s = Find(name); if (s != null) s.Stop(); }
-		public void Rewind() { foreach (AnimationState s in states) if (s.enabled) s.Start(); }
-		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(states).GetEnumerator(); }
 	}

@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): AudioSource, AudioClip, AudioListener (state only, no sound).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -19,24 +17,12 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public float minDistance = 1f;
 		public float maxDistance = 500f;
 
 		bool playing;
 		float startTime;   // Time.time when the current play started, minus the offset already played
 		float pausedAt = -1f;
-
-		// One entry per AudioSource.PlayClipAtPoint call (latest last, the oldest dropped past 200).
-		public struct PlayedClip
-		{
-			public AudioClip clip;
-			public Vector3 position;
-			public float volume;
-		}
-		public static readonly List<PlayedClip> HostPlayedClips = new List<PlayedClip>();
 
 		float Elapsed { get { return pausedAt >= 0f ? pausedAt : Time.time - startTime; } }
 
@@ -71,12 +57,8 @@ namespace UnityEngine
 
 		public void Pause() { if (playing && pausedAt < 0f) pausedAt = Elapsed; }
 		public void Stop() { playing = false; pausedAt = -1f; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { PlayClipAtPoint(clip, transform.position, volumeScale); }
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
-		{
-			HostPlayedClips.Add(new PlayedClip { clip = clip, position = position, volume = volume });
-			if (HostPlayedClips.Count > 200) HostPlayedClips.RemoveAt(0);
-		}
+		// No sound here.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
 	}
 }

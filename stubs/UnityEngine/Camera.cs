@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		float m_aspect = -1f;
 
 		// The enabled camera on an active GameObject tagged "MainCamera" (the lowest depth first, as Unity keeps them sorted).
@@ -35,13 +34,11 @@ namespace UnityEngine
 		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
-		public Rect pixelRect { get { return new Rect(0f, 0f, pixelWidth, pixelHeight); } }
 		public float aspect
 		{
 			get { return m_aspect > 0f ? m_aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); }
 			set { m_aspect = value; }
 		}
-		public void ResetAspect() { m_aspect = -1f; }
 
 		// Half extents of the view at depth z (camera space).
 		Vector2 HalfSize(float z)
@@ -77,9 +74,6 @@ namespace UnityEngine
 			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z); }
-
 		// From the near plane through the screen point.
 		public Ray ScreenPointToRay(Vector3 position)
 		{
@@ -87,11 +81,6 @@ namespace UnityEngine
 			if (orthographic) return new Ray(origin, transform.rotation * Vector3.forward);
 			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
 			return new Ray(origin, far - origin);
-		}
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			return ScreenPointToRay(new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z));
 		}
 	}
 }

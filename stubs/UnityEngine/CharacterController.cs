@@ -8,11 +8,8 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public float slopeLimit = 45f;
-		public float stepOffset = 0.3f;
 		Vector3 m_velocity;
 
-		public bool isGrounded { get { return true; } }
 		public Vector3 velocity { get { return m_velocity; } }
 
 		public override Bounds bounds { get { return BoxBounds(center, CapsuleCollider.CapsuleSize(radius, height, 1)); } }

@@ -11,7 +11,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -23,7 +22,6 @@ namespace UnityEngine
 
 		static readonly Dictionary<string, Press> keys = new Dictionary<string, Press>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<int, Press> mouse = new Dictionary<int, Press>();
-		static readonly Dictionary<string, KeyValuePair<float, int>> axes = new Dictionary<string, KeyValuePair<float, int>>(StringComparer.OrdinalIgnoreCase);
 
 		static int Next { get { return Time.frameCount + 1; } }
 		static bool Held(Press p) { return p != null && Time.frameCount >= p.down && (p.up < 0 || Time.frameCount < p.up); }
@@ -52,9 +50,7 @@ namespace UnityEngine
 			if (pressed) keys[name] = new Press { down = Next };
 			else if (keys.TryGetValue(name, out Press p) && p.up < 0) p.up = Math.Max(Next, p.down + 1);
 		}
-		// An axis value for the next frame.
-		public static void HostAxis(string name, float value) { axes[name] = new KeyValuePair<float, int>(value, Next); }
-		internal static void Reset() { keys.Clear(); mouse.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
+		internal static void Reset() { keys.Clear(); mouse.Clear(); mousePosition = Vector3.zero; }
 
 		// ---- game ----
 		public static Vector3 mousePosition { get; private set; }
@@ -69,11 +65,7 @@ namespace UnityEngine
 		public static bool GetButton(string name) { return Held(Key(name)); }
 		public static bool GetButtonDown(string name) { return Down(Key(name)); }
 		public static bool GetButtonUp(string name) { return Up(Key(name)); }
-		public static float GetAxis(string name)
-		{
-			if (axes.TryGetValue(name, out var a) && a.Value == Time.frameCount) return a.Key;
-			return GetButton(name) ? 1f : 0f;
-		}
+		public static float GetAxis(string name) { return GetButton(name) ? 1f : 0f; }
 		public static bool anyKey { get { return keys.Values.Any(Held) || mouse.Values.Any(Held); } }
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return 0; } }

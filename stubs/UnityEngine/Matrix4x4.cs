@@ -41,9 +41,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
-		public bool isIdentity { get { return this == identity; } }
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -57,26 +55,9 @@ namespace UnityEngine
 			return m;
 		}
 
-		public static Matrix4x4 Scale(Vector3 s) { return TRS(Vector3.zero, Quaternion.identity, s); }
-
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			float x = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float y = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float z = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			if (w == 0f) w = 1f;
-			return new Vector3(x / w, y / w, z / w);
-		}
-
 		public Vector3 MultiplyPoint3x4(Vector3 v)
 		{
 			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
@@ -90,38 +71,6 @@ namespace UnityEngine
 					r[i, j] = s;
 				}
 			return r;
-		}
-
-		public Matrix4x4 inverse { get { return Inverse(this); } }
-
-		// Gauss-Jordan elimination; a singular matrix gives zero.
-		public static Matrix4x4 Inverse(Matrix4x4 m)
-		{
-			float[,] a = new float[4, 8];
-			for (int i = 0; i < 4; i++)
-			{
-				for (int j = 0; j < 4; j++) a[i, j] = m[i, j];
-				a[i, 4 + i] = 1f;
-			}
-			for (int c = 0; c < 4; c++)
-			{
-				int p = c;
-				for (int r = c + 1; r < 4; r++) if (Mathf.Abs(a[r, c]) > Mathf.Abs(a[p, c])) p = r;
-				if (Mathf.Abs(a[p, c]) < 1E-12f) return zero;
-				if (p != c) for (int j = 0; j < 8; j++) { float t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
-				float d = a[c, c];
-				for (int j = 0; j < 8; j++) a[c, j] /= d;
-				for (int r = 0; r < 4; r++)
-				{
-					if (r == c) continue;
-					float f = a[r, c];
-					if (f == 0f) continue;
-					for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j];
-				}
-			}
-			Matrix4x4 res = new Matrix4x4();
-			for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) res[i, j] = a[i, 4 + j];
-			return res;
 		}
 
 		public static bool operator ==(Matrix4x4 a, Matrix4x4 b)

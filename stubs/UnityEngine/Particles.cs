@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		// A non-looping system stops by itself once its duration and the last particles' lifetime have passed.
 		public bool isPlaying { get { return playing && (loop || Time.time - startTime < duration + startLifetime); } }
-		public bool isStopped { get { return !isPlaying; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
@@ -38,11 +37,6 @@ namespace UnityEngine
 		public bool emit = true;
 		public float minSize = 0.1f;
 		public float maxSize = 0.1f;
-		public float minEnergy = 3f;
-		public float maxEnergy = 3f;
-		public float minEmission = 50f;
-		public float maxEmission = 50f;
-		public void ClearParticles() { }
 	}
 
 	public class ParticleAnimator : Component

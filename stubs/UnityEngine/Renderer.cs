@@ -51,12 +51,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])shared.Clone(); }
-			set { shared = value != null && value.Length > 0 ? (Material[])value.Clone() : new Material[1]; }
-		}
-
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 

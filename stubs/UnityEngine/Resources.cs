@@ -18,7 +18,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 		static readonly List<KeyValuePair<string, Type>> folders = new List<KeyValuePair<string, Type>>();
 		static readonly Dictionary<string, TextAsset> texts = new Dictionary<string, TextAsset>();
-		static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv", ".html", ".htm" };
 		static string root;
 
 		// A host asset; a GameObject registered here is a prefab: out of the scene, its scripts get no messages
@@ -58,8 +57,8 @@ namespace UnityEngine
 			string dir = ResourcesFolder();
 			if (dir == null) return null;
 			string file = Path.Combine(dir, path);
-			if (!File.Exists(file)) file = textExtensions.Select(e => Path.Combine(dir, path + e)).FirstOrDefault(File.Exists);
-			if (file == null) return null;
+			if (!File.Exists(file)) file += ".txt";
+			if (!File.Exists(file)) return null;
 			var asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
 			return texts[path] = asset;
 		}

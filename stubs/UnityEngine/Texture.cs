@@ -24,10 +24,6 @@ namespace UnityEngine
 			if (pixels == null || pixels.Length != n) pixels = new Color[n];
 			return (Color[])pixels.Clone();
 		}
-
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-		public Color GetPixel(int x, int y) { Color[] p = GetPixels(); int i = y * width + x; return i >= 0 && i < p.Length ? p[i] : Color.clear; }
-		public void Apply() { }
 	}
 
 	// Play() starts it; isPlaying stays true until `duration` game seconds (Time.time) have passed.

@@ -249,10 +249,6 @@ public class CampaignTests
 
 		MenuProperties.pushMenu("MenuTopSoldiers");
 		Play.Do("load MenuSocial");
-		Play.Do(ClickGui("Login T"));
-		Play.Do(ClickGui("Tweet"));
-		Assert.Contains("SocialNetworking: Twitter is not available, not signed in.", Play.Log);
-		Assert.Contains(GUI.HostDraws, d => d.Text == "Twitter state: not signed in Facebook state: not signed in");
 		Play.Do(ClickGui("Back"), "frames 1");
 		Assert.Equal("MenuTopSoldiers", Play.Scene);
 

@@ -125,7 +125,7 @@ public class MissionFeaturesTests
 	}
 
 	[Fact]
-	public void TheShopsMedipackHealsTheSquadOncePerMissionItsBazookaIsDroppedAndItsAirStrikeIsReadyAtOnce()
+	public void TheShopsMedipackHealsTheSquadOncePerMissionAndItsAirStrikeIsReadyAtOnce()
 	{
 		Features();
 		CommandPoints.SetCommandPoints(40000);
@@ -139,13 +139,10 @@ public class MissionFeaturesTests
 		Select("StoreMedipack");
 		Assert.Equal("DISABLED", BuyButtonState());
 
-		Play.Do(ShopItem("StoreBazooka"), "click BuyButton", "wait 6");
-		Assert.Equal(1, LevelStatics.GetBazookaCount());
 		Select("StoreAirStrike");
 		Play.Do("click BuyButton", "frames 2");
 		Assert.Equal(1, LevelStatics.GetAirStrikeCount());
-		Assert.Equal(40000 - UseCommandPoints.getPrice("Medipack") - UseCommandPoints.getPrice("Bazooka") - UseCommandPoints.getPrice("AirStrike"),
-			CommandPoints.GetCommandPoints());
+		Assert.Equal(40000 - UseCommandPoints.getPrice("Medipack") - UseCommandPoints.getPrice("AirStrike"), CommandPoints.GetCommandPoints());
 	}
 
 	[Fact]

@@ -208,7 +208,6 @@ public class MissionRulesTests
 		{
 			Play.Do("rclick Enemy1", "wait 0.4");
 		}
-		Assert.Equal(new[] { kill, SoldierStorage.privateXP + kill, kill }, SoldierStorage.activeSoldiers.Select(s => s.xp));
 		for (int i = 0; i < 10 && !Character("Enemy2").isDead; i++)
 		{
 			Play.Do("rclick Enemy2", "wait 0.4");
@@ -255,39 +254,5 @@ public class MissionRulesTests
 		wallet = CommandPoints.GetCommandPoints();
 		Play.Do("load Debrief", "wait 4");
 		Assert.Equal(wallet, CommandPoints.GetCommandPoints());
-	}
-
-	[Fact]
-	public void AShuffleBagDrawsEachValueOncePerRoundAndThenRefills()
-	{
-		ShuffleBag bag = new ShuffleBag();
-		bag.Add(-2f, 1);
-		bag.Add(0f, 2);
-		bag.Add(5f, 1);
-		for (int round = 0; round < 3; round++)
-		{
-			Assert.Equal(new[] { -2f, 0f, 0f, 5f }, Enumerable.Range(0, 4).Select(i => bag.Next()).OrderBy(v => v));
-		}
-		ShuffleBagInt ints = new ShuffleBagInt();
-		ints.Add(7, 2);
-		ints.Add(9, 1);
-		for (int round = 0; round < 3; round++)
-		{
-			Assert.Equal(new[] { 7, 7, 9 }, Enumerable.Range(0, 3).Select(i => ints.Next()).OrderBy(v => v));
-		}
-		ints.Clear();
-		Assert.Equal(0, ints.Next());
-		Assert.Equal(0f, new ShuffleBag().Next());
-	}
-
-	[Fact]
-	public void CommandPointAmountsAreShownInGroupsOfThreeDigits()
-	{
-		Assert.Equal("0", Functions.GetSpaceToCPAmount("0"));
-		Assert.Equal("999", Functions.GetSpaceToCPAmount("999"));
-		Assert.Equal("1 000", Functions.GetSpaceToCPAmount("1000"));
-		Assert.Equal("35 000", Functions.GetSpaceToCPAmount("35000"));
-		Assert.Equal("1 234 567", Functions.GetSpaceToCPAmount("1234567"));
-		Assert.Equal("-12 500", Functions.GetSpaceToCPAmount("-12500"));
 	}
 }

@@ -188,7 +188,7 @@ public class MissionTests
 		string screen = Play.Screen;
 		Assert.Contains("textmesh Star0", screen);
 		Assert.DoesNotContain("textmesh Star1", screen);
-		Assert.Contains("text Score \"" + Functions.GetSpaceToCPAmount(LevelStatics.GetAllSummedCP().ToString()) + "\"", screen);
+		Assert.Contains("text Score \"10 000\"", screen);	// the total: 1 000 for the kills, 8 000 for the mission, 1 000 for the difficulty
 		int wallet = CommandPoints.GetCommandPoints();
 		SoldierStorage.SoldierData[] squad = SoldierStorage.GetLivingSoldierList().ToArray();
 		Assert.Equal(3, squad.Length);

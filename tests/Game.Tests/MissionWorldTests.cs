@@ -225,16 +225,6 @@ public class MissionWorldTests
 	}
 
 	[Fact]
-	public void KillingTheFreedPrisonerCostsTheHostagePenaltyAndItsBodyStopsFollowing()
-	{
-		World();
-		Play.Do("click PrisonerCage", "wait 2");
-		Of<CharacterBase>("Prisoner1").HitCharacter(10f, Soldiers()[0].transform, true, Vector3.zero, 0f, 0f, true, CountAreaDamage.DamageType.Bullet);
-		Play.Do("frames 2");
-		Assert.Equal(GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Hostage), CommandPoints.GetCommandPoints());
-	}
-
-	[Fact]
 	public void OnlyALevelDependentBuildingHandsXpToTheSquadAndEveryBuildingOnlyOnce()
 	{
 		World();

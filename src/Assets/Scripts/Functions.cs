@@ -10,10 +10,6 @@ public static class Functions {
 	
 	// "1234567" -> "1 234 567": the digits of an amount in groups of three, separated by spaces.
 	public static string GetSpaceToCPAmount (string amount) {
-		if (amount == null) {
-			return string.Empty;
-		}
-		
 		string sign = string.Empty;
 		string digits = amount;
 		if (digits.StartsWith("-")) {
@@ -38,10 +34,6 @@ public static class Functions {
 	
 	// Shuffles the array in place and returns it.
 	public static T[] Shuffle<T> (T[] array) {
-		if (array == null) {
-			return array;
-		}
-		
 		for (int i = array.Length - 1; i > 0; i--) {
 			int j = Random.Range(0, i + 1);
 			T temp = array[i];
@@ -54,10 +46,6 @@ public static class Functions {
 	
 	// A new array without the element at index.
 	public static T[] RemoveAt<T> (T[] array, int index) {
-		if (array == null || index < 0 || index >= array.Length) {
-			return array;
-		}
-		
 		T[] result = new T[array.Length - 1];
 		for (int i = 0, j = 0; i < array.Length; i++) {
 			if (i != index) {

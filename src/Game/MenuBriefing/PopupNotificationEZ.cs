@@ -52,11 +52,11 @@ public class PopupNotificationEZ : MonoBehaviour {
 		imageGO.AddComponent<MeshRenderer>().material.mainTexture = (Texture2D)Resources.Load(imageFolder + image, typeof(Texture2D));
 
 		if (image == imageType.Cursor) {
-			AddButton(popup, "PopupYes", "Yes", "UseHardwareCursor");
-			AddButton(popup, "PopupNo", "No", "UseSoftwareCursor");
+			AddButton(popup, "PopupYes", TextManager.GetText("MENU_YES"), "UseHardwareCursor");
+			AddButton(popup, "PopupNo", TextManager.GetText("MENU_NO"), "UseSoftwareCursor");
 		}
 		else {
-			AddButton(popup, "PopupOk", "OK", "Close");
+			AddButton(popup, "PopupOk", TextManager.GetText("MENU_CLOSE"), "Close");
 		}
 		return popup;
 	}

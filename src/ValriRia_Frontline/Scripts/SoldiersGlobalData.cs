@@ -7,14 +7,10 @@ public static class SoldiersGlobalData {
 
 	// Squad size (soldiers from the reserve) per level, index = level number - 1. A level has five soldier
 	// spawn points (SpawnSoldiersToStart places at most five), one is kept for the extra soldier bought
-	// in the briefing; the first chapter starts with a smaller squad.
+	// in the briefing; the first five levels start with a smaller squad.
 	public static int[] soldierCountInLevel;
 
 	private static bool isStarted = false;
-
-	static SoldiersGlobalData() {
-		Start();
-	}
 
 	public static void Start() {
 		if (isStarted)

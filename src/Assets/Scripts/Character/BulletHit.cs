@@ -10,7 +10,6 @@ using UnityEngine;
 //   BlockBullet and the ground. Anything else is flown through.
 public class BulletHit : MonoBehaviour {
 	public float hitForce = GameSettings.enemyBulletHitForce;
-	public CountAreaDamage.DamageType damageType = CountAreaDamage.DamageType.Bullet;
 	
 	[HideInInspector]
 	public Transform shooter;
@@ -96,20 +95,20 @@ public class BulletHit : MonoBehaviour {
 		
 		MonoBehaviour receiver = FindReceiver(hitTransform);
 		if (receiver is CharacterBase) {
-			((CharacterBase)receiver).HitCharacter(hitForce, shooter, true, myTransform.position, 0, 0, true, damageType);
+			((CharacterBase)receiver).HitCharacter(hitForce, shooter, true, myTransform.position, 0, 0, true, CountAreaDamage.DamageType.Bullet);
 		}
 		else if (isSoldiersBullet) {
 			if (receiver is VehicleBase) {
-				((VehicleBase)receiver).HitVehicle(hitForce * GameSettings.bulletVehicleHitForceFactor, shooter, damageType);
+				((VehicleBase)receiver).HitVehicle(hitForce * GameSettings.bulletVehicleHitForceFactor, shooter, CountAreaDamage.DamageType.Bullet);
 			}
 			else if (receiver is BuildingState) {
-				((BuildingState)receiver).HitBuilding(hitForce * GameSettings.bulletBuildingHitForceFactor, shooter, damageType);
+				((BuildingState)receiver).HitBuilding(hitForce * GameSettings.bulletBuildingHitForceFactor, shooter, CountAreaDamage.DamageType.Bullet);
 			}
 			else if (receiver is AnimalBase) {
-				((AnimalBase)receiver).HitAnimal(hitForce, shooter, true, damageType);
+				((AnimalBase)receiver).HitAnimal(hitForce, shooter, true, CountAreaDamage.DamageType.Bullet);
 			}
 			else if (receiver is TargetBoard) {
-				((TargetBoard)receiver).HitBoard(hitForce, damageType);
+				((TargetBoard)receiver).HitBoard(hitForce, CountAreaDamage.DamageType.Bullet);
 			}
 		}
 		

@@ -19,11 +19,8 @@ public class ShuffleBagInt {
 		itemsLeft = 0;
 	}
 	
-	// The next value (0 when the bag is empty).
+	// The next value.
 	public int Next () {
-		if (data.Count == 0) {
-			return 0;
-		}
 		if (itemsLeft <= 0) {
 			itemsLeft = data.Count;
 		}

@@ -29,9 +29,6 @@ public class CountAreaDamage : MonoBehaviour {
 	/// </summary>
 	public void AreaDamage (Transform explosion, Transform shooter, float damageRadius, float damage, float damageReductionDistance,
 	                        float physicalForceForward, float physicalForceUp, bool smallDamageForShooter, DamageType damageType) {
-		if (explosion == null) {
-			return;
-		}
 		Vector3 center = explosion.position;
 		
 		foreach (Object o in Object.FindObjectsOfType(typeof(CharacterBase))) {

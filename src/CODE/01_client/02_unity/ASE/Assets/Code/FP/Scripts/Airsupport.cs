@@ -10,7 +10,6 @@ public class Airsupport : MonoBehaviour
 	// Call...Drop(isZombieAirDrop, position, zombieAirDropIndex): the shop's purchases (false) land on the
 	// squad, zombie air drops (true) land at the given position and keep their air-drop index.
 	
-	public Transform medpackDrop;			// the bought medipack (MedkitBig); DropTypes' health pack when not set
 	public Transform parachutePrefab;		// Parachute hung over the falling supply
 	public float fallTime = 8f;				// seconds from the plane to the ground
 	
@@ -27,8 +26,7 @@ public class Airsupport : MonoBehaviour
 	
 	public void CallMedpackDrop(bool isZombieAirDrop, Vector3 position, int zombieAirDropIndex)
 	{
-		Transform prefab = medpackDrop != null ? medpackDrop : GetDropPrefab(DropTypes.DropType.HealthPack);
-		Drop drop = DeliverDrop(prefab, isZombieAirDrop, position);
+		Drop drop = DeliverDrop(GetDropPrefab(DropTypes.DropType.HealthPack), isZombieAirDrop, position);
 		if (drop != null)
 		{
 			// Bought health pack: heals by GameSettings.hpFromPack.
