@@ -39,7 +39,7 @@ public class MissionFeaturesTests
 	}
 
 	// The typed click on a shop item by its material (StoreGrenade, StoreAirStrike, ...).
-	static string ShopItem(string material)
+	internal static string ShopItem(string material)
 	{
 		GameObject item = EngineHost.AllGameObjects().First(g => g != null && (g.name == "A" || g.name == "B") && g.renderer != null
 			&& g.renderer.sharedMaterial != null && g.renderer.sharedMaterial.name.StartsWith(material, StringComparison.Ordinal));

@@ -52,12 +52,14 @@ public class MissionRulesTests
 		Play.Do("wait 1");
 	}
 
-	// An explosion (the mission's grenade) at a point, its damage counted by the CountAreaDamage on "Features".
+	// An explosion (the mission's grenade, gone with it as AreaDamage.Explosion destroys it) at a point, its damage counted
+	// by the CountAreaDamage on "Features".
 	static void Explode(Vector3 at, Transform shooter, float radius, float damage, float reduction, bool smallDamageForShooter)
 	{
 		GameObject features = GameObject.FindGameObjectWithTag("Features");
 		Transform grenade = (Transform)Object.Instantiate(features.GetComponent<SoldierShoot>().grenadePrefab, at, Quaternion.identity);
 		features.GetComponent<CountAreaDamage>().AreaDamage(grenade, shooter, radius, damage, reduction, 0f, 0f, smallDamageForShooter, CountAreaDamage.DamageType.Grenade);
+		Object.Destroy(grenade.gameObject);
 	}
 
 	static float Distance(Vector3 point, Component target)
@@ -137,7 +139,7 @@ public class MissionRulesTests
 		Mission(1);
 		Vector3[] start = Soldiers().Select(s => s.transform.position).ToArray();
 
-		Play.Do("click HqButton", "wait 2");
+		Play.Do("click HqButton", "wait 1", "click CloseButton", "wait 2");
 		Assert.Equal(start, Soldiers().Select(s => s.transform.position).ToArray());
 
 		Play.Do("click MapButton", "wait 1");

@@ -11,6 +11,7 @@ public class MissionTests
 		LevelStatics.ResetLevelStatics();
 		LevelStatics.SetLevelStars(1);
 		LevelStatics.gameMode = GameSettings.GameMode.Mission;
+		UseCommandPoints.Start();
 		PlayerPurchasedStuff.Start();
 		PlayerPurchasedStuff.clearSpendables();
 		SoldierStorage.ResetSpecialists();
@@ -102,6 +103,27 @@ public class MissionTests
 		// the other enemy (charging) spots the squad coming near and wounds it
 		Play.Do("click Enemy2", "wait 6");
 		Assert.Contains(Soldiers(), s => !s.GetComponent<Health>().IsFullHitPoints());
+	}
+
+	[Fact]
+	public void TheHqSellsAGrenadeThatTheMiddleButtonThrowsAtAnEnemyAndThePauseHotkeyShowsTheSettings()
+	{
+		Play.Start("splash");
+		Campaign(1);
+		CommandPoints.SetCommandPoints(UseCommandPoints.getPrice("Grenade"));
+		Play.Do("load Level1", "wait 8");
+
+		Play.Do("click HqButton", "wait 1");
+		Play.Do(MissionFeaturesTests.ShopItem("StoreGrenade"), "click BuyButton", "wait 5");
+		Assert.Equal(0, CommandPoints.GetCommandPoints());
+		Assert.Equal(1, LevelStatics.GetGrendeCount());
+		Play.Do("key GrenadeSelection", "mclick Enemy2", "wait 4");
+		Assert.True(Character("Enemy2").isDead);
+		Assert.Equal(0, LevelStatics.GetGrendeCount());
+
+		Play.Do("key Pause");
+		Assert.True(PauseGame.IsPaused());
+		Assert.Contains("text SettingsTitle \"PAUSED\"", Play.Screen);
 	}
 
 	// Waits (a quarter second at a time, at most the given seconds) while the mission scene is on; true when the text showed meanwhile.

@@ -305,9 +305,9 @@ public static partial class Scenes
 
 	// ---- the campaign missions ----
 
-	// Mission n (build index n, LevelSettings.levelNumber n): the squad in the south, enemies of several kinds in the north
-	// (more in later missions). Every mission is won by killing all enemies; every even one also has an officer to
-	// eliminate (tag Eliminate, LevelEndModes.Eliminate).
+	// Mission n (build index n, LevelSettings.levelNumber n): the features every mission gets (MissionFeatures.cs), the squad
+	// in the south, enemies of several kinds in the north (more in later missions). Every mission is won by killing all
+	// enemies; every even one also has an officer, a general, to eliminate (tag Eliminate, LevelEndModes.Eliminate).
 	public static MissionParts CampaignMission(int n)
 	{
 		MissionOptions o = new MissionOptions();
@@ -316,6 +316,7 @@ public static partial class Scenes
 			? new[] { LevelEndCheck.LevelEndModes.KillAllEnemies, LevelEndCheck.LevelEndModes.Eliminate }
 			: new[] { LevelEndCheck.LevelEndModes.KillAllEnemies };
 		MissionParts p = MissionBase(o);
+		AddMissionFeatures(p);
 		Enemy(p, EnemyKind.Stand, "Enemy1", new Vector3(-6f, 0f, 0f));
 		Enemy(p, EnemyKind.Charge, "Enemy2", new Vector3(6f, 0f, 10f));
 		for (int i = 0; i < (n - 1) / 5; i++)
@@ -326,7 +327,9 @@ public static partial class Scenes
 		{
 			GameObject officer = Enemy(p, EnemyKind.Stand, "Officer", new Vector3(0f, 0f, 25f), 8f);
 			officer.tag = "Eliminate";
-			officer.GetComponent<CharacterEnemy>().commandPointsType = CommandPoints.CommandPointsType.EnemyGeneral;
+			CharacterEnemy general = officer.GetComponent<CharacterEnemy>();
+			general.commandPointsType = CommandPoints.CommandPointsType.EnemyGeneral;
+			general.xpType = SoldierStorage.XPType.EnemyGeneral;
 		}
 		return p;
 	}

@@ -330,6 +330,7 @@ public static partial class Scenes
 	{
 		// the player's squad when there is one (SpawnSoldiersToStart), else three soldiers of the level's own
 		MissionParts p = ModeBase(true, SoldierStorage.activeSoldiers == null || SoldierStorage.activeSoldiers.Length == 0 ? 3 : 0);
+		AddMissionFeatures(p);
 		Add<SurvivalMission>(Obj("SurvivalMission"), s =>
 		{
 			s.charge = EnemyPrefab(p, EnemyKind.Charge, "Charge", 5f);
