@@ -216,7 +216,22 @@ public static partial class Scenes
 			indicators[i] = hit.transform;
 		}
 		Add<HitIndicator>(features, h => h.indicators = indicators);
-		Add<Map>(features);
+		// the map draws the level's area, the ground, from this object at its north-west corner and its collider's size; the
+		// collider is on Ignore Raycast and under the ground, so that neither a click nor another collider meets it
+		features.transform.position = new Vector3(-200f, 0f, 200f);
+		features.layer = LayerMask.NameToLayer("Ignore Raycast");
+		Add<BoxCollider>(features, c => { c.isTrigger = true; c.center = new Vector3(200f, -10f, -200f); c.size = new Vector3(400f, 1f, 400f); });
+		Add<Map>(features, m =>
+		{
+			m.soldierIndicator = new Texture2D(40, 40) { name = "SoldierIndicator" };
+			m.prisonersIndicator = new Texture2D(40, 40) { name = "PrisonersIndicator" };
+			m.enemyCharacterIndicator = new Texture2D(40, 40) { name = "EnemyIndicator" };
+			m.objectiveIndicator = new Texture2D(40, 40) { name = "ObjectiveIndicator" };
+			m.vehicleIndicator = new Texture2D(40, 40) { name = "VehicleIndicator" };
+			m.buildingIndicator = new Texture2D(40, 40) { name = "BuildingIndicator" };
+			m.endPointIndicator = new Texture2D(40, 40) { name = "EndPointIndicator" };
+			m.collectableIndicator = new Texture2D(40, 40) { name = "CollectableIndicator" };
+		});
 		Add<CharacterCematery>(features);
 		return features;
 	}
