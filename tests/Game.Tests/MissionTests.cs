@@ -126,16 +126,17 @@ public class MissionTests
 		Assert.Contains("text SettingsTitle \"PAUSED\"", Play.Screen);
 	}
 
-	// Waits (a quarter second at a time, at most the given seconds) while the mission scene is on; true when the text showed meanwhile.
-	static bool WaitForEnd(string scene, float seconds, string text)
+	// Waits (a quarter second at a time, at most the given seconds) while the mission scene is on; true when each text showed meanwhile.
+	static bool WaitForEnd(string scene, float seconds, params string[] texts)
 	{
-		bool shown = false;
+		System.Collections.Generic.HashSet<string> shown = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < seconds * 4 && Play.Scene == scene; i++)
 		{
 			Play.Do("wait 0.25");
-			shown |= Play.Scene == scene && Play.Screen.Contains(text);
+			string screen = Play.Scene == scene ? Play.Screen : "";
+			shown.UnionWith(texts.Where(screen.Contains));
 		}
-		return shown;
+		return shown.Count == texts.Length;
 	}
 
 	[Fact]
@@ -169,29 +170,35 @@ public class MissionTests
 		Assert.Equal(30, MenuProperties.nextLevel);
 	}
 
+	// Level10, the last of chapter 1: its end earns the chapter's achievement, whose popup shows on the screen.
 	[Fact]
-	public void AMissionWithATargetToEliminateEndsOnlyWhenTheTargetIsDeadToo()
+	public void AMissionWithATargetToEliminateEndsOnlyWhenTheTargetIsDeadTooAndTheChaptersLastShowsItsAchievement()
 	{
 		Play.Start("splash");
-		Campaign(2);
-		Play.Do("load Level2", "wait 8");
+		Campaign(10);
+		AchievementAgent.ResetData();
+		Play.Do("load Level10", "wait 8");
 		LevelEndCheck end = GameObject.Find("LevelEnd").GetComponent<LevelEndCheck>();
 
 		ShootDown("Enemy1");
 		ShootDown("Enemy2");
+		ShootDown("Enemy3");
 		Play.Do("wait 8");
 		Assert.True(end.IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.KillAllEnemies));
 		Assert.False(end.IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.Eliminate));
-		Assert.Equal("Level2", Play.Scene);
+		Assert.Equal("Level10", Play.Scene);
 		Assert.True(LevelStatics.isLevelGameOn);
 
 		int wallet = CommandPoints.GetCommandPoints();
+		float xp = SoldierStorage.activeSoldiers[0].xp;
 		ShootDown("Officer");
 		Assert.Equal(wallet + GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.EnemyGeneral), CommandPoints.GetCommandPoints());
-		Assert.True(WaitForEnd("Level2", 20f, "text NotificationBigYellow(Clone) \"" + TextManager.GetText("NOTIFICATION_MISSION_SUCCESS") + "\""));
+		Assert.Equal(xp + GameSettings.GetXPValue(SoldierStorage.XPType.EnemyGeneral), SoldierStorage.activeSoldiers[0].xp);
+		string popup = "text AchievementText \"" + AchievementAgent.GetAchievementRelatedDecriptionString((int)AchievementAgent.AchievementType.INTO_THE_FREY) + "\" at";
+		Assert.True(WaitForEnd("Level10", 20f, "text NotificationBigYellow(Clone) \"" + TextManager.GetText("NOTIFICATION_MISSION_SUCCESS") + "\"", popup));
 		Assert.Equal("Debrief", Play.Scene);
 		Assert.True(LevelStatics.isMissionPlayedSuccessfully);
-		Assert.Equal(3, MenuProperties.nextLevel);
+		Assert.Equal(11, MenuProperties.nextLevel);
 	}
 
 	// The debrief of a won mission: its star and scores, the squad promoted, the way on to the next briefing, and the

@@ -38,10 +38,12 @@ public static partial class Scenes
 			m.StoreKitManagerPrefab = MissionPrefab("StoreKitManager");
 		});
 
-		// the achievement popup (AchievementAgent loads it by path)
+		// the achievement popup (AchievementAgent loads it by path and instantiates it at the origin): its screen placement
+		// puts it on the UI camera's screen, 200 pixels below the top (under the boot camp's tutorial text), before the HUD
 		GameObject popup = new GameObject("PopupAchievement");
 		Resources.HostRegister("Notifications/PopupAchievement", popup);
 		popup.layer = GuiLayer;
+		Add<EZScreenPlacement>(popup, s => { s.renderCamera = p.UICamera; s.screenPos = new Vector3(UnityEngine.Screen.width / 2f, -200f, HudCentre.z - 20f); });
 		SpriteText popupText = Text("AchievementText", popup, "");
 		popupText.renderCamera = p.UICamera;
 		popupText.gameObject.layer = GuiLayer;
