@@ -50,7 +50,7 @@ public static class Program
 		return 0;
 	}
 
-	// Points the engine at the scene builders and the save folder.
+	// Points the engine at the scene builders and the save folder, and sets the project's physics.
 	public static void Setup(string dataPath)
 	{
 		Directory.CreateDirectory(dataPath);
@@ -59,6 +59,9 @@ public static class Program
 		EngineHost.SceneBuilder = name => { Input.HostReleaseMouse(); Scenes.Build(name); };
 		EngineHost.LevelName = Scenes.LevelName;
 		EngineHost.LevelIndex = Scenes.LevelIndex;
+		// the project's collision matrix: Ignore Raycast does not meet itself (the air strike's shells, MissionFeatures.cs)
+		int ignoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
+		Physics.IgnoreLayerCollision(ignoreRaycast, ignoreRaycast);
 	}
 
 	// Loads the named scene (the game's first scene when null) and runs its first frames.

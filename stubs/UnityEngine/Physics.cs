@@ -108,6 +108,15 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
+		// The project's collision matrix: the layers whose colliders never meet.
+		static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers[layer1, layer2] = true;
+			ignoredLayers[layer2, layer1] = true;
+		}
+
 		// Overlapping pairs of the last step, keyed by the two colliders.
 		struct Pair
 		{
@@ -126,7 +135,7 @@ namespace UnityEngine
 		// Called by the host once a frame, after FixedUpdate: moves rigidbodies by their velocity, then sends
 		// OnTriggerEnter/OnTriggerExit (Collider) when one of a pair is a trigger, OnCollisionEnter (Collision)
 		// otherwise, to both GameObjects, when the pair's bounds start (or, for triggers, stop) overlapping.
-		// Colliders on the same GameObject or on a parent and its child never pair.
+		// Colliders on the same GameObject or on a parent and its child never pair, nor those of layers kept apart.
 		public static void HostSimulate()
 		{
 			float dt = Time.deltaTime;
@@ -147,7 +156,7 @@ namespace UnityEngine
 				{
 					if (!bounds[i].Intersects(bounds[j])) continue;
 					Collider a = cols[i], b = cols[j];
-					if (a.gameObject == b.gameObject || Related(a.transform, b.transform)) continue;
+					if (a.gameObject == b.gameObject || Related(a.transform, b.transform) || ignoredLayers[a.gameObject.layer, b.gameObject.layer]) continue;
 					var key = (a, b);
 					if (touching.ContainsKey((b, a))) key = (b, a);
 					Pair p = new Pair { a = key.Item1, b = key.Item2, trigger = a.isTrigger || b.isTrigger };

@@ -60,10 +60,12 @@ public static partial class Scenes
 		grenade.GetComponent<AreaDamage>().waitTimeFromFirstCollision = 0.1f;
 		// the bazooka's rocket and the air strike's shells fly straight at the aimed point and explode on what they meet
 		// (AreaDamage.useTrigger): the rocket's trigger small, to reach the enemy before the ground; a shell's a metre wide,
-		// so that in its steep fall it does not pass through the ground between two frames
+		// so that in its steep fall it does not pass through the ground between two frames. The shells wait side by side
+		// before they launch: on Ignore Raycast, which does not meet itself (Program.Setup), they do not explode on each other
 		SoldierShoot shoot = p.Features.GetComponent<SoldierShoot>();
 		AmmoTrigger(shoot.bazookaPrefab, 0.2f);
 		AmmoTrigger(shoot.airStrikeAmmoPrefab, 1f);
+		shoot.airStrikeAmmoPrefab.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 		Obj("ShootingTargetSpecial");	// where CharacterSoldier.FireBazooka aims the bazooka from
 
 		// the hit indicators are strips along the screen's edges: their pixel insets alone (no scale) give their size,

@@ -313,7 +313,9 @@ public static partial class Scenes
 	{
 		GameObject music = MissionPrefab("Music");
 		Add<AudioSource>(music);
-		Add<AudioMusicManager>(Obj("LevelMusic", null, "LevelAudio"), m => { m.music = music.transform; m.audio = new AudioClip(); });
+		GameObject levelMusic = Obj("LevelMusic", null, "LevelAudio");
+		Add<AudioSource>(levelMusic);	// PauseGame turns the level audio down while the game is paused
+		Add<AudioMusicManager>(levelMusic, m => { m.music = music.transform; m.audio = new AudioClip(); });
 		GameObject ambience = Obj("Ambience");
 		Add<AudioSource>(ambience, a => a.volume = 0.6f);
 		Add<AudioFadeIn>(ambience);
