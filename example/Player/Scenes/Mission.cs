@@ -216,7 +216,22 @@ public static partial class Scenes
 			indicators[i] = hit.transform;
 		}
 		Add<HitIndicator>(features, h => h.indicators = indicators);
-		Add<Map>(features);
+		// the map draws the level's area, the ground, from this object at its north-west corner and its collider's size; the
+		// collider is on Ignore Raycast and under the ground, so that neither a click nor another collider meets it
+		features.transform.position = new Vector3(-200f, 0f, 200f);
+		features.layer = LayerMask.NameToLayer("Ignore Raycast");
+		Add<BoxCollider>(features, c => { c.isTrigger = true; c.center = new Vector3(200f, -10f, -200f); c.size = new Vector3(400f, 1f, 400f); });
+		Add<Map>(features, m =>
+		{
+			m.soldierIndicator = new Texture2D(40, 40) { name = "SoldierIndicator" };
+			m.prisonersIndicator = new Texture2D(40, 40) { name = "PrisonersIndicator" };
+			m.enemyCharacterIndicator = new Texture2D(40, 40) { name = "EnemyIndicator" };
+			m.objectiveIndicator = new Texture2D(40, 40) { name = "ObjectiveIndicator" };
+			m.vehicleIndicator = new Texture2D(40, 40) { name = "VehicleIndicator" };
+			m.buildingIndicator = new Texture2D(40, 40) { name = "BuildingIndicator" };
+			m.endPointIndicator = new Texture2D(40, 40) { name = "EndPointIndicator" };
+			m.collectableIndicator = new Texture2D(40, 40) { name = "CollectableIndicator" };
+		});
 		Add<CharacterCematery>(features);
 		return features;
 	}
@@ -305,9 +320,9 @@ public static partial class Scenes
 
 	// ---- the campaign missions ----
 
-	// Mission n (build index n, LevelSettings.levelNumber n): the squad in the south, enemies of several kinds in the north
-	// (more in later missions). Every mission is won by killing all enemies; every even one also has an officer to
-	// eliminate (tag Eliminate, LevelEndModes.Eliminate).
+	// Mission n (build index n, LevelSettings.levelNumber n): the features every mission gets (MissionFeatures.cs), the squad
+	// in the south, enemies of several kinds in the north (more in later missions). Every mission is won by killing all
+	// enemies; every even one also has an officer, a general, to eliminate (tag Eliminate, LevelEndModes.Eliminate).
 	public static MissionParts CampaignMission(int n)
 	{
 		MissionOptions o = new MissionOptions();
@@ -316,6 +331,7 @@ public static partial class Scenes
 			? new[] { LevelEndCheck.LevelEndModes.KillAllEnemies, LevelEndCheck.LevelEndModes.Eliminate }
 			: new[] { LevelEndCheck.LevelEndModes.KillAllEnemies };
 		MissionParts p = MissionBase(o);
+		AddMissionFeatures(p);
 		Enemy(p, EnemyKind.Stand, "Enemy1", new Vector3(-6f, 0f, 0f));
 		Enemy(p, EnemyKind.Charge, "Enemy2", new Vector3(6f, 0f, 10f));
 		for (int i = 0; i < (n - 1) / 5; i++)
@@ -326,7 +342,9 @@ public static partial class Scenes
 		{
 			GameObject officer = Enemy(p, EnemyKind.Stand, "Officer", new Vector3(0f, 0f, 25f), 8f);
 			officer.tag = "Eliminate";
-			officer.GetComponent<CharacterEnemy>().commandPointsType = CommandPoints.CommandPointsType.EnemyGeneral;
+			CharacterEnemy general = officer.GetComponent<CharacterEnemy>();
+			general.commandPointsType = CommandPoints.CommandPointsType.EnemyGeneral;
+			general.xpType = SoldierStorage.XPType.EnemyGeneral;
 		}
 		return p;
 	}

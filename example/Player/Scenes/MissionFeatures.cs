@@ -38,10 +38,12 @@ public static partial class Scenes
 			m.StoreKitManagerPrefab = MissionPrefab("StoreKitManager");
 		});
 
-		// the achievement popup (AchievementAgent loads it by path)
+		// the achievement popup (AchievementAgent loads it by path and instantiates it at the origin): its screen placement
+		// puts it on the UI camera's screen, 200 pixels below the top (under the boot camp's tutorial text), before the HUD
 		GameObject popup = new GameObject("PopupAchievement");
 		Resources.HostRegister("Notifications/PopupAchievement", popup);
 		popup.layer = GuiLayer;
+		Add<EZScreenPlacement>(popup, s => { s.renderCamera = p.UICamera; s.screenPos = new Vector3(UnityEngine.Screen.width / 2f, -200f, HudCentre.z - 20f); });
 		SpriteText popupText = Text("AchievementText", popup, "");
 		popupText.renderCamera = p.UICamera;
 		popupText.gameObject.layer = GuiLayer;
@@ -58,10 +60,12 @@ public static partial class Scenes
 		grenade.GetComponent<AreaDamage>().waitTimeFromFirstCollision = 0.1f;
 		// the bazooka's rocket and the air strike's shells fly straight at the aimed point and explode on what they meet
 		// (AreaDamage.useTrigger): the rocket's trigger small, to reach the enemy before the ground; a shell's a metre wide,
-		// so that in its steep fall it does not pass through the ground between two frames
+		// so that in its steep fall it does not pass through the ground between two frames. The shells wait side by side
+		// before they launch: on Ignore Raycast, which does not meet itself (Program.Setup), they do not explode on each other
 		SoldierShoot shoot = p.Features.GetComponent<SoldierShoot>();
 		AmmoTrigger(shoot.bazookaPrefab, 0.2f);
 		AmmoTrigger(shoot.airStrikeAmmoPrefab, 1f);
+		shoot.airStrikeAmmoPrefab.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 		Obj("ShootingTargetSpecial");	// where CharacterSoldier.FireBazooka aims the bazooka from
 
 		// the hit indicators are strips along the screen's edges: their pixel insets alone (no scale) give their size,
