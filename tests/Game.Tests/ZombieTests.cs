@@ -32,7 +32,7 @@ public class ZombieTests : System.IDisposable
 	{
 		Fresh();
 		Play.Start("splash");
-		Play.Do("load zombie", "wait 0.5");
+		Play.Do("load Zombie", "wait 0.5");
 	}
 
 	static ZombieEndCheck EndCheck()
@@ -102,7 +102,7 @@ public class ZombieTests : System.IDisposable
 		Assert.Contains("text TipText \"" + TextManager.GetText("ZOMBIETIP") + "\"", Play.Screen);
 
 		Play.Do("wait 3");
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(2, Soldiers().Length);
 		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 1, 6f));
 		Play.Do("wait 0.5");
@@ -227,7 +227,7 @@ public class ZombieTests : System.IDisposable
 		Assert.NotNull(GameObject.FindGameObjectWithTag("LevelEndMusic"));
 
 		Play.Do("click ButtonReplay", "wait 1");
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(0, ZombieScore.GetScore());
 		Assert.Equal(0, EndCheck().GetZombieWaveNumber());
 		Assert.Equal(2, Soldiers().Length);
@@ -371,7 +371,7 @@ public class ZombieTests : System.IDisposable
 		Assert.True(PauseGame.IsPaused());
 		Play.Do("click PauseReplay", "click ReplayYes", "wait 1");
 		Assert.False(PauseGame.IsPaused());
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(0, ZombieScore.GetScore());
 		Assert.Null(GameObject.FindGameObjectWithTag("ZombiePauseMenu"));
 	}

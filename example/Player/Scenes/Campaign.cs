@@ -5,7 +5,7 @@ using UnityEngine;
 
 // The missions are loaded by build index (LoadLevelWithLoadScreen.Level(n), Application.LoadLevelAsync(n)): 1-30 the
 // campaign levels (MenuProperties.nextLevel, Mission.cs), 31 the boot camp, 48 the zombie level.
-[Scene("boot_camp", 31)] [Scene("zombie", 48)]
+[Scene("boot_camp", 31)] [Scene("Zombie", 48)]
 public static partial class Scenes
 {
 	// ---- the game as the main menu leaves it ----

@@ -12,7 +12,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	[Scene("zombie", 48)]
+	[Scene("Zombie", 48)]
 	static void ZombieScene()
 	{
 		StartedFromMainMenu();

@@ -23,7 +23,7 @@ public class CommandPointsBarInGameButtons : MonoBehaviour {
 		dogTags = DogTags.GetDogTags();
 		SetDogTags(dogTags);
 		commandPoints = CommandPoints.GetCommandPoints();
-		if(Application.loadedLevelName.ToLower().Contains("zombie")){
+		if(Application.loadedLevelName.Contains("Zombie")){
 			zombieLevel = true;
 			commandPoints = ZombieScore.GetScore();
 			normalBar.renderer.enabled = false;
