@@ -187,6 +187,16 @@ public class CampaignTests
 	}
 
 	[Fact]
+	public void UpgradesMenuBuysDeltaForceForItsListedPrice()
+	{
+		string data = Campaign(21, 45000);
+		Play.Start("MenuUpgrades", data);
+		Play.Do(ClickGui("Delta Force (" + UseCommandPoints.getPrice("DeltaForceSpecialist") + "CP)"), "frames 1");
+		Assert.Equal(45000 - UseCommandPoints.getPrice("DeltaForceSpecialist"), CommandPoints.GetCommandPoints());
+		Assert.True(PlayerPurchasedStuff.IsSpecialistBought(PlayerPurchasedStuff.ItemType.deltaForce));
+	}
+
+	[Fact]
 	public void RealMoneyStoreListsThePacksAndBuyingOneAddsItToTheWalletWithoutBilling()
 	{
 		string data = Campaign(3, 1000, 0);

@@ -45,13 +45,13 @@ public class MenuUpgrades : MonoBehaviour
 		
 		itemIsAvailable = PlayerPurchasedStuff.isSpecialistAvailable(PlayerPurchasedStuff.ItemType.deltaForce);
 		if(itemIsAvailable)
-			stringToShow = "Delta Force (" +  UseCommandPoints.getPrice("DeltaForce") +"CP)";
+			stringToShow = "Delta Force (" +  UseCommandPoints.getPrice("DeltaForceSpecialist") +"CP)";
 		else
 			stringToShow = "full";
 		if( GUI.Button(new Rect(0.025f * Screen.width, 0.2f * Screen.height, 
-			0.3f * Screen.width, 0.1f* Screen.height ), stringToShow)&& UseCommandPoints.enougCP("DeltaForce") && itemIsAvailable)
+			0.3f * Screen.width, 0.1f* Screen.height ), stringToShow)&& UseCommandPoints.enougCP("DeltaForceSpecialist") && itemIsAvailable)
 		{
-			UseCommandPoints.buyItem("DeltaForce", false);
+			UseCommandPoints.buyItem("DeltaForceSpecialist", false);
 			PlayerPurchasedStuff.AddItem(PlayerPurchasedStuff.ItemType.deltaForce);
 		}
 		
