@@ -49,6 +49,10 @@ public class AngryChickens : MonoBehaviour
 	//The spawn points
 	private AnimalSpawnPoint[] animalSpawnPoints;
 	
+	//The chickens spawned so far, for the debrief
+	private int chargeSpawned;
+	private int bomberSpawned;
+	
 	void Start()
 	{
 		angryChickenWaves = new AngryChickenWave[40];
@@ -190,6 +194,8 @@ public class AngryChickens : MonoBehaviour
 			animalSpawnPoints[usedSpawnPoints[usedCounter]].Spawn(bomberChicken);
 			usedCounter++;
 		}
+		chargeSpawned += angryChickenWaves[waveNumber].chargeCount;
+		bomberSpawned += angryChickenWaves[waveNumber].bomberCount;
 		waveCooldown = angryChickenWaves[waveNumber].waveCooldown;
 		
 		//Move to the next wave
@@ -203,6 +209,17 @@ public class AngryChickens : MonoBehaviour
 	{
 		if(!isLevelEnded)
 		{
+			//The debrief shows the time survived and the chickens killed: those spawned that are not alive
+			MenuAngryChickensDebrief.surviveTime = Time.timeSinceLevelLoad;
+			MenuAngryChickensDebrief.killedChickens = chargeSpawned;
+			MenuAngryChickensDebrief.killedSpecialChickens = bomberSpawned;
+			foreach(AngryChicken chicken in FindObjectsOfType(typeof(AngryChicken)))
+			{
+				if(!chicken.isDead && chicken.angryChickenType == AngryChicken.AngryChickenType.Charge)
+					MenuAngryChickensDebrief.killedChickens--;
+				else if(!chicken.isDead)
+					MenuAngryChickensDebrief.killedSpecialChickens--;
+			}
 			Application.LoadLevel("MenuAngryChickensDebrief");
 		}
 	}

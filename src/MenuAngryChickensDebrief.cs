@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class MenuAngryChickensDebrief : MonoBehaviour {
 	
-	private float surviveTime = 12.34f;
-	private int killedChickens = 1; 
-	private int killedSpecialChickens = 1;
+	public static float surviveTime;
+	public static int killedChickens; 
+	public static int killedSpecialChickens;
 	
 	// Use this for initialization
 	void Start () {

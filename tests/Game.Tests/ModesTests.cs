@@ -190,7 +190,7 @@ public class ModesTests
 	}
 
 	[Fact]
-	public void AngryChickensRunFromTheBriefingAttackTheSoldierAndEndOnceInTheDebriefThatLeadsToTheMainMenu()
+	public void AngryChickensRunFromTheBriefingAttackTheSoldierAndEndOnceInTheDebriefThatShowsTheResultsAndLeadsToTheMainMenu()
 	{
 		Play.Start("MenuAngryChickenBriefing");
 		Play.Do("wait 0.1");
@@ -224,7 +224,14 @@ public class ModesTests
 		loads = Play.Log.Count(l => l.StartsWith("[scene] MenuAngryChickensDebrief", StringComparison.Ordinal));
 		Assert.Equal("MenuAngryChickensDebrief", Play.Scene);
 		Assert.Equal(1, loads);
-		Play.Do("wait 0.1", ClickGui("Menu"), "wait 1");
+
+		// the debrief shows what happened: the seconds until the soldier was gone, the one charging chicken shot, no bomber
+		Play.Do("wait 0.1");
+		string survived = GUI.HostDraws.Select(d => d.Text).First(t => t.StartsWith("You survived for ", StringComparison.Ordinal));
+		Assert.InRange(float.Parse(survived.Split(' ')[3]), 7f, 120f);
+		Assert.Contains(GUI.HostDraws, d => d.Text == "You killed 1 chickens");
+		Assert.Contains(GUI.HostDraws, d => d.Text == "You killed 0 special chickens");
+		Play.Do(ClickGui("Menu"), "wait 1");
 		Assert.Equal("MenuMain", Play.Scene);
 	}
 
