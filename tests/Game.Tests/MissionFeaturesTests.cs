@@ -263,7 +263,7 @@ public class MissionFeaturesTests
 		Features();
 		Play.Do("click MapButton");
 		Assert.True(PauseGame.IsPaused());
-		Assert.Contains("text Objectives \"- " + TextManager.GetText("LEVEL_OBJECTIVE_KILL_ALL_ENEMIES"), Play.Screen);
+		Assert.Contains("text Objectives \"- " + TextManager.GetText("END_KillAllEnemies") + "\"", Play.Screen);
 		Play.Do("click MapCloseButton");
 		Assert.False(PauseGame.IsPaused());
 

@@ -167,7 +167,7 @@ public class MissionWorldTests
 	}
 
 	[Fact]
-	public void BuildingsAndTheBoardAreDestroyedForTheirPointsAndTheDestroyBuildingsObjective()
+	public void BuildingsAndTheBoardAreDestroyedForTheirPointsAndTheMapShowsTheDestroyBuildingsObjectiveMet()
 	{
 		World();
 		ShootDown("TargetBoard1");
@@ -184,8 +184,9 @@ public class MissionWorldTests
 
 		Bazooka("Barrack");
 		Assert.Null(Named("Barrack"));
-		Play.Do("wait 1.5");
-		Assert.True(Of<LevelEndCheck>("LevelEnd").IsLevelEndModeCompleted(LevelEndCheck.LevelEndModes.DestroyAllEnemyBuildings));
+		Play.Do("wait 1.5", "click MapButton");
+		Assert.Contains("text Objectives \"- " + TextManager.GetText("END_KillAllEnemies") + "\\n- " + TextManager.GetText("END_DestroyAllEnemyBuildings")
+			+ " (" + TextManager.GetText("NOTIFICATION_OBJECTIVE_MET") + ")\\n- " + TextManager.GetText("END_Resque") + "\"", Play.Screen);
 	}
 
 	[Fact]

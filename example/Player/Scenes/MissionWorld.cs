@@ -313,7 +313,7 @@ public static partial class Scenes
 	{
 		GameObject music = MissionPrefab("Music");
 		Add<AudioSource>(music);
-		Add<AudioMusicManager>(Obj("LevelMusic", null, "LevelAudio"), m => { m.music = music.transform; m.audio = new AudioClip(); });
+		Add<AudioMusicManager>(Add<AudioSource>(Obj("LevelMusic", null, "LevelAudio")).gameObject, m => { m.music = music.transform; m.audio = new AudioClip(); });	// PauseGame turns its volume down
 		GameObject ambience = Obj("Ambience");
 		Add<AudioSource>(ambience, a => a.volume = 0.6f);
 		Add<AudioFadeIn>(ambience);

@@ -46,20 +46,16 @@ public class MapMove : MonoBehaviour {
 		
 		PauseGame.Pause();
 		
-		string objectives = string.Empty;
-		if (levelEndModes != null) {
-			for (int i = 0; i < levelEndModes.Length; i++) {
-				string key = GetObjectiveTextKey(levelEndModes[i]);
-				if (key != null) {
-					objectives += (objectives.Length > 0 ? "\n" : string.Empty) + "- " + TextManager.GetText(key);
-					if (levelEndModes[i] == LevelEndCheck.LevelEndModes.Delay && timeLeft > 0) {
-						objectives += " " + timeLeft;
-					}
-				}
+		// the mission's objectives, each completed one marked as met
+		LevelEndCheck levelEndCheck = GameObject.FindGameObjectWithTag("LevelEnd").GetComponent<LevelEndCheck>();
+		string[] objectives = levelEndCheck.GetLevelEndModeString().Split('\n');
+		for (int i = 0; i < levelEndModes.Length; i++) {
+			if (levelEndCheck.IsLevelEndModeCompleted(levelEndModes[i])) {
+				objectives[i] += " (" + TextManager.GetText("NOTIFICATION_OBJECTIVE_MET") + ")";
 			}
 		}
 		SetText("Title", title);
-		SetText("Objectives", objectives);
+		SetText("Objectives", string.Join("\n", objectives));
 		
 		myTransform.localPosition = shownPosition;
 		
@@ -111,24 +107,6 @@ public class MapMove : MonoBehaviour {
 		Transform child = myTransform.FindChild(childName);
 		if (child != null && child.GetComponent<SpriteText>() != null) {
 			child.GetComponent<SpriteText>().Text = text;
-		}
-	}
-	
-	// The text key of an objective, as the mission's notifications say it.
-	private static string GetObjectiveTextKey (LevelEndCheck.LevelEndModes levelEndMode) {
-		switch (levelEndMode) {
-			case LevelEndCheck.LevelEndModes.KillAllEnemies: return "NOTIFICATION_KILL_ENEMY_INFANTRY";
-			case LevelEndCheck.LevelEndModes.DestroyAllEnemyBuildings: return "NOTIFICATION_DESTROY_ALL_ENEMY_BUILDINGS";
-			case LevelEndCheck.LevelEndModes.DestroyAllEnemyVehicles: return "NOTIFICATION_DESTROY_ALL_ENEMY_VEHICLES";
-			case LevelEndCheck.LevelEndModes.Eliminate: return "NOTIFICATION_KILL_TARGET_ENEMIES";
-			case LevelEndCheck.LevelEndModes.Resque: return "NOTIFICATION_SAVE_THE_HOSTAGES";
-			case LevelEndCheck.LevelEndModes.Bodyguard: return "NOTIFICATION_PROTECT_THE_JOURNALISTS";
-			case LevelEndCheck.LevelEndModes.HitRun: return "NOTIFICATION_KILL_ALL_ENEMIES";
-			case LevelEndCheck.LevelEndModes.Delay: return "NOTIFICATION_SURVIVE";
-			case LevelEndCheck.LevelEndModes.GoToExtractionPoint: return "NOTIFICATION_ESCAPE";
-			case LevelEndCheck.LevelEndModes.DestroyAllEnemyMissiles: return "NOTIFICATION_DESTROY_MISSILES";
-			case LevelEndCheck.LevelEndModes.Zombie: return "NOTIFICATION_SURVIVE";
-			default: return null;
 		}
 	}
 }
