@@ -148,7 +148,7 @@ public class ZombieTests : System.IDisposable
 	}
 
 	[Fact]
-	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAndAirDropsArrive()
+	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAirDropsArriveAndAfterTheFirstTheGateOpens()
 	{
 		Level();
 		int[] counts = AchievementAgent.GetZombieData();
@@ -160,6 +160,8 @@ public class ZombieTests : System.IDisposable
 		ShootDown("ZombieNormal(Clone)");
 		ShootDown("ZombieChicken(Clone)");
 		Assert.True(WaitFor(() => GameObject.Find("MedkitBig(Clone)") != null, 4f));
+		string gateCrasher = AchievementAgent.GetZombieAchievementRelatedDecriptionString((int)AchievementAgent.ZombieAchievementType.GATE_CRASHER);
+		Assert.Contains("text AchievementText \"" + gateCrasher + "\"", Play.Screen);	// the gate opened after the first wave
 		Play.Do("wait 0.5");
 
 		// the survivor at the first survivor point is free, the dead soldier is back at the respawn point, both untagged

@@ -45,6 +45,7 @@ public static partial class Scenes
 		SpriteText popupText = Text("AchievementText", popup, "");
 		popupText.renderCamera = p.UICamera;
 		popupText.gameObject.layer = GuiLayer;
+		popupText.transform.localPosition = HudCentre + new Vector3(0f, 150f, 0f);	// instantiated at the origin, shown in the HUD
 		Add<PopupAchievement>(popup);
 
 		HqShop(p);

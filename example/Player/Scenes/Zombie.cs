@@ -2,11 +2,12 @@
 //
 // The mission base (Mission.cs) with its LevelEndCheck disabled and the mission features (MissionFeatures.cs), plus: ZombieEndCheck on "LevelEnd" with three waves (EnemyWave objects
 // whose EnemySpawnPoints hold the zombie prefabs: normal, vomit, explosive, giant and a zombie chicken, each dropping its cash),
-// two air-drop points, two survivor swap points and one respawn swap point (their soldiers have a "cheer" clip), the air support
+// two air-drop points, two survivor swap points and one respawn swap point (their soldiers have a "cheer" clip), the gate that
+// ZombieEndCheck opens after the first wave (Modes.cs' Gate), the air support
 // and HQ shop on "Features", and in the in-game buttons: the zombie pause button (InGameMenu.ShowMenu on "StoreLogic", which
 // opens the ZombiePauseMenu prefab with its abort and replay dialogs) and the zombie debrief (ZombieDebrief on "UpdateScores").
 // Layout: the squad starts around (0,0,-40); the zombies rise around (0,0,-10) and come at it; the swap points are at
-// (-30,0,-40) and (30,0,-40) (survivors) and (0,0,-50) (respawn), the air drops at (-20,0,-30) and (20,0,-30).
+// (-30,0,-40) and (30,0,-40) (survivors) and (0,0,-50) (respawn), the air drops at (-20,0,-30) and (20,0,-30), the gate at (0,0,-60).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -82,6 +83,7 @@ public static partial class Scenes
 			z.waves = waveObjects;
 			z.airDropPoints = airDrops;
 			z.levelEndLoseAudio = loseAudio;
+			z.gate = Gate("Gate", -60f);
 		});
 
 		ZombieHud(p);

@@ -11,6 +11,7 @@ public class ZombieEndCheck : MonoBehaviour {
 	// - Between waves: each dead soldier waiting to respawn (SetCharacterToRespawning) gets a respawn
 	//   SwapPoint, one more survivor SwapPoint is activated, and a medipack is dropped on each free air-drop
 	//   point (Airsupport). An air-drop point stays taken until its medipack is picked up (SetAirDropFree).
+	//   After the wave openGateAfterWave the level's gate opens (GateManager, which awards GATE_CRASHER).
 	// - The end: when no soldier is left the level-end music plays, the fail notification shows and the
 	//   zombie debrief takes over; Replay starts the level again.
 
@@ -22,6 +23,9 @@ public class ZombieEndCheck : MonoBehaviour {
 	private int zombieWaveNumber = 0;
 	private bool isWaveOn = false;
 	private bool isEnded = false;
+
+	public Transform gate; // GateManager
+	public int openGateAfterWave = 1;
 
 	public Transform[] airDropPoints;
 	private bool[] isAirDropActive;
@@ -154,6 +158,10 @@ public class ZombieEndCheck : MonoBehaviour {
 		RespawnCharacters();
 		ActivateSurvivor();
 		CallAirDrops();
+
+		if (gate != null && zombieWaveNumber == openGateAfterWave) {
+			gate.GetComponent<GateManager>().OpenGate();
+		}
 	}
 
 	// Dead soldier (Character_Cematery): respawns at a respawn swap point between waves.
