@@ -476,6 +476,10 @@ public static class Program
 			MovieTexture movie = (MovieTexture)renderer.sharedMaterial.mainTexture;
 			return "movie " + go.name + " [" + movie.name + "] " + (movie.isPlaying ? "playing" : "stopped");
 		}
+		if (renderer != null && drawn && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
+		{
+			return "image " + go.name + " [" + renderer.sharedMaterial.mainTexture.name + "]";
+		}
 		return null;
 	}
 

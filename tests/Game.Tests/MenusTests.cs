@@ -251,15 +251,24 @@ public class MenusTests
 	{
 		string data = NewGame("Anna");
 		Play.Do("load Menu", "click 512 465", "frames 1", "click 353 192", "frames 1");   // Anna: Unlock 10
-		Play.Do("load MenuMain", "click Profile", "click Button2", "type Ben");
+		Play.Do("load MenuMain");
+		int[] achievements = AchievementAgent.GetData();
+		achievements[11 + (int)AchievementAgent.AchievementType.DIVERSE_TACTICS] = 2;	// Anna has earned Diverse tactics
+		AchievementAgent.SetData(achievements);
+		ZombieScore.SetHighScore(900);
+		Play.Do("click Profile", "click Button2", "type Ben");
 		Assert.Equal("MenuMain", Play.Scene);
 		Assert.Contains("text ProfileName \"Ben\"", Play.Screen);
 		Assert.Equal(1, MenuProperties.levelProgress);
 		Assert.Equal(0, CommandPoints.GetCommandPoints());
+		Assert.True(AchievementAgent.IsAchievementLocked((int)AchievementAgent.AchievementType.DIVERSE_TACTICS));
+		Assert.Equal(0, ZombieScore.GetHighScore());
 		Assert.True(File.Exists(Path.Combine(data, "profile2.dat")));
 		Play.Do("click Profile", "click Button1");
 		Assert.Equal(11, MenuProperties.levelProgress);
 		Assert.True(CommandPoints.GetCommandPoints() >= 100000);
+		Assert.False(AchievementAgent.IsAchievementLocked((int)AchievementAgent.AchievementType.DIVERSE_TACTICS));
+		Assert.Equal(900, ZombieScore.GetHighScore());
 		Play.Do("click Profile", "click Delete1", "click DeleteYes");
 		Assert.Equal(2, ProfileCore.GetProfile());
 		Assert.Equal("Ben", Label("Button2"));

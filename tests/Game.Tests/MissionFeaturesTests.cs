@@ -285,9 +285,9 @@ public class MissionFeaturesTests
 	}
 
 	[Fact]
-	public void UsingAllThreeSpecialWeaponsInAMissionEarnsDiverseTacticsWithItsPopupOnce()
+	public void UsingAllThreeSpecialWeaponsInAMissionEarnsDiverseTacticsWithItsPopupOnceAndTheProfileKeepsIt()
 	{
-		Features();
+		string data = Features();
 		LevelStatics.AddBazookas(1);
 		LevelStatics.AddGrenades(1);
 		LevelStatics.AddAirStrikes(2);
@@ -301,6 +301,15 @@ public class MissionFeaturesTests
 		Assert.Null(Named("PopupAchievement(Clone)"));
 		Play.Do("mclick 500 500", "wait 1");
 		Assert.Null(Named("PopupAchievement(Clone)"));
-		Assert.False(AchievementAgent.IsAchievementLocked((int)AchievementAgent.AchievementType.DIVERSE_TACTICS));
+
+		// the debrief saves it with the profile: after a restart on the same data Extras shows it earned, the others locked
+		Play.Do("click HqButton", "wait 1", "click AbortButton", "click AbortYes", "wait 3");
+		AchievementAgent.ResetData();
+		MenusTests.Fresh();
+		Play.Start("MenuMain", data);
+		Play.Do("click Extras", "click AchievementsButton");
+		Assert.Contains("image DIVERSE_TACTICS [achievement_diverse_tactics]", Play.Screen);
+		Assert.Contains("image GRENADIER [achievement_locked]", Play.Screen);
+		Assert.Contains("text Description \"" + text + "\"", Play.Screen);
 	}
 }

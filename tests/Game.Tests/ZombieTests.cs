@@ -28,11 +28,12 @@ public class ZombieTests : System.IDisposable
 	}
 
 	// The zombie level loaded from the Player, its squad in place.
-	static void Level()
+	static string Level()
 	{
 		Fresh();
-		Play.Start("splash");
+		string data = Play.Start("splash");
 		Play.Do("load Zombie", "wait 0.5");
+		return data;
 	}
 
 	static ZombieEndCheck EndCheck()
@@ -237,14 +238,20 @@ public class ZombieTests : System.IDisposable
 	}
 
 	[Fact]
-	public void FromTheZombieDebriefTheMainMenuReturns()
+	public void FromTheZombieDebriefTheMainMenuReturnsAndTheHighScoreIsThereAfterARestart()
 	{
-		Level();
+		string data = Level();
 		Play.Do("wait 1");
+		ZombieScore.AddScore(800);
 		LoseSquad();
 		Assert.True(WaitFor(() => Play.Screen.Contains("button ButtonMainMenu \"MAIN MENU\" NORMAL at"), 10f));
 		Play.Do("click ButtonMainMenu", "wait 1");
 		Assert.Equal("MenuMain", Play.Scene);
+
+		ZombieScore.SetHighScore(0);
+		MenusTests.Fresh();
+		Play.Start("MenuMain", data);
+		Assert.Equal(800, ZombieScore.GetHighScore());
 	}
 
 	// ---- the rules they rest on ----

@@ -1,6 +1,7 @@
 // Scene builders: the start of the game after the splash: "start_2" (the second logo), "profile" (MenuProfile),
 // "MenuMain" (MainMenu with its settings and exit dialogs), "MenuReset", "MenuExtras" (ExtraButtons), "Credits"
 // (CreditsController), the OnGUI menus "Menu" (MainMenu's OnGUI buttons) and "MenuCards", and the "charfinder" tool.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -208,6 +209,19 @@ public static partial class Scenes
 		extras.AchievementsGO = Obj("Achievements");
 		MenuLabel("AchievementsTitle", extras.AchievementsGO, "MENU_ACHIEVEMENTS");
 		MenuBtn("X", extras.AchievementsGO, null, extras, "XPressed").Text = "X";
+		// an icon for each achievement, the campaign's then the zombie mode's (AchievementTextureChanger: texture 0 when
+		// locked, 1 when earned), its description under it
+		string[] achievements = System.Enum.GetNames(typeof(AchievementAgent.AchievementType));
+		achievements = achievements.Concat(System.Enum.GetNames(typeof(AchievementAgent.ZombieAchievementType))).ToArray();
+		for (int i = 0; i < achievements.Length; i++)
+		{
+			GameObject icon = Obj(achievements[i], extras.AchievementsGO);
+			icon.transform.localPosition = new Vector3(-24f + 12f * (i % 5), 14f - 7f * (i / 5), 0f);
+			Add<MeshRenderer>(icon);
+			Texture2D earned = new Texture2D(64, 64) { name = "achievement_" + achievements[i].ToLower() };
+			Add<AchievementTextureChanger>(icon, a => a.achievementTextures = new[] { new Texture2D(64, 64) { name = "achievement_locked" }, earned });
+			Text("Description", icon, "").transform.localPosition = new Vector3(0f, -2f, 0f);
+		}
 		extras.AchievementsGO.SetActiveRecursively(false);
 		MenuBtn("Back", null, "MENU_BACK", extras, "GoBack");
 	}

@@ -40,6 +40,21 @@ public class ExtraButtons : MonoBehaviour {
     {
         AchievementsGO.SetActiveRecursively(true);
         menuMode = currentMode.Achievements;
+        AchievementTextureChanger[] achievements = AchievementsGO.GetComponentsInChildren<AchievementTextureChanger>();
+        int count = System.Enum.GetValues(typeof(AchievementAgent.AchievementType)).Length;
+        for (int i = 0; i < achievements.Length; i++)
+        {
+            if (i < count)
+            {
+                achievements[i].UseTexture(AchievementAgent.IsAchievementLocked(i) ? 0 : 1);
+                achievements[i].GetComponentInChildren<SpriteText>().Text = AchievementAgent.GetAchievementRelatedDecriptionString(i);
+            }
+            else
+            {
+                achievements[i].UseTexture(AchievementAgent.IsZombieAchievementLocked(i - count) ? 0 : 1);
+                achievements[i].GetComponentInChildren<SpriteText>().Text = AchievementAgent.GetZombieAchievementRelatedDecriptionString(i - count);
+            }
+        }
     }
 
     public void GoBack()

@@ -48,6 +48,15 @@ public class SaveData : ISerializable {
 		PlayerPurchasedStuff.ClearAll();
 		foreach (PlayerPurchasedStuff.ItemType item in Enum.GetValues(typeof(PlayerPurchasedStuff.ItemType)))
 			PlayerPurchasedStuff.AddItem(item, items[(int)item] - PlayerPurchasedStuff.GetItemCount(item));
+		// A file of version 1 holds no achievements nor zombie high score: the profile has none yet.
+		if (info.GetInt32("fileVersion") < 2) {
+			AchievementAgent.ResetData();
+			ZombieScore.SetHighScore(0);
+			return;
+		}
+		AchievementAgent.SetData((int[])info.GetValue("achievements", typeof(int[])));
+		AchievementAgent.SetZombieData((int[])info.GetValue("zombieAchievements", typeof(int[])));
+		ZombieScore.SetHighScore(info.GetInt32("zombieHighScore"));
 	}
 
 	private void LoadSoldierData(SerializationInfo info, List<SoldierStorage.SoldierData> data, string listName) {
@@ -150,5 +159,8 @@ public class SaveData : ISerializable {
 		foreach (KeyValuePair<PlayerPurchasedStuff.ItemType, int> item in PlayerPurchasedStuff.GetPlayerPurchasedStuff())
 			items[(int)item.Key] = item.Value;
 		info.AddValue("items", items);
+		info.AddValue("achievements", 			AchievementAgent.GetData());
+		info.AddValue("zombieAchievements", 	AchievementAgent.GetZombieData());
+		info.AddValue("zombieHighScore", 		ZombieScore.GetHighScore());
 	}
 }

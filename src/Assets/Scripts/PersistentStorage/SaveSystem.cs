@@ -9,13 +9,13 @@ using System.Runtime.Serialization;
 // Saves under Application.persistentDataPath, one set per profile:
 //   profiles.dat          the profile list (ProfileCore: names, levels, command points, current profile, language)
 //   settings.dat          GameSettings (volume, hardware cursor), for all profiles
-//   profile<n>.dat        the progress and wallet of profile n (SaveData)
+//   profile<n>.dat        the progress (with the achievements and the zombie high score) and wallet of profile n (SaveData)
 //   profile<n>_soldiers.dat  the soldier lists of profile n (SaveData)
 // SaveData is ISerializable; BinaryFormatter is gone from .NET, so the values SaveData gives to
 // SerializationInfo are written here as a plain list of (name, value) entries and read back into one.
 public static class SaveSystem {
 
-	public static int FileVersion = 1;
+	public static int FileVersion = 2;	// 2: the progress holds the achievements and the zombie high score
 
 	private const string profilesFileName = "profiles.dat";
 	private const string settingsFileName = "settings.dat";
@@ -115,6 +115,9 @@ public static class SaveSystem {
 		PopupProperties.isGrenadierShown = false;
 		PopupProperties.isMedicShown = false;
 		PopupProperties.isMachinegunnerShown = false;
+
+		AchievementAgent.ResetData();
+		ZombieScore.SetHighScore(0);
 	}
 
 	//-----------------------------------------------------------------------------------------

@@ -13,7 +13,7 @@ public class ZombieEndCheck : MonoBehaviour {
 	//   point (Airsupport). An air-drop point stays taken until its medipack is picked up (SetAirDropFree).
 	//   After the wave openGateAfterWave the level's gate opens (GateManager, which awards GATE_CRASHER).
 	// - The end: when no soldier is left the level-end music plays, the fail notification shows and the
-	//   zombie debrief takes over; Replay starts the level again.
+	//   zombie debrief takes over (and the profile is saved with its high score); Replay starts the level again.
 
 	public float cooldown = 1f; // in seconds, between checks
 	private float cooldownCounter = 0f;
@@ -340,6 +340,7 @@ public class ZombieEndCheck : MonoBehaviour {
 		if (updateScores != null) {
 			updateScores.GetComponent<ZombieDebrief>().Launch();
 		}
+		SaveSystem.Save();
 	}
 
 	// From the zombie debrief or the pause menu's replay: the zombie level starts again.
