@@ -28,11 +28,12 @@ public class ZombieTests : System.IDisposable
 	}
 
 	// The zombie level loaded from the Player, its squad in place.
-	static void Level()
+	static string Level()
 	{
 		Fresh();
-		Play.Start("splash");
-		Play.Do("load zombie", "wait 0.5");
+		string data = Play.Start("splash");
+		Play.Do("load Zombie", "wait 0.5");
+		return data;
 	}
 
 	static ZombieEndCheck EndCheck()
@@ -102,7 +103,7 @@ public class ZombieTests : System.IDisposable
 		Assert.Contains("text TipText \"" + TextManager.GetText("ZOMBIETIP") + "\"", Play.Screen);
 
 		Play.Do("wait 3");
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(2, Soldiers().Length);
 		Assert.True(WaitFor(() => EndCheck().GetZombieWaveNumber() == 1, 6f));
 		Play.Do("wait 0.5");
@@ -148,7 +149,7 @@ public class ZombieTests : System.IDisposable
 	}
 
 	[Fact]
-	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAndAirDropsArrive()
+	public void BetweenWavesASurvivorIsFreedADeadSoldierRespawnsAirDropsArriveAndAfterTheFirstTheGateOpens()
 	{
 		Level();
 		int[] counts = AchievementAgent.GetZombieData();
@@ -160,6 +161,8 @@ public class ZombieTests : System.IDisposable
 		ShootDown("ZombieNormal(Clone)");
 		ShootDown("ZombieChicken(Clone)");
 		Assert.True(WaitFor(() => GameObject.Find("MedkitBig(Clone)") != null, 4f));
+		string gateCrasher = AchievementAgent.GetZombieAchievementRelatedDecriptionString((int)AchievementAgent.ZombieAchievementType.GATE_CRASHER);
+		Assert.Contains("text AchievementText \"" + gateCrasher + "\"", Play.Screen);	// the gate opened after the first wave
 		Play.Do("wait 0.5");
 
 		// the survivor at the first survivor point is free, the dead soldier is back at the respawn point, both untagged
@@ -227,7 +230,7 @@ public class ZombieTests : System.IDisposable
 		Assert.NotNull(GameObject.FindGameObjectWithTag("LevelEndMusic"));
 
 		Play.Do("click ButtonReplay", "wait 1");
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(0, ZombieScore.GetScore());
 		Assert.Equal(0, EndCheck().GetZombieWaveNumber());
 		Assert.Equal(2, Soldiers().Length);
@@ -235,14 +238,20 @@ public class ZombieTests : System.IDisposable
 	}
 
 	[Fact]
-	public void FromTheZombieDebriefTheMainMenuReturns()
+	public void FromTheZombieDebriefTheMainMenuReturnsAndTheHighScoreIsThereAfterARestart()
 	{
-		Level();
+		string data = Level();
 		Play.Do("wait 1");
+		ZombieScore.AddScore(800);
 		LoseSquad();
 		Assert.True(WaitFor(() => Play.Screen.Contains("button ButtonMainMenu \"MAIN MENU\" NORMAL at"), 10f));
 		Play.Do("click ButtonMainMenu", "wait 1");
 		Assert.Equal("MenuMain", Play.Scene);
+
+		ZombieScore.SetHighScore(0);
+		MenusTests.Fresh();
+		Play.Start("MenuMain", data);
+		Assert.Equal(800, ZombieScore.GetHighScore());
 	}
 
 	// ---- the rules they rest on ----
@@ -371,7 +380,7 @@ public class ZombieTests : System.IDisposable
 		Assert.True(PauseGame.IsPaused());
 		Play.Do("click PauseReplay", "click ReplayYes", "wait 1");
 		Assert.False(PauseGame.IsPaused());
-		Assert.Equal("zombie", Play.Scene);
+		Assert.Equal("Zombie", Play.Scene);
 		Assert.Equal(0, ZombieScore.GetScore());
 		Assert.Null(GameObject.FindGameObjectWithTag("ZombiePauseMenu"));
 	}
