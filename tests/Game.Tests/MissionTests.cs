@@ -11,6 +11,7 @@ public class MissionTests
 		LevelStatics.ResetLevelStatics();
 		LevelStatics.SetLevelStars(1);
 		LevelStatics.gameMode = GameSettings.GameMode.Mission;
+		MenuProperties.mainMenuLoaded = true;
 		UseCommandPoints.Start();
 		PlayerPurchasedStuff.Start();
 		PlayerPurchasedStuff.clearSpendables();

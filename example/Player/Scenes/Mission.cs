@@ -320,11 +320,23 @@ public static partial class Scenes
 
 	// ---- the campaign missions ----
 
+	// A mission loaded straight from the Player finds the game started (StartedFromMainMenu); with no squad of the player's,
+	// it is played on its own: SpawnSoldiersToStart brings the test squad.
+	static void MissionStarted()
+	{
+		StartedFromMainMenu();
+		if (SoldierStorage.activeSoldiers == null || SoldierStorage.activeSoldiers.Length == 0)
+		{
+			LevelStatics.gameMode = GameSettings.GameMode.SingleTesting;
+		}
+	}
+
 	// Mission n (build index n, LevelSettings.levelNumber n): the features every mission gets (MissionFeatures.cs), the squad
 	// in the south, enemies of several kinds in the north (more in later missions). Every mission is won by killing all
 	// enemies; every even one also has an officer, a general, to eliminate (tag Eliminate, LevelEndModes.Eliminate).
 	public static MissionParts CampaignMission(int n)
 	{
+		MissionStarted();
 		MissionOptions o = new MissionOptions();
 		o.levelNumber = n;
 		o.endModes = n % 2 == 0

@@ -265,12 +265,7 @@ public static partial class Scenes
 	[Scene("Features")]
 	static void FeaturesMission()
 	{
-		StartedFromMainMenu();
-		if (SoldierStorage.activeSoldiers == null || SoldierStorage.activeSoldiers.Length == 0)
-		{
-			// played on its own: SpawnSoldiersToStart brings the test squad
-			LevelStatics.gameMode = GameSettings.GameMode.SingleTesting;
-		}
+		MissionStarted();
 		MissionOptions o = new MissionOptions();
 		o.endModes = new[] { LevelEndCheck.LevelEndModes.KillAllEnemies };
 		MissionParts p = MissionBase(o);
