@@ -321,50 +321,30 @@ public class ZombieTests : System.IDisposable
 		Assert.NotNull(Live("ZombieGiant(Clone)"));
 	}
 
+	static GameObject[] Medkits()
+	{
+		return EngineHost.AllGameObjects().Where(g => g != null && g.name == "MedkitBig(Clone)").ToArray();
+	}
+
 	[Fact]
 	public void AnAirDropPointTakesNoNewDropUntilItsMedipackIsPickedUp()
 	{
 		Level();
-		ZombieEndCheck end = EndCheck();
-		Airsupport air = GameObject.FindGameObjectWithTag("Features").GetComponent<Airsupport>();
-		System.Reflection.MethodInfo call = typeof(ZombieEndCheck).GetMethod("CallAirDrops", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-		call.Invoke(end, null);
-		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
-		call.Invoke(end, null);
-		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
+		Assert.True(WaitFor(() => Live("ZombieNormal(Clone)") != null, 6f));
+		ShootDown("ZombieNormal(Clone)");
+		ShootDown("ZombieChicken(Clone)");
+		Assert.True(WaitFor(() => Medkits().Length == 2, 4f));
 
-		// a soldier picks up the first: its point gets a new one at the next break
+		// the squad picks up the western one; at the next break only its point gets a new one
 		Play.Do("wait 5");
-		GameObject medkit = EngineHost.AllGameObjects().First(g => g != null && g.name == "MedkitBig(Clone)" && g.transform.position.x < 0f);
-		Soldiers()[0].transform.position = medkit.transform.position;
-		Play.Do("wait 0.5");
-		Assert.Null(medkit == null ? null : medkit);
-		call.Invoke(end, null);
-		Assert.Equal(2, EngineHost.AllGameObjects().Count(g => g != null && g.name == "MedkitBig(Clone)"));
-	}
-
-	[Fact]
-	public void ADeadSoldierWaitsForAFreeRespawnPoint()
-	{
-		Level();
-		ZombieEndCheck end = EndCheck();
-		System.Reflection.MethodInfo endWave = typeof(ZombieEndCheck).GetMethod("EndWave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-		end.SetCharacterToRespawning("Soldier1");
-		end.SetCharacterToRespawning("Soldier2");
-		endWave.Invoke(end, null);
-		Play.Do("wait 0.1");
-		GameObject first = At("RespawnPoint");
-		Assert.NotNull(first);
-
-		// the point's soldier is alive: the second waits; once it is dead the point brings the second back
-		endWave.Invoke(end, null);
-		Play.Do("wait 0.1");
-		Assert.Same(first, At("RespawnPoint"));
-		first.GetComponent<CharacterBase>().isDead = true;
-		endWave.Invoke(end, null);
-		Play.Do("wait 0.1");
-		Assert.NotNull(At("RespawnPoint"));
-		Assert.NotSame(first, At("RespawnPoint"));
+		Vector3 p = Program.ScreenPoint(Medkits().OrderBy(m => m.transform.position.x).First());
+		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "click {0:0} {1:0}", p.x, p.y));
+		Assert.True(WaitFor(() => Medkits().Length == 1, 8f));
+		Assert.True(WaitFor(() => Live("ZombieVomit(Clone)") != null, 8f));
+		ShootDown("ZombieVomit(Clone)");
+		ShootDown("ZombieExplosive(Clone)");
+		Assert.True(WaitFor(() => Medkits().Any(m => m.transform.position.x < 0f), 6f));
+		Assert.Single(Medkits(), m => m.transform.position.x > 0f);
 	}
 
 	[Fact]

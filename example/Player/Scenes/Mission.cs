@@ -3,9 +3,8 @@
 // MissionBase(o) builds what every in-mission scene has; other mission-like scenes (boot camp, angry chickens, survival,
 // zombie mode) call it and add their own parts. MissionOptions (all optional):
 //   levelNumber      LevelSettings.levelNumber on "Settings" (0: none; SpawnSoldiersToStart reads it in SingleTesting mode)
-//   endModes         LevelEndCheck.levelEndMode on "LevelEnd" (objectives); endCheck false leaves LevelEndCheck out
-//                    (add BootCamp/ZombieEndCheck/... to parts.LevelEnd yourself)
-//   spawnSoldiers    a SpawnSoldiersToStart ("SoldierSpawn", tag SoldierStartPoint) with spawnPoints children, its prefabs set;
+//   endModes         LevelEndCheck.levelEndMode on "LevelEnd" (objectives)
+//   spawnSoldiers    a SpawnSoldiersToStart ("SoldierSpawn", tag SoldierStartPoint) with ten spawn points, its prefabs set;
 //                    spawnWait false starts the squad at once instead of after GameSettings.waitTimeForSoldierSpawnToLevel
 //   startSoldiers    soldiers placed in the scene at once (tag Soldier), for scenes without SpawnSoldiersToStart
 // It returns MissionParts: the scene objects (Features, LevelEnd, Settings, LevelLoader, Main Camera, UICamera, Ground, HUD
@@ -24,10 +23,8 @@ public static partial class Scenes
 	{
 		public int levelNumber;
 		public LevelEndCheck.LevelEndModes[] endModes = { LevelEndCheck.LevelEndModes.KillAllEnemies };
-		public bool endCheck = true;
 		public bool spawnSoldiers = true;
 		public bool spawnWait = true;
-		public int spawnPoints = 10;
 		public int startSoldiers;
 	}
 
@@ -115,24 +112,21 @@ public static partial class Scenes
 		p.LevelEnd.transform.position = new Vector3(0f, 0f, 60f);
 		Add<SphereCollider>(p.LevelEnd, c => { c.isTrigger = true; c.radius = 12f; });
 		Add<LevelStart>(p.LevelEnd);
-		if (o.endCheck)
+		GameObject winAudio = MissionPrefab("LevelEndWinAudio");
+		Add<AudioSource>(winAudio);
+		GameObject loseAudio = MissionPrefab("LevelEndLoseAudio");
+		Add<AudioSource>(loseAudio);
+		GameObject landingZone = MissionPrefab("LandingZone");
+		Add<ParticleSystem>(Obj("rings", landingZone));
+		Add<LevelEndCheck>(p.LevelEnd, l =>
 		{
-			GameObject winAudio = MissionPrefab("LevelEndWinAudio");
-			Add<AudioSource>(winAudio);
-			GameObject loseAudio = MissionPrefab("LevelEndLoseAudio");
-			Add<AudioSource>(loseAudio);
-			GameObject landingZone = MissionPrefab("LandingZone");
-			Add<ParticleSystem>(Obj("rings", landingZone));
-			Add<LevelEndCheck>(p.LevelEnd, l =>
-			{
-				l.levelEndMode = o.endModes;
-				l.levelEndWinAudio = winAudio;
-				l.levelEndLoseAudio = loseAudio;
-				l.landingZonePrefab = landingZone.transform;
-				l.enemySpawnCooldowns = new float[] { 10f };
-				l.waves = new Transform[0];
-			});
-		}
+			l.levelEndMode = o.endModes;
+			l.levelEndWinAudio = winAudio;
+			l.levelEndLoseAudio = loseAudio;
+			l.landingZonePrefab = landingZone.transform;
+			l.enemySpawnCooldowns = new float[] { 10f };
+			l.waves = new Transform[0];
+		});
 
 		GameObject loading = MissionPrefab("LoadingScreen");
 		Text("LoadingText", loading, "Loading...");
@@ -144,7 +138,7 @@ public static partial class Scenes
 		{
 			p.SoldierSpawn = Obj("SoldierSpawn", null, "SoldierStartPoint");
 			p.SoldierSpawn.transform.position = new Vector3(0f, 0f, -40f);
-			for (int i = 0; i < o.spawnPoints; i++)
+			for (int i = 0; i < 10; i++)
 			{
 				GameObject point = Obj("SpawnPoint" + (i + 1), p.SoldierSpawn);
 				point.transform.position = new Vector3(-10f + (i % 5) * 5f, 0f, -40f - (i / 5) * 5f);

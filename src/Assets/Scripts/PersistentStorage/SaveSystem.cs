@@ -219,49 +219,35 @@ public static class SaveSystem {
 		SerializationInfo info = ReadFile(path);
 		if (info == null)
 			return false;
-		try {
-			new SaveData(info, new StreamingContext(StreamingContextStates.File, part));
-		}
-		catch (Exception e) {
-			Debug.LogError("SaveSystem: " + path + " could not be loaded: " + e.Message);
-			return false;
-		}
+		new SaveData(info, new StreamingContext(StreamingContextStates.File, part));
 		return true;
 	}
 
 	private enum ValueKind : byte { Null, Int, Bool, Float, String, Array }
 
 	private static void WriteFile(string path, SerializationInfo info) {
-		string tempPath = path + ".tmp";
-		using (BinaryWriter writer = new BinaryWriter(File.Create(tempPath))) {
+		using (BinaryWriter writer = new BinaryWriter(File.Create(path))) {
 			writer.Write(info.MemberCount);
 			foreach (SerializationEntry entry in info) {
 				writer.Write(entry.Name);
 				WriteValue(writer, entry.Value);
 			}
 		}
-		File.Move(tempPath, path, true);
 	}
 
 	private static SerializationInfo ReadFile(string path) {
 		if (!File.Exists(path))
 			return null;
-		try {
-			SerializationInfo info = NewInfo();
-			using (BinaryReader reader = new BinaryReader(File.OpenRead(path))) {
-				int count = reader.ReadInt32();
-				for (int i = 0; i < count; i++) {
-					string name = reader.ReadString();
-					object value = ReadValue(reader);
-					info.AddValue(name, value, value != null ? value.GetType() : typeof(object));
-				}
+		SerializationInfo info = NewInfo();
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(path))) {
+			int count = reader.ReadInt32();
+			for (int i = 0; i < count; i++) {
+				string name = reader.ReadString();
+				object value = ReadValue(reader);
+				info.AddValue(name, value, value != null ? value.GetType() : typeof(object));
 			}
-			return info;
 		}
-		catch (Exception e) {
-			Debug.LogError("SaveSystem: " + path + " could not be read: " + e.Message);
-			return null;
-		}
+		return info;
 	}
 
 	private static void WriteValue(BinaryWriter writer, object value) {
