@@ -284,6 +284,16 @@ public class ZombieTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AZombieThatHearsAShotComesAtTheSquad()
+	{
+		Level();
+		GameObject giant = SpawnNearSquad("ZombieGiant", 25f);
+		Vector3 p = Program.ScreenPoint(giant) + new Vector3(60f, 0f, 0f);
+		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "rclick {0:0} {1:0}", p.x, p.y), "wait 4");
+		Assert.True(Vector3.Distance(giant.transform.position, Soldiers()[0].transform.position) < 15f);
+	}
+
+	[Fact]
 	public void AGiantHitsHarderThanANormalZombie()
 	{
 		Level();
