@@ -40,7 +40,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public int fontSize = 16;
 		public Vector2 pixelOffset;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
 
 		// No font metrics: each character is taken as 0.6 x fontSize wide, each line fontSize high.
 		public override Rect GetScreenRect(Camera camera)
@@ -52,10 +51,7 @@ namespace UnityEngine
 			float tw = longest * size * 0.6f, th = lines.Length * size;
 			Vector3 p = transform.position;
 			float x = p.x * Screen.width + pixelOffset.x, y = p.y * Screen.height + pixelOffset.y;
-			int a = (int)anchor;
-			x -= tw * (a % 3) * 0.5f;             // left, centre, right
-			y -= th * (1f - (a / 3) * 0.5f);      // upper, middle, lower
-			return new Rect(x, y, tw, th);
+			return new Rect(x, y - th, tw, th);   // anchored at its upper left
 		}
 	}
 }
