@@ -4,7 +4,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static readonly string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		static int level = names.Length - 1;
+		static readonly int level = names.Length - 1;
 
 		public static int GetQualityLevel() { return level; }
 	}
