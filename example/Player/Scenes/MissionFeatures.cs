@@ -107,7 +107,7 @@ public static partial class Scenes
 		SpriteText description = HqText("ItemDescription", hq, new Vector3(150f, 120f, 0f), p);
 		GameObject price = Obj("Price", hq);
 		price.transform.localPosition = new Vector3(150f, 40f, 0f);
-		HqText("PriceText", price, new Vector3(150f, 40f, 0f), p);
+		HqText("PriceText", price, Vector3.zero, p);
 
 		GameObject background = MissionPrefab("HqBackground");
 		Add<MeshRenderer>(background).material = new Material();
