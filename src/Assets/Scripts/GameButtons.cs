@@ -286,6 +286,7 @@ public class GameButtons : MonoBehaviour
 					if (map != null) 
 					{
 						DeactivateButtons();
+						map.ActivateMap(0, 0, Screen.width, Screen.height);
 					}
 					break;
 				case UIButtons.Pause:

@@ -123,7 +123,7 @@ public class CameraFollowTarget : MonoBehaviour
 	
     public void TranslateCameraPanning(Vector3 panning)
     {
-		if(cameraPan.x+panning.x<30 && cameraPan.x+panning.x>-30 && cameraPan.z+panning.z<20 && cameraPan.y+panning.y>-20){
+		if(cameraPan.x+panning.x<30 && cameraPan.x+panning.x>-30 && cameraPan.z+panning.z<20 && cameraPan.z+panning.z>-20){
         	cameraPan += panning;
 		}
     }

@@ -75,7 +75,7 @@ public class MenuSocial : MonoBehaviour {
 			#if (UNITY_IPHONE || UNITY_ANDROID)
 			SocialNetworking.TakeScreenShot();
 			#else			
-			Application.CaptureScreenshot("faboshot.png");
+			Application.CaptureScreenshot(Application.persistentDataPath + "/faboshot.png");
 			#endif
 		}
 		if(GUI.Button(new Rect(0.45f * Screen.width, 0.6f * Screen.height, 

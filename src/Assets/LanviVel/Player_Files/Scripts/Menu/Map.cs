@@ -551,6 +551,10 @@ public class Map : MonoBehaviour
         else
         {
             FindGameObjects();
+            if (levelEndCheck != null)
+            {
+                SetSoldiersAndObjectivesPositionsInMap();
+            }
         }
     }
 

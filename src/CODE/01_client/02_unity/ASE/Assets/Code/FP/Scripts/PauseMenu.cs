@@ -41,10 +41,10 @@ public class PauseMenu : MonoBehaviour
 	{
 		if (!isStarted)
 		{
-			isStarted = true;
 			settings = GameObject.FindGameObjectWithTag("Settings");
 			if (settings != null)
 			{
+				isStarted = true;
 				StartThis();
 			}
 		}
@@ -62,6 +62,11 @@ public class PauseMenu : MonoBehaviour
 		{
 			paraHandle = features.GetComponent<Paratroopers>();
 			airsHandle = features.GetComponent<Airsupport>();
+		}
+		GameObject levelEnd = GameObject.FindGameObjectWithTag("LevelEnd");
+		if (levelEnd != null)
+		{
+			levelEndCheck = levelEnd.GetComponent<LevelEndCheck>();
 		}
 	}
 
