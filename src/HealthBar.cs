@@ -119,7 +119,7 @@ public class HealthBar : MonoBehaviour {
 			if (isHealthBarVisible) {
 				healthBarVisibleTimeCounter -= Time.deltaTime;
 				
-				if (healthBarVisibleTimeCounter <= 0.0f) {
+				if (healthBarVisibleTimeCounter <= 0.0f && !fadeOutHealthBar) {
 					healthBarFadeInTimeCounter = healthBarFadeInTime;
 					fadeInHealthBar = false;
 					

@@ -132,6 +132,8 @@ public class HitIndicator : MonoBehaviour {
 			
 			showIndicators = true;
 			fadeIn = true;
+			timeToSetOffCounter = timeToShowIndicator;
+			timeToFadeInCounter = timeToFadeIn;
 		}
 	}
 }

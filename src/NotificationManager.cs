@@ -64,7 +64,7 @@ public class NotificationManager : MonoBehaviour
 			showNotification = true;
 			isFaillShown = true;
 		}
-		else
+		else if(notificationType != NotificationType.MissionSuccess && notificationType != NotificationType.MissionFail)
 		{
 			notificationPlacementType = Notification.NotificationPlacementType.Static;
 			showNotification = true;
@@ -456,6 +456,10 @@ public class NotificationManager : MonoBehaviour
 						notification04.followPosition = position;
 						notification04.yOffset = scaleY * 4;
 						notification04.visibleTime = visibleTime * 2.6f;
+					}
+					else
+					{
+						Destroy(secondTexture.gameObject);
 					}
 				}
 				break;

@@ -26,7 +26,7 @@ public class CommandPointsBar : MonoBehaviour {
 		
 		numbers = new Transform[maxNumberCount];
 		for(int i = 0; i < numbers.Length; i++){
-			numbers[i] = (Transform)Instantiate(backgroundGUITexture, new Vector3(offSetFromLeft, 1, (numbers.Length - i) + GameSettings.zValueForCommandPointsBar), backgroundGUITexture.rotation);
+			numbers[i] = (Transform)Instantiate(cpGUITexture, new Vector3(offSetFromLeft, 1, (numbers.Length - i) + GameSettings.zValueForCommandPointsBar), cpGUITexture.rotation);
 			numbers[i].guiTexture.enabled = false;
 		}
 		
@@ -120,9 +120,11 @@ public class CommandPointsBar : MonoBehaviour {
 	}
 	
 	public void Hide(){
-		numbersAlpha = new float[numbers.Length];
-		for(int i = 0; i < numbers.Length; i++){
-			numbersAlpha[i] = numbers[i].guiTexture.color.a;
+		if(backgroundGUITexture.guiTexture.enabled){
+			numbersAlpha = new float[numbers.Length];
+			for(int i = 0; i < numbers.Length; i++){
+				numbersAlpha[i] = numbers[i].guiTexture.color.a;
+			}
 		}
 		
 		for(int i = 0; i < numbers.Length; i++){

@@ -178,6 +178,7 @@ public class AnimateButton : MonoBehaviour {
 		if( isPlay )
 		{
 			isPlay = false;
+			StopAllCoroutines();
 			
 			if( highlightTransform != null )
 			{

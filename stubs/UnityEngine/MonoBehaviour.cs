@@ -17,6 +17,7 @@ namespace UnityEngine
 			if (m == null || m.GetParameters().Length != 0) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return new Coroutine { done = true }; }
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
+		public void StopAllCoroutines() { foreach (Coroutine co in Runtime.Coroutines) if (co.owner == this) co.done = true; }
 	}
 
 	public class YieldInstruction { }

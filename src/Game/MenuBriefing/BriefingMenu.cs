@@ -256,6 +256,11 @@ public class BriefingMenu : MonoBehaviour {
 				state.speed = Random.Range(0.4f, 1f);
 			}
 			tempSoldier.transform.parent = soldiersParent;
+
+            if (this.randomIdleAnimationScript != null)
+            {
+                this.randomIdleAnimationScript.AddSoldier(tempSoldier);
+            }
 		}
 		bought = PlayerPurchasedStuff.GetItemCount(PlayerPurchasedStuff.ItemType.medic);
 		if (bought > 0)

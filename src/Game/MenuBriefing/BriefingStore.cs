@@ -138,7 +138,7 @@ public class BriefingStore : MonoBehaviour {
 			} else if (CommandPoints.GetCommandPoints() > 250000 && CommandPoints.GetCommandPoints() <= 400000) {
 				dict.Add("CP_AMOUNT_BEFORE_LEVEL","250001 - 400000");
 			} else {
-				dict.Add("CP_USED_BEFORE_LEVEL","400001 - xxx");
+				dict.Add("CP_AMOUNT_BEFORE_LEVEL","400001 - xxx");
 			}
 	
 		}

@@ -46,7 +46,7 @@ public class NotificationManagerEZ : MonoBehaviour {
 			allowShow = true;
 			isFaillShown = true;
 		}
-		else {
+		else if (notificationType != NotificationManagerEZ.NotificationTypeEZ.MissionSuccess && notificationType != NotificationManagerEZ.NotificationTypeEZ.MissionFail){
 			notificationPlacementType = NotificationEZ.NotificationPlacementTypeEZ.Static;
 			allowShow = true;
 		}  

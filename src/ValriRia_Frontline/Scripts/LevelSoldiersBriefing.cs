@@ -67,7 +67,7 @@ public class LevelSoldiersBriefing : MonoBehaviour {
           for (int j = 0; j < i; ++j) {
             if (SoldierStorage.activeSoldiers[j].faceId == faceId) {
               faceId = Random.Range(1, GameSettings.faceIdMax);
-              --j;
+              j = -1;
             }
           }
         } else {

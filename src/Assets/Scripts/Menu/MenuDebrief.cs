@@ -276,7 +276,7 @@ public class MenuDebrief : MonoBehaviour
 	
 	private IEnumerator WaitToSetDiffiCultyBonus(float seconds, int index)
 	{
-		yield return new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(seconds);
 		
 		switch(index)
 		{

@@ -39,7 +39,7 @@ public class RankIndicator : MonoBehaviour {
 		
 		Rect localPixelInset = rankIndicator.guiTexture.pixelInset;
 		
-		float aspect = Screen.width / Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		
 		localPixelInset.height = Screen.width * scaleFactor;
 		localPixelInset.width = localPixelInset.height * aspect;

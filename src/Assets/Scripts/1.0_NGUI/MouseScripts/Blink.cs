@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Blink : MonoBehaviour {
     protected Transform myTransform;
-    private Transform[] meshRenderers;
+    private Transform[] meshRenderers = new Transform[0];
 
     private int blinkCounter, deathBlinkCounter, dropBlinkCounter;
     [SerializeField]private float deathBlinkSeconds = 0.2f, dropBlinkWaitTime = 0.2f;
