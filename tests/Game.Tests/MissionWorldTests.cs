@@ -153,6 +153,21 @@ public class MissionWorldTests
 	}
 
 	[Fact]
+	public void KillingThePrisonerFailsTheMissionAndTheDebriefCountsTheHostagePenaltyOnce()
+	{
+		World();
+		Bazooka("Prisoner1");
+		Assert.True(Dead("Prisoner1"));
+		Assert.Equal(1, LevelStatics.GetHostageKillCount());
+		Assert.Equal(1, LevelStatics.GetCollateralDamageCount());
+		Play.Do("wait 5");
+		Assert.Equal("Debrief", Play.Scene);
+		Play.Do("wait 4");
+		string penalty = Functions.GetSpaceToCPAmount(GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Hostage).ToString());
+		Assert.Equal(2, Play.Screen.Split('\n').Count(l => l.Contains("text Score \"" + penalty + "\"")));
+	}
+
+	[Fact]
 	public void TheChickenWandersAndIsKilledByAnExplosionForTheAnimalPenalty()
 	{
 		World();

@@ -210,8 +210,8 @@ public class CalcMaxProperties : MonoBehaviour {
 		if(PlayerPurchasedStuff.GetItemClass(type) == PlayerPurchasedStuff.ItemClass.trainingPackage)
 		{
 			PlayerPurchasedStuff.ItemType[] purchased = {
-				PlayerPurchasedStuff.ItemType.deltaForceTraining, PlayerPurchasedStuff.ItemType.airborneTraining,
-				PlayerPurchasedStuff.ItemType.specOpsTraining, PlayerPurchasedStuff.ItemType.rangerTraining,
+				PlayerPurchasedStuff.ItemType.deltaForceTraining, PlayerPurchasedStuff.ItemType.specOpsTraining,
+				PlayerPurchasedStuff.ItemType.rangerTraining, PlayerPurchasedStuff.ItemType.airborneTraining,
 				PlayerPurchasedStuff.ItemType.marineTraining, PlayerPurchasedStuff.ItemType.infantryTraining,
 				PlayerPurchasedStuff.ItemType.bootCampTraining
 			};

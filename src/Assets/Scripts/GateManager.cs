@@ -47,7 +47,7 @@ public class GateManager : MonoBehaviour {
 					gate1OriginalBounds = gate1.collider.bounds;
 				}
 				if(gate1.animation["open_gate1"] != null) {
-					gate1.animation["open_gate1"].speed *= gate1AnimationSpeedFactor;
+					gate1.animation["open_gate1"].speed = gate1AnimationSpeedFactor;
 				}
 				gate1.animation.Play();
 				StartCoroutine(WaitToUpdateGraphs1(gate1.animation.clip.length * 0f, true));
@@ -60,7 +60,7 @@ public class GateManager : MonoBehaviour {
 
 				}
 				if(gate2.animation["open_gate2"] != null) {
-					gate2.animation["open_gate2"].speed *= gate2AnimationSpeedFactor;
+					gate2.animation["open_gate2"].speed = gate2AnimationSpeedFactor;
 				}
 				gate2.animation.Play();
 				StartCoroutine(WaitToUpdateGraphs2(gate2.animation.clip.length * 0f, true));

@@ -337,14 +337,13 @@ public static class LevelStatics {
 
     public static int GetCollateralDamageCount()
     {
-        return civilianKillCount + hostageKillCount + animalKillCount + civilianBuildingsDestroyCount + hostageKillCount;
+        return civilianKillCount + hostageKillCount + animalKillCount + civilianBuildingsDestroyCount;
     }
 
     public static int GetCollateralDamageCP()
     {
         return (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Civilian) * civilianKillCount) + (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Hostage) * hostageKillCount) +
-                (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Animal) * animalKillCount) + (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.CivilianBuilding) * civilianBuildingsDestroyCount) +
-                 (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Hostage) * hostageKillCount);
+                (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.Animal) * animalKillCount) + (GameSettings.GetCommandPointsValue(CommandPoints.CommandPointsType.CivilianBuilding) * civilianBuildingsDestroyCount);
     }
 
     public static int GetCollectedCount()
