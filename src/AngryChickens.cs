@@ -209,6 +209,7 @@ public class AngryChickens : MonoBehaviour
 	{
 		if(!isLevelEnded)
 		{
+			isLevelEnded = true;
 			//The debrief shows the time survived and the chickens killed: those spawned that are not alive
 			MenuAngryChickensDebrief.surviveTime = Time.timeSinceLevelLoad;
 			MenuAngryChickensDebrief.killedChickens = chargeSpawned;

@@ -108,6 +108,7 @@ static public class UseCommandPoints
                 {
                     param.Add("BEFORE_GAME_PURCHASES_IN_LEVELS_26-30", item);
                 }
+				FlurryBinding.logEventWithParameters("Before_Game_Purchases", param, false);
 			}
 
 			return true;

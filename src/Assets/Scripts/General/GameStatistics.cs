@@ -82,6 +82,8 @@ public static class GameStatistics {
 		for(int i=0; i<gameLevelStatistics.Count; i++) {
 			if(gameLevelStatistics[i].levelNumber == levelNumber) {
 				switch(gameLevelStatisticsValue) {
+				case(GameLevelStatisticsValue.LevelNumber):
+					return gameLevelStatistics[i].levelNumber.ToString();
 				case(GameLevelStatisticsValue.Fails):
 					return gameLevelStatistics[i].levelFails.ToString();
 				case(GameLevelStatisticsValue.Success):

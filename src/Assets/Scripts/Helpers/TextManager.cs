@@ -56,7 +56,7 @@ public class TextManager : MonoBehaviour
 			if (key != null && value != null)
 			{
 				int oldTableCount = textTable.Count;
-				textTable.Add(key, value);
+				textTable[key] = value;
 				if (oldTableCount == textTable.Count) {
 					Debug.LogError("TextManager, key: " + key + " was entered twice!!!");
 				}

@@ -115,6 +115,7 @@ public static class AchievementAgent
 	public static void SetData(int[] newData) {
 		if(newData.Length !=  numberOfArrayElements + System.Enum.GetValues(typeof(AchievementType)).Length) {
             Debug.LogError("We got wrong amount of data from SaveSystem");
+            return;
         }
         granadeKills = newData[0];
         bazookaKills = newData[1];
@@ -148,6 +149,7 @@ public static class AchievementAgent
 		public static void SetZombieData(int[] newData) {
 		if(newData.Length !=  numberOfZombieArrayElements + System.Enum.GetValues(typeof(ZombieAchievementType)).Length) {
             Debug.LogError("We got wrong amount of zombiedata from SaveSystem");
+            return;
         }
         zombieChickenKills = newData[0];
         zombieMedicrates = newData[1];

@@ -159,7 +159,7 @@ public class LevelEndCheck : MonoBehaviour {
             flurryValues.Add("SUCCESS", value);
 
             // Replay Counter
-            if (isSuccess && flurryCountValues["REPLAY_COUNTER"] >= 0)
+            if (isSuccess && flurryCountValues["REPLAY_COUNTER"] > 0)
             {
                 Dictionary<string, string> flurryValues1 = new Dictionary<string, string>();
 
@@ -389,7 +389,7 @@ public class LevelEndCheck : MonoBehaviour {
 			if (cooldownCounter <= 0) {
                 cooldownCounter = cooldown; // Don't do this check every frame...
                 CheckSoldiers();
-				for (int i = 0; i < levelEndMode.Length; i++)
+				for (int i = 0; i < levelEndMode.Length && !isEnded; i++)
                 {
 					switch(levelEndMode[i])
 					{
@@ -1335,7 +1335,7 @@ public class LevelEndCheck : MonoBehaviour {
             StartFlurry();
         }
 
-        if (flurryCountValues.ContainsKey(myKey))
+        if (flurryCountValues != null && flurryCountValues.ContainsKey(myKey))
         {
             flurryCountValues[myKey] += myValue;
         }
