@@ -96,7 +96,7 @@ public class RandomIdleAnimation : MonoBehaviour
 				randomIdles[j] = characterBase.SetRandomIdleAnimation();
 				for(int k=0;k<randomIdles.Length;k++)
 				{
-					if(k!=j && randomIdles[k] == randomIdles[j])
+					if(k!=j && randomIdles[k] == randomIdles[j] && j < characterBase.GetIdleAnimationCount())
 					{
 						j--;
 						break;

@@ -119,6 +119,8 @@ public class SwapPoint : MonoBehaviour {
 			}
 			
 			StartCoroutine(WaitToSwap(newSoldier.animation["cheer"].length));
+		} else if (newSoldier != null) {
+			StartCoroutine(WaitToSwap(0f));
 		}
 
 		if (MenuProperties.nextMissionIsZombie) {

@@ -189,13 +189,13 @@ public class CharacterEnemyCharge : CharacterEnemy
 
       if (shootingTarget != null && Vector3.Distance(myTransform.position, shootingTarget.position) <= feedDistance)
       {
-        isMoving = false;
-
-        if (animation["feed_start"])
+        if (isMoving && animation["feed_start"])
         {
           animation.CrossFade("feed_start");
           StartCoroutine(WaitToStartFeedAnimation(animation["feed_start"].length));
         }
+
+        isMoving = false;
       }
       else if (shootingTarget != null && lastFeedPosition != shootingTarget.position)
       {
@@ -250,6 +250,7 @@ public class CharacterEnemyCharge : CharacterEnemy
         else
         {
           isMoving = false;
+          seesEnemy = true;
         }
 
         if (zombieAttackType == ZombieAttackType.Explosive && 
@@ -431,9 +432,8 @@ public class CharacterEnemyCharge : CharacterEnemy
             {
               if (explosion.GetComponent<ParticleSystem>() != null)
               {
-                StartCoroutine(WaitToDestroy(explosion.particleSystem.duration + 
-                                             explosion.particleSystem.startLifetime + 1f, 
-                                             explosion));
+                Destroy(explosion.gameObject, explosion.particleSystem.duration + 
+                                              explosion.particleSystem.startLifetime + 1f);
               }
             }
           }

@@ -271,4 +271,15 @@ public class MissionWorldTests
 		Assert.False(Of<Animation>("Tank1").isPlaying);
 		Assert.True(Vector3.Distance(new Vector3(30f, 0f, -30f), Named("Tank1").transform.position) < 1f);
 	}
+
+	// The rocket meets the civilian and the ground in the same frame: it explodes once, its damage dealt once.
+	[Fact]
+	public void ARocketMeetingTwoThingsAtOnceExplodesOnce()
+	{
+		World();
+		Of<Health>("Civilian2").hitPoints = 15f;
+		Bazooka("Civilian2");
+		Assert.False(Dead("Civilian2"));
+		Assert.True(Of<Health>("Civilian2").hitPoints > 4f);
+	}
 }

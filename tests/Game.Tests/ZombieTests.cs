@@ -283,6 +283,21 @@ public class ZombieTests : System.IDisposable
 		Assert.True(afterVomit - SquadHitPoints() > 0f);
 	}
 
+	// The bomber chicken blows up by the squad; its blast (particles with no destroy script of their own) is cleared once
+	// the particles end.
+	[Fact]
+	public void TheBlastOfABomberChickenIsClearedWhenItsParticlesEnd()
+	{
+		Level();
+		GameObject chicken = SpawnNearSquad("ZombieChicken", 3f);
+		Assert.True(WaitFor(() => chicken == null, 3f));
+		GameObject blast = GameObject.Find("ZombieChickenBlast(Clone)");
+		Assert.NotNull(blast);
+
+		Play.Do("wait 12");
+		Assert.True(blast == null);
+	}
+
 	[Fact]
 	public void AZombieThatHearsAShotComesAtTheSquad()
 	{

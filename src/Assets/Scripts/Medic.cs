@@ -33,7 +33,7 @@ public class Medic : MonoBehaviour {
 					CharacterSoldier soldierCharacter = soldiersArray[i].GetComponent<CharacterSoldier>();
 					if (!soldierCharacter.isDead) {
 						Health health = soldiersArray[i].GetComponent<Health>();
-						isPlayed = soldierCharacter.healthParticle.ShowHealthParticle(health.GetOriginalHitPoints() * GameSettings.hpFromMedic);
+						isPlayed |= soldierCharacter.healthParticle.ShowHealthParticle(health.GetOriginalHitPoints() * GameSettings.hpFromMedic);
 					}
 				}
 			}

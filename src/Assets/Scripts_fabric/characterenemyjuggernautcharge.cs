@@ -88,6 +88,7 @@ public class CharacterEnemyJuggernautCharge : CharacterEnemy
 				else
 				{
 					isMoving = false;
+					seesEnemy = true;
 				}
 				
 				if ( CheckShootingDistance( distToShootingTarget ) )

@@ -113,9 +113,12 @@ public class CharacterEnemySuicide : CharacterEnemy
 				{
 					isDynamiteThrown = true;
 					
-					StartCoroutine( WaitToHideAndThrowDynamite( animation["throw"].length * 0.32f ) );
-					animation["throw"].wrapMode = WrapMode.Once;
-					animation.Play( "throw", PlayMode.StopAll );
+					StartCoroutine( WaitToHideAndThrowDynamite( animation["throw"] != null ? animation["throw"].length * 0.32f : 0.0f ) );
+					if( animation["throw"] != null )
+					{
+						animation["throw"].wrapMode = WrapMode.Once;
+						animation.Play( "throw", PlayMode.StopAll );
+					}
 					
 					if( throwAudioPosition != null )
 					{
@@ -159,7 +162,7 @@ public class CharacterEnemySuicide : CharacterEnemy
 		{
 			suicideSparks.particleEmitter.emit = emit;
 			
-			if( suicideSparks.GetChild(0) != null && suicideSparks.GetChild(0).particleEmitter != null )
+			if( suicideSparks.childCount > 0 && suicideSparks.GetChild(0).particleEmitter != null )
 			{
 				suicideSparks.GetChild(0).particleEmitter.emit = emit;
 			}
@@ -197,7 +200,7 @@ public class CharacterEnemySuicide : CharacterEnemy
 			SetDynamiteRenderer( false );
 			SetSuicideSparks( false );
 			
-			StartCoroutine( WaitToShowDynamite( animation["throw"].length * 0.5f ) );
+			StartCoroutine( WaitToShowDynamite( animation["throw"] != null ? animation["throw"].length * 0.5f : 0.0f ) );
 		}
 	}
 	
@@ -273,7 +276,7 @@ public class CharacterEnemySuicide : CharacterEnemy
 			}
 			else if( suicideExplosion.GetComponent<ParticleSystem>() != null )
 			{
-				StartCoroutine( WaitToDestroy( suicideExplosion.GetComponent<ParticleSystem>().duration, suicideExplosion ) );
+				Destroy( suicideExplosion.gameObject, suicideExplosion.GetComponent<ParticleSystem>().duration );
 			}
 			
 			suicideExplosion.audio.Play();

@@ -43,6 +43,9 @@ public class EnemySpawnTrigger : MonoBehaviour {
 	IEnumerator WaitToSpawn(float seconds, EnemySpawnPoint enemySpawnPoint)
 	{
 		yield return new WaitForSeconds(seconds);
+		if (enemyCount <= 0) {
+			yield break;
+		}
 		
 		Transform enemy = enemySpawnPoint.SpawnEnemy();
 		enemyCount--;

@@ -928,7 +928,7 @@ public class CharacterBase : Blink {
 							}
 						}
 
-						if (levelEndCheck == null)
+						if (levelEndCheck == null && GameObject.FindGameObjectWithTag("LevelEnd") != null)
 						{
 							levelEndCheck = GameObject.FindGameObjectWithTag("LevelEnd").GetComponent<LevelEndCheck>();
 

@@ -37,8 +37,7 @@ public class AreaDamage : MonoBehaviour{
 			if( transformInst.GetComponent<ExplosionDestroy>() != null){
 			}
 			else if (transformInst.GetComponent<ParticleSystem>() != null) {
-				StartCoroutine(WaitToDestroy(transformInst.particleSystem.duration + transformInst.particleSystem.startLifetime + 1.0f, 
-				                             transformInst));
+				Destroy(transformInst.gameObject, transformInst.particleSystem.duration + transformInst.particleSystem.startLifetime + 1.0f);
 			}
 			
 			if(explosionAudioClips != null && explosionAudioClips.Length > 0){
@@ -73,7 +72,7 @@ public class AreaDamage : MonoBehaviour{
 	}
 
 	void OnTriggerEnter(Collider other) {
-		if (useTrigger) {
+		if (useTrigger && !isExploded) {
 			Explosion ();
 		}
 	}

@@ -122,7 +122,7 @@ public class VehicleBase : Blink {
 		}
 
 		if (movementDust != null) {
-			movementDust.audio.Pause();
+			movementDust.audio.Play();
 			if(movementDust.GetComponent<ParticleEmitter>() != null){
 				movementDust.GetComponent<ParticleEmitter>().emit = true;
 			}

@@ -172,7 +172,7 @@ public class ZombieChicken : AnimalBase {
 			if (explosion.GetComponent<ExplosionDestroy>() != null) {
 				
 			} else if (explosion.GetComponent<ParticleSystem>() != null){
-				StartCoroutine(WaitToDestroy(explosion.particleSystem.duration+explosion.particleSystem.startLifetime+1, explosion));
+				Destroy(explosion.gameObject, explosion.particleSystem.duration+explosion.particleSystem.startLifetime+1);
 			}
 
 			explosion.audio.Play();

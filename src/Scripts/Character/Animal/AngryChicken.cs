@@ -51,7 +51,6 @@ public class AngryChicken : AnimalBase
 		animation["attack"].layer=1;
 		animation["lay_egg"].wrapMode=WrapMode.Once;
 		animation["lay_egg"].layer=1;
-		base.Start();
 	}
 	
 	

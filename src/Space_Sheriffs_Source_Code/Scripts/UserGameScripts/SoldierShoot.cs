@@ -136,6 +136,7 @@ public class SoldierShoot : MonoBehaviour
             {
                 characterSoldiers[i] = soldier.transform.GetComponent<CharacterSoldier>();
                 shootLastTimes[i] = 0.0f;
+                break;
             }
         }
     }
@@ -349,7 +350,7 @@ public class SoldierShoot : MonoBehaviour
             }
             
         }
-        if (Input.GetMouseButtonUp(1) || Input.GetKeyUp("e") || Input.GetButtonUp(GameSettings.shootButtonName) && (!Input.GetMouseButton(1) || !Input.GetKey("e")))
+        if (Input.GetMouseButtonUp(1) || Input.GetKeyUp("e") || Input.GetButtonUp(GameSettings.shootButtonName) && (!Input.GetMouseButton(1) && !Input.GetKey("e")))
         {
             isShootYellClick = false;
             for (int i = 0; i < characterSoldiers.Length; i++)
@@ -512,6 +513,7 @@ public class SoldierShoot : MonoBehaviour
         if (shootYell != null && !shootYell.audio.isPlaying && canShootYell && isShootYellClick)
         {
             isShootYellClick = false;
+            canShootYell = false;
             if (shootYell != null)
             {
                 if (shootYellAudioClips != null && shootYellAudioClips.Length > 0)

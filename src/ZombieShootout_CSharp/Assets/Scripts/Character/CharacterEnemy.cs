@@ -384,7 +384,7 @@ public class CharacterEnemy : CharacterBase
 				{
 					enemy.SetShootingTarget(soldierShooter);
 					
-					if(this.CheckShootingDistance(Vector3.Distance(this.soldierShooter.position, myTransform.position)))
+					if(this.CheckShootingDistance(Vector3.Distance(this.soldierShooter.position, enemiesArray[i].transform.position)))
 					{
 						enemy.isShooting = true;
 					}
