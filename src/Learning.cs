@@ -61,7 +61,7 @@ public class Learning : MonoBehaviour
 	private Color color;
 	
 	//Array to check if scripts are started
-	private KukScreenPlacement[] kukScreenPlacementScriptsInChilds;
+	private EZScreenPlacement[] screenPlacementScriptsInChilds;
 	
 	void Awake()
 	{
@@ -73,8 +73,8 @@ public class Learning : MonoBehaviour
 		background = (Transform)Instantiate(background, new Vector3(999,999,999) , (Camera.mainCamera.transform.rotation));
 		
 		
-		//Get the kuk script components from the childobjects
-		kukScreenPlacementScriptsInChilds = myTransform.parent.GetComponentsInChildren<KukScreenPlacement>();
+		//Get the screen placement script components from the childobjects
+		screenPlacementScriptsInChilds = myTransform.parent.GetComponentsInChildren<EZScreenPlacement>();
 	}
 	
 	void Update()
@@ -83,9 +83,9 @@ public class Learning : MonoBehaviour
 		if(!isStarted)
 		{
 			//Are the necessary scripts started?
-			for(int i = 0; i < kukScreenPlacementScriptsInChilds.Length; i++)
+			for(int i = 0; i < screenPlacementScriptsInChilds.Length; i++)
 			{
-				if(!kukScreenPlacementScriptsInChilds[i].IsStarted())
+				if(!screenPlacementScriptsInChilds[i].IsStarted())
 				{
 					return;
 				}

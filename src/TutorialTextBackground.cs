@@ -44,7 +44,7 @@ public class TutorialTextBackground : MonoBehaviour
 		{
 			//Wait for the text object to be started by its script
 			//Due to screen alignment
-			if(!textTransform.GetComponent<KukScreenPlacement>().IsStarted())
+			if(!textTransform.GetComponent<EZScreenPlacement>().IsStarted())
 			{
 				return;
 			}

@@ -35,7 +35,7 @@ public class InGameMenuMove : MonoBehaviour
 	
 	private Color color;
 	
-	private IxmetecScreenPlacement[] ixmetecScreenPlacementScriptsInChilds;
+	private EZScreenPlacement[] screenPlacementScriptsInChilds;
 	
 	private GameObject features;
 	
@@ -50,7 +50,7 @@ public class InGameMenuMove : MonoBehaviour
 	{
 		background = (Transform)Instantiate(background, new Vector3(999.0f, 999.0f, 999.0f), Camera.mainCamera.transform.rotation);
 		
-		ixmetecScreenPlacementScriptsInChilds = myTransform.parent.GetComponentsInChildren<IxmetecScreenPlacement>();
+		screenPlacementScriptsInChilds = myTransform.parent.GetComponentsInChildren<EZScreenPlacement>();
 		
 		features = GameObject.FindGameObjectWithTag("Features");
 	}
@@ -66,10 +66,10 @@ public class InGameMenuMove : MonoBehaviour
 		{
 			if(!isStarted)
 			{
-				//if ixmetecScreenPlacementScripts is currently enabled and it is not started then wait
-				for(int i=0;i<ixmetecScreenPlacementScriptsInChilds.Length;i++)
+				//if screenPlacementScripts is currently enabled and it is not started then wait
+				for(int i=0;i<screenPlacementScriptsInChilds.Length;i++)
 				{
-					if(ixmetecScreenPlacementScriptsInChilds[i].enabled && !ixmetecScreenPlacementScriptsInChilds[i].IsStarted())
+					if(screenPlacementScriptsInChilds[i].enabled && !screenPlacementScriptsInChilds[i].IsStarted())
 						return;
 				}
 				

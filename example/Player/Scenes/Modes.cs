@@ -184,10 +184,10 @@ public static partial class Scenes
 		text.transform.localPosition = Vector3.zero;
 		text.renderCamera = p.UICamera;
 		text.gameObject.layer = GuiLayer;
-		Add<KukScreenPlacement>(text.gameObject, k =>
+		Add<EZScreenPlacement>(text.gameObject, s =>
 		{
-			k.renderCamera = p.UICamera;
-			k.screenPos = new Vector3(UnityEngine.Screen.width / 2f, 250f - UnityEngine.Screen.height / 2f, HudCentre.z);	// 250 pixels over the centre, where Tutorial holds it
+			s.renderCamera = p.UICamera;
+			s.screenPos = new Vector3(UnityEngine.Screen.width / 2f, 250f - UnityEngine.Screen.height / 2f, HudCentre.z);	// 250 pixels over the centre, where Tutorial holds it
 		});
 		GameObject background = Obj("TextBackground", tutorial);
 		background.transform.localPosition = new Vector3(0f, 0f, 1f);

@@ -12,7 +12,7 @@ public class LoadAsyncLevel : MonoBehaviour {
 		
 		UIActionBtn[] btns = transform.GetComponentsInChildren<UIActionBtn>();
 		SpriteText[] texts = transform.GetComponentsInChildren<SpriteText>();
-		IxmetecScreenPlacement[] places = transform.GetComponentsInChildren<IxmetecScreenPlacement>();
+		EZScreenPlacement[] places = transform.GetComponentsInChildren<EZScreenPlacement>();
 		Camera uiCamera = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
 		for(int i=0; i<btns.Length; ++i)
 		{

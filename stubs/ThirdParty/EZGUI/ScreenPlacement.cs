@@ -1,7 +1,6 @@
-// Stand-in for EZ GUI (Above and Beyond Software): EZScreenPlacement, which places an object relative to the screen,
-// and the game's copies of it under other names (KukScreenPlacement, IxmetecScreenPlacement). When it starts it puts the
-// object at screenPos on its camera's screen, as EZ GUI's default alignment reads it: x pixels from the left edge, y pixels
-// from the top edge (up, so below the top is negative), z in front of the camera.
+// Stand-in for EZ GUI (Above and Beyond Software): EZScreenPlacement, which places an object relative to the screen.
+// When it starts it puts the object at screenPos on its camera's screen, as EZ GUI's default alignment reads it: x pixels
+// from the left edge, y pixels from the top edge (up, so below the top is negative), z in front of the camera.
 using UnityEngine;
 
 public class EZScreenPlacement : MonoBehaviour
@@ -29,12 +28,4 @@ public class EZScreenPlacement : MonoBehaviour
 	public void UpdateDependents()
 	{
 	}
-}
-
-public class KukScreenPlacement : EZScreenPlacement
-{
-}
-
-public class IxmetecScreenPlacement : EZScreenPlacement
-{
 }

@@ -45,7 +45,7 @@ public class MenuRealMoneyStoreHide : MonoBehaviour
 		}
 		UIActionBtn[] componentsInChildren = base.transform.GetComponentsInChildren<UIActionBtn>();
 		SpriteText[] componentsInChildren2 = base.transform.GetComponentsInChildren<SpriteText>();
-		IxmetecScreenPlacement[] componentsInChildren3 = base.transform.GetComponentsInChildren<IxmetecScreenPlacement>();
+		EZScreenPlacement[] componentsInChildren3 = base.transform.GetComponentsInChildren<EZScreenPlacement>();
 		Camera component = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
 		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
