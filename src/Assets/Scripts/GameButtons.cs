@@ -117,7 +117,7 @@ public class GameButtons : MonoBehaviour
 				    myGuiTexture.enabled = true;
 			
 					Vector2 rightBottomPosition;
-					rightBottomPosition.y = (myGuiTexture.pixelInset.height * 0.5f) / (float) Screen.height;
+					rightBottomPosition.y = (myGuiTexture.pixelInset.height * 0.5f) / Screen.height;
 					rightBottomPosition.x = (Screen.width - Mathf.Abs(myGuiTexture.pixelInset.x)) / Screen.width;
 					myGuiTransform.transform.position = rightBottomPosition;
 					break;
@@ -127,8 +127,8 @@ public class GameButtons : MonoBehaviour
 				    myGuiTexture.enabled = true;
 			
 					Vector2 leftBottomPosition;
-					leftBottomPosition.y = (myGuiTexture.pixelInset.height * 0.5f) / (float) Screen.height;
-					leftBottomPosition.x = Mathf.Abs(myGuiTexture.pixelInset.x) / (float) Screen.width;
+					leftBottomPosition.y = (myGuiTexture.pixelInset.height * 0.5f) / Screen.height;
+					leftBottomPosition.x = Mathf.Abs(myGuiTexture.pixelInset.x) / Screen.width;
 					myGuiTransform.transform.position = leftBottomPosition;
 					break;
 				

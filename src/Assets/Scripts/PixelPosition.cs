@@ -14,8 +14,8 @@ public class PixelPosition : MonoBehaviour {
 	{
 		if(isMoved == false)
 		{
-			float x = orthoCamera.orthographicSize / ((float)orthoCamera.pixelHeight) * 2f;
-			float y = orthoCamera.aspect * orthoCamera.orthographicSize / ((float)orthoCamera.pixelWidth) * 2f; 
+			float x = orthoCamera.orthographicSize / orthoCamera.pixelHeight * 2f;
+			float y = orthoCamera.aspect * orthoCamera.orthographicSize / orthoCamera.pixelWidth * 2f; 
 			float z = transform.localPosition.z;
 
 			transform.localPosition = new Vector3(translation.x * x, translation.y * y, z);

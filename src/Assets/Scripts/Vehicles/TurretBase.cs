@@ -104,7 +104,7 @@ public class TurretBase : MonoBehaviour {
 			if (observeTargets.Length > 0) {
 				for (int i = 0; i < observeTargets.Length; i++) {
 					if (observeTargets[i] != null) {
-						CharacterBase characterBase = observeTargets[i].transform.GetComponent<CharacterBase>() as CharacterBase;
+						CharacterBase characterBase = observeTargets[i].transform.GetComponent<CharacterBase>();
 						if (characterBase != null) {
 							if (!characterBase.isDead) {
 								tempObserveDistance = Vector3.Distance(myTransform.position, observeTargets[i].transform.position);
@@ -145,7 +145,7 @@ public class TurretBase : MonoBehaviour {
 
 	protected void RotateTurret() {
 		if (target != null) {
-			CharacterBase charStatics = target.GetComponent<CharacterBase>() as CharacterBase;
+			CharacterBase charStatics = target.GetComponent<CharacterBase>();
 			if (charStatics != null) {
 				if (!charStatics.isDead) {
 					float countRotateAngle = CountRotateAngle();

@@ -90,7 +90,7 @@ public class VehicleBase : Blink {
 						GameObject[] soldierTargets = GameObject.FindGameObjectsWithTag("Soldier");
 						if (soldierTargets.Length > 0) {
 							for (int i = 0; i < soldierTargets.Length; i++) {
-								SoldierStatics soldierStatics = soldierTargets[i].GetComponent<SoldierStatics>() as SoldierStatics;
+								SoldierStatics soldierStatics = soldierTargets[i].GetComponent<SoldierStatics>();
 								if (soldierStatics != null) {
 									soldierStatics.AddXP(xpValue);							
 								}

@@ -16,7 +16,7 @@ public class VehicleKillZone : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other) {
 		if (isActive) {
-			CharacterBase charStats = other.transform.GetComponent<CharacterBase>() as CharacterBase;
+			CharacterBase charStats = other.transform.GetComponent<CharacterBase>();
 			if (charStats != null) {
 				charStats.HitCharacter(100f, 
 				                       myTransform, 
