@@ -15,7 +15,7 @@ public static class DogTags {
 										3, 1, 1, 3,
 										3, 2, 1, 0,
 										2, 2};
-	static bool[,] isCollectedDogTag = new bool[30, maxCountInLevels];
+	static bool[,] isCollectedDogTag = new bool[MenuProperties.MAXLEVELCOUNT, maxCountInLevels];
 	
 	
 	public static void AddDogTagToIsCollected(int levelNumber, int dogTagNumber){
@@ -27,8 +27,8 @@ public static class DogTags {
 	}
 	
 	public static void SetAllIsCollectedDogTag(bool[,] isCollected){
-		isCollectedDogTag = new bool[30, maxCountInLevels];
-		for(int i = 0; i < 30; i++){
+		isCollectedDogTag = new bool[MenuProperties.MAXLEVELCOUNT, maxCountInLevels];
+		for(int i = 0; i < MenuProperties.MAXLEVELCOUNT; i++){
 			for(int j = 0; j < maxCountInLevels; j++){
 				isCollectedDogTag[i,j] = isCollected[i, j];
 			}
@@ -36,7 +36,7 @@ public static class DogTags {
 	}
 	
 	public static void ResetIsCollectedDogTag(){
-		isCollectedDogTag = new bool[30, maxCountInLevels];
+		isCollectedDogTag = new bool[MenuProperties.MAXLEVELCOUNT, maxCountInLevels];
 	}
 	
 	public static bool[,] GetAllIsCollectedDogTag(){

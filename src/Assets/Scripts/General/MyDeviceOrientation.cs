@@ -25,7 +25,7 @@ public class MyDeviceOrientation : MonoBehaviour {
 			HardwareCursors.InitializeCursor(0, Application.dataPath+"/normal.cur");
 			HardwareCursors.InitializeCursor(1, Application.dataPath+"/shoot.cur");
 			HardwareCursors.InitializeCursor(2, Application.dataPath+"/special_weapon.cur");
-			HardwareCursors.SetCurrentCursor(0);
+			HardwareCursors.SetCurrentCursor(HardwareCursors.HardwareCursorType.NORMAL);
 		}
 	}
 	
