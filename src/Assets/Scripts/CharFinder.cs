@@ -21,17 +21,17 @@ public class CharFinder : MonoBehaviour {
 		StreamWriter writer = new StreamWriter(fileOut);
 		for(int n = 0; n < 100000; ++n)
 		{
-			int charY = text.Read();
-			if(charY == -1)
+			int charCode = text.Read();
+			if(charCode == -1)
 			{
 				break;
 			}
-			if(chars.ContainsKey(charY) == false)
+			if(chars.ContainsKey(charCode) == false)
 			{
-				chars.Add(charY, 1);
-				char charXY = (char)charY;
-				writer.Write(charXY);
-				Debug.Log( charXY);
+				chars.Add(charCode, 1);
+				char character = (char)charCode;
+				writer.Write(character);
+				Debug.Log( character);
 			}
 		}
 		writer.Close();
