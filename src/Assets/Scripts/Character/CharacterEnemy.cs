@@ -111,24 +111,24 @@ public class CharacterEnemy : CharacterBase
 	//PUBLIC METHOD
 	public void FindObserveTargets()
 	{
-		GameObject[] muhammadAliAlis = GameObject.FindGameObjectsWithTag("Soldier");
-		GameObject[] kansanHerra = GameObject.FindGameObjectsWithTag("CivilianSoldier");
+		GameObject[] soldierObjects = GameObject.FindGameObjectsWithTag("Soldier");
+		GameObject[] civilianSoldierObjects = GameObject.FindGameObjectsWithTag("CivilianSoldier");
 		
 		
-		if(muhammadAliAlis != null && kansanHerra != null)
+		if(soldierObjects != null && civilianSoldierObjects != null)
 		{
-			observeTargets = new GameObject[muhammadAliAlis.Length + kansanHerra.Length];
+			observeTargets = new GameObject[soldierObjects.Length + civilianSoldierObjects.Length];
 			
 			int i = 0;
 			
-			for(i=0; i<muhammadAliAlis.Length; i++)
+			for(i=0; i<soldierObjects.Length; i++)
 			{
-				observeTargets[i] = muhammadAliAlis[i];
+				observeTargets[i] = soldierObjects[i];
 			}
 			
-			for(int j=0; j<kansanHerra.Length; j++)
+			for(int j=0; j<civilianSoldierObjects.Length; j++)
 			{
-				observeTargets[i] = kansanHerra[j];
+				observeTargets[i] = civilianSoldierObjects[j];
 				i++;
 			}
 		}
