@@ -61,20 +61,20 @@ public class MenuProfile : MonoBehaviour
 		this.profileNames = ProfileCore.getProfileNames();
 		this.profileLevels = ProfileCore.getLevels();
 		this.profileCPs = ProfileCore.getCPs();
-		int num = 0;
+		int existingProfileCount = 0;
 		for (int i = 0; i < this.profileSlots; i++)
 		{
 			this.profileExists[i] = this.DoesProfileExist(i + 1);
 			if (this.profileExists[i])
 			{
-				num++;
+				existingProfileCount++;
 			}
 		}
 		this.UpdateButtonTexts();
 		this.UpdateCpsAndPercentages();
 		this.HideNotCreatedPlatersCpsAndPercentages();
 		this.initDone = true;
-		if (this.noProfileFile || num == 0)
+		if (this.noProfileFile || existingProfileCount == 0)
 		{
 			this.HideButtonsPlatersCpsAndPercentages();
 			this.InitCreateNewDialog(1);

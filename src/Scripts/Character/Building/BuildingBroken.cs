@@ -18,8 +18,8 @@ public class BuildingBroken : MonoBehaviour
 	void Start ()
 	{	
 		if(brokenClips!=null && brokenClips.Length>0){
-			int tempVar=Functions.GetRandomIndexFromArray(brokenClips.Length);
-			audio.clip=brokenClips[tempVar];
+			int randomIndex=Functions.GetRandomIndexFromArray(brokenClips.Length);
+			audio.clip=brokenClips[randomIndex];
 		}
 		audio.Play();
 

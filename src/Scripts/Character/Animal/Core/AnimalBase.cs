@@ -113,8 +113,8 @@ public class AnimalBase : Blink
 					}				
 					
 					if(dieAudioClips!=null && dieAudioClips.Length>0){
-						int tempVar=Functions.GetRandomIndexFromArray(dieAudioClips.Length);
-						deathEffect.audio.clip=dieAudioClips[tempVar];
+						int randomIndex=Functions.GetRandomIndexFromArray(dieAudioClips.Length);
+						deathEffect.audio.clip=dieAudioClips[randomIndex];
 					}
 					deathEffect.audio.Play();
 					CharacterCematery.Kill(myTransform.gameObject,destroyTimeAfterDeath,false,commandPointsType);
