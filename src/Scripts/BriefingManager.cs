@@ -46,7 +46,7 @@ public class BriefingManager : MonoBehaviour {
             transform.FindChild("BriefingInit").GetComponent<BriefingMenu>().selectedDifficultyLevel = setDifficult-1;
         }
 
-        activeMenu = (int)MenuProperties.briefingState;
+        activeMenu = MenuProperties.briefingState;
         MenuProperties.lastBriefingSingleMission = MenuProperties.isSingleMission;
 	}
     void OnGUI()

@@ -18,15 +18,15 @@ public class MenuReset : MonoBehaviour
 
 	private void OnGUI()
 	{
-		GUI.Label(new Rect((float)Screen.width * 0.25f, 0.3f * (float)Screen.height, 0.5f * (float)Screen.width, 0.05f * (float)Screen.height), this.question);
-		GUI.Label(new Rect((float)Screen.width * 0.25f, 0.35f * (float)Screen.height, 0.7f * (float)Screen.width, 0.05f * (float)Screen.height), this.warning);
-		if (GUI.Button(new Rect((float)Screen.width * 0.27f, (float)Screen.height * 0.45f, 0.1f * (float)Screen.width, 0.1f * (float)Screen.height), "Yes"))
+		GUI.Label(new Rect(Screen.width * 0.25f, 0.3f * Screen.height, 0.5f * Screen.width, 0.05f * Screen.height), this.question);
+		GUI.Label(new Rect(Screen.width * 0.25f, 0.35f * Screen.height, 0.7f * Screen.width, 0.05f * Screen.height), this.warning);
+		if (GUI.Button(new Rect(Screen.width * 0.27f, Screen.height * 0.45f, 0.1f * Screen.width, 0.1f * Screen.height), "Yes"))
 		{
 			SaveSystem.Reset();
 			SaveSystem.ResetSoldiers();
 			MenuProperties.popMenu();
 		}
-		if (GUI.Button(new Rect((float)Screen.width * 0.27f, (float)Screen.height * 0.7f, 0.15f * (float)Screen.width, 0.1f * (float)Screen.height), "Unlock 10"))
+		if (GUI.Button(new Rect(Screen.width * 0.27f, Screen.height * 0.7f, 0.15f * Screen.width, 0.1f * Screen.height), "Unlock 10"))
 		{
 			SaveSystem.Reset();
 			SaveSystem.ResetSoldiers();
@@ -45,7 +45,7 @@ public class MenuReset : MonoBehaviour
 			SaveSystem.SaveSoldiers();
 			MenuProperties.popMenu();
 		}
-		if (GUI.Button(new Rect((float)Screen.width * 0.47f, (float)Screen.height * 0.7f, 0.15f * (float)Screen.width, 0.1f * (float)Screen.height), "Unlock 20"))
+		if (GUI.Button(new Rect(Screen.width * 0.47f, Screen.height * 0.7f, 0.15f * Screen.width, 0.1f * Screen.height), "Unlock 20"))
 		{
 			SaveSystem.Reset();
 			SaveSystem.ResetSoldiers();
@@ -66,7 +66,7 @@ public class MenuReset : MonoBehaviour
 			SaveSystem.SaveSoldiers();
 			MenuProperties.popMenu();
 		}
-		if (GUI.Button(new Rect((float)Screen.width - 0.2f * (float)Screen.width, (float)Screen.height - 0.2f * (float)Screen.height, 0.1f * (float)Screen.width, 0.1f * (float)Screen.height), "Back"))
+		if (GUI.Button(new Rect(Screen.width - 0.2f * Screen.width, Screen.height - 0.2f * Screen.height, 0.1f * Screen.width, 0.1f * Screen.height), "Back"))
 		{
 			MenuProperties.popMenu();
 		}

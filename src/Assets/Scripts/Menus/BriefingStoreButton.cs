@@ -54,7 +54,7 @@ public class BriefingStoreButton : MonoBehaviour {
     }
 
     if (transform.parent.parent.parent.parent.parent.parent.FindChild("BuyStuff").GetComponent<BriefingBuyStuff>().selectedItemId == id) {
-      ((UIButton)transform.parent.GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.HIGHLIGHTED);
+      transform.parent.GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.HIGHLIGHTED);
     }
   }
 
