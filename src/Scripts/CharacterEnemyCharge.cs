@@ -59,7 +59,7 @@ public class CharacterEnemyCharge : CharacterEnemy
 
     switch (LevelStatics.GetLevelStars())
     {
-      case 3:
+      case LevelResultProperties.LEVEL_STARS.THREE:
         astarSpeed *= GameSettings.enemyAstarSpeedFactorHard;
         astarSpeedWater *= GameSettings.enemyAstarSpeedFactorHard;
         break;

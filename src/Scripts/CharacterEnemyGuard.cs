@@ -22,7 +22,7 @@ public class CharacterEnemyGuard : CharacterBase
     
     switch (LevelStatics.GetLevelStars())
     {
-      case 1:
+      case LevelResultProperties.LEVEL_STARS.ONE:
         if (!transform.name.Contains("Sniper") && !transform.name.Contains("Suicide"))
         {
           maxShootCount += GameSettings.enemyMaxShootCountEasy;
@@ -30,7 +30,7 @@ public class CharacterEnemyGuard : CharacterBase
         }
         break;
       
-      case 3:
+      case LevelResultProperties.LEVEL_STARS.THREE:
         if (!transform.name.Contains("Sniper") && !transform.name.Contains("Suicide"))
         {
           maxShootCount += GameSettings.enemyMaxShootCountHard;

@@ -538,7 +538,7 @@ public class SoldierShoot : MonoBehaviour
             for (int i = 0; i < airStrikeHitPositionIndicators.Length; ++i)
             {
                 d = UnityEngine.Random.value * randomDistanceFromCenter;
-                randomStartRotation += (6.2831855f / (airStrikeHitPositionIndicators.Length + 2.0f)) + UnityEngine.Random.Range(0.0f, 0.35f); 
+                randomStartRotation += (2f * Mathf.PI / (airStrikeHitPositionIndicators.Length + 2.0f)) + UnityEngine.Random.Range(0.0f, 0.35f); 
                 airStrikeHitPositionIndicators[i].position = rayHit.point + new Vector3(Mathf.Sin(randomStartRotation) * d, airStrikeHitPositionIndicatorPositionY, Mathf.Cos(randomStartRotation) * d);
                 int layerMask2 = 1 << LayerMask.NameToLayer("Ground");
                 Vector3 rayStartingPosition2 = airStrikeHitPositionIndicators[i].position + new Vector3(0.0f, 60.0f, 0.0f);

@@ -529,8 +529,8 @@ using UnityEngine;
 
         public static void GetGeneralData(ref float shootingRound, ref float shootingCooldown, ref float hp)
         {
-            shootingRound = 1;
-            shootingCooldown = 0.15f;
-            hp = 78f;
+            shootingRound = GeneralData.shootingRound;
+            shootingCooldown = GeneralData.shootingCooldown;
+            hp = GeneralData.hp;
         }
     }

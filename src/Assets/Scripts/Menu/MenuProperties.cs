@@ -17,7 +17,7 @@ public static class MenuProperties
 
 	public static bool isSingleMission = false;
 
-	public static int[] levelStars = new int[30];
+	public static int[] levelStars = new int[MAXLEVELCOUNT];
 
 	public static Stack menuStack = new Stack();
 
@@ -71,7 +71,7 @@ public static class MenuProperties
 
 	public static void ResetLevelStars()
 	{
-		for (int i = 0; i < 30; i++)
+		for (int i = 0; i < MAXLEVELCOUNT; i++)
 		{
 			MenuProperties.levelStars[i] = 0;
 		}

@@ -44,7 +44,7 @@ public class ChapterIntro : MonoBehaviour {
 
     Vector3 farPlanePoint = transform.position;
 
-    farPlanePoint.z = farPlanePoint.z - ((backgroundImage.collider.bounds.size.x * 0.5f * 0.9f / Mathf.Tan(0.017453292f * (Camera.mainCamera.fov * 0.5f))) * ((float)Screen.height / (float)Screen.width) - Vector3.Distance(transform.position, backgroundImage.position));
+    farPlanePoint.z = farPlanePoint.z - ((backgroundImage.collider.bounds.size.x * 0.5f * 0.9f / Mathf.Tan(Mathf.Deg2Rad * (Camera.mainCamera.fov * 0.5f))) * ((float)Screen.height / (float)Screen.width) - Vector3.Distance(transform.position, backgroundImage.position));
     transform.position = farPlanePoint;
 
 
