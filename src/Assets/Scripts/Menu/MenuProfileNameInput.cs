@@ -9,18 +9,18 @@ public class MenuProfileNameInput : MonoBehaviour
 
 	private void Start()
 	{
-		UITextField uITextField = (UITextField)base.GetComponent(typeof(UITextField));
-		uITextField.SetCommitDelegate(new EZKeyboardCommitDelegate(this.MyCommitDelegate));
-		uITextField.SetValidationDelegate(new UITextField.ValidationDelegate(this.MyValidator));
-		uITextField.SetFocusDelegate(new UITextField.FocusDelegate(this.MyFocus));
+		UITextField textField = (UITextField)base.GetComponent(typeof(UITextField));
+		textField.SetCommitDelegate(new EZKeyboardCommitDelegate(this.MyCommitDelegate));
+		textField.SetValidationDelegate(new UITextField.ValidationDelegate(this.MyValidator));
+		textField.SetFocusDelegate(new UITextField.FocusDelegate(this.MyFocus));
 	}
 
 	private void MyFocus(UITextField field)
 	{
 		if (!this.firstTouch)
 		{
-			UITextField uITextField = (UITextField)base.GetComponent(typeof(UITextField));
-			uITextField.Text = string.Empty;
+			UITextField textField = (UITextField)base.GetComponent(typeof(UITextField));
+			textField.Text = string.Empty;
 			this.firstTouch = true;
 		}
 	}
@@ -57,9 +57,9 @@ public class MenuProfileNameInput : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		UITextField uITextField = (UITextField)base.GetComponent(typeof(UITextField));
-		uITextField.RemoveCommitDelegate(new EZKeyboardCommitDelegate(this.MyCommitDelegate));
-		uITextField.RemoveValidationDelegate(new UITextField.ValidationDelegate(this.MyValidator));
-		uITextField.RemoveFocusDelegate(new UITextField.FocusDelegate(this.MyFocus));
+		UITextField textField = (UITextField)base.GetComponent(typeof(UITextField));
+		textField.RemoveCommitDelegate(new EZKeyboardCommitDelegate(this.MyCommitDelegate));
+		textField.RemoveValidationDelegate(new UITextField.ValidationDelegate(this.MyValidator));
+		textField.RemoveFocusDelegate(new UITextField.FocusDelegate(this.MyFocus));
 	}
 }

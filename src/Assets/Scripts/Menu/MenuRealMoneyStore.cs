@@ -90,9 +90,9 @@ public class MenuRealMoneyStore : MonoBehaviour
 
 	private void ListFiller()
 	{
-		UIScrollList component = GameObject.Find("ItemListRealMoney").GetComponent<UIScrollList>();
-		base.GetComponent<ListPopulatorRealMoney>().ClearList(component);
-		string[] array = new string[]
+		UIScrollList itemList = GameObject.Find("ItemListRealMoney").GetComponent<UIScrollList>();
+		base.GetComponent<ListPopulatorRealMoney>().ClearList(itemList);
+		string[] itemNames = new string[]
 		{
 			"CPx2",
 			"XPx2",
@@ -107,10 +107,10 @@ public class MenuRealMoneyStore : MonoBehaviour
 			"Command5",
 			"Dogtags4"
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < itemNames.Length; i++)
 		{
-			string text = array[i];
-			base.GetComponent<ListPopulatorRealMoney>().AddNewItem(component, text, (Material)Resources.Load("RealMoneyMaterials/Store" + text), array.Length);
+			string itemName = itemNames[i];
+			base.GetComponent<ListPopulatorRealMoney>().AddNewItem(itemList, itemName, (Material)Resources.Load("RealMoneyMaterials/Store" + itemName), itemNames.Length);
 		}
 	}
 
