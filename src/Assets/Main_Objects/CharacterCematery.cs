@@ -202,10 +202,10 @@ public class CharacterCematery : MonoBehaviour
 			if (targets[i] == target)
 				continue;
 			
-			TechnicalTurret tankTurret = targets[i].GetComponent<TechnicalTurret>();
-			if (tankTurret != null)
+			TechnicalTurret technicalTurret = targets[i].GetComponent<TechnicalTurret>();
+			if (technicalTurret != null)
 			{
-				tankTurret.RemoveObserveTarget(target);
+				technicalTurret.RemoveObserveTarget(target);
 			}
 		}
 		
@@ -365,10 +365,10 @@ public class CharacterCematery : MonoBehaviour
 			if (targets[i] == target)
 				continue;
 			
-			CharacterEnemyGuard civilian0 = targets[i].GetComponent<CharacterEnemyGuard>();
-			if (civilian0 != null)
+			CharacterEnemyGuard guard = targets[i].GetComponent<CharacterEnemyGuard>();
+			if (guard != null)
 			{
-				civilian0.RemoveObserveTarget(target);
+				guard.RemoveObserveTarget(target);
 			}
 		}
 		
@@ -378,10 +378,10 @@ public class CharacterCematery : MonoBehaviour
 			if (targets[i] == target)
 				continue;
 			
-			TankTurret target_ = targets[i].GetComponent<TankTurret>();
-			if (target_ != null)
+			TankTurret tankTurret = targets[i].GetComponent<TankTurret>();
+			if (tankTurret != null)
 			{
-				target_.RemoveObserveTarget(target);
+				tankTurret.RemoveObserveTarget(target);
 			}
 		}
 		
@@ -391,10 +391,10 @@ public class CharacterCematery : MonoBehaviour
 			if (targets[i] == target)
 				continue;
 			
-			TechnicalTurret target_ = targets[i].GetComponent<TechnicalTurret>();
-			if (target_ != null)
+			TechnicalTurret technicalTurret = targets[i].GetComponent<TechnicalTurret>();
+			if (technicalTurret != null)
 			{
-				target_.RemoveObserveTarget(target);
+				technicalTurret.RemoveObserveTarget(target);
 			}
 		}
 		

@@ -120,14 +120,14 @@ public class SurvivalMission : MonoBehaviour {
 			
 			while( fail == true )
 			{
-				int randomer = Functions.GetRandomIndexFromArray( enemySpawnPoints.Length );
+				int randomIndex = Functions.GetRandomIndexFromArray( enemySpawnPoints.Length );
 				
 				fail = false;
 				if ( i != 0)
 				{	
 					for ( int j = 0 ; j < i; j++ )
 					{
-						if( spawnPointInts[ j ] == randomer )
+						if( spawnPointInts[ j ] == randomIndex )
 						{
 							fail = true;
 							break;
@@ -137,7 +137,7 @@ public class SurvivalMission : MonoBehaviour {
 				
 				if( ! fail )
 				{
-					spawnPointInts[ i ] = randomer;
+					spawnPointInts[ i ] = randomIndex;
 				}
 			}
 			

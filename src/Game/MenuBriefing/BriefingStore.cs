@@ -76,10 +76,10 @@ public class BriefingStore : MonoBehaviour {
 		string[] upgDefaultItemList = {
 		"Scope","HeavyBarrel","LightArmor","HeavyArmor","Magazine"
 			};
-		string[] carDefaultItemList = {
+		string[] soldierDefaultItemList = {
 			"Grenadier","MachineGunner","AirborneSpecialist","DeltaForceSpecialist","Medic"
 			};
-		string[] larDefaultItemList = {
+		string[] trainingDefaultItemList = {
 			"BootCampTraining","RangerTraining","InfantryTraining","SpecOpsTraining","MarineTraining","DeltaForceTraining","AirborneTraining"
 			};
 
@@ -88,10 +88,10 @@ public class BriefingStore : MonoBehaviour {
 		
 		switch (type) {
 				case ListTypes.EXTRA_SOLDIERS:
-					defaultItemList = carDefaultItemList;
+					defaultItemList = soldierDefaultItemList;
 					break;
 				case ListTypes.TRAININGS:
-					defaultItemList = larDefaultItemList;
+					defaultItemList = trainingDefaultItemList;
 					break;
 		}
 		

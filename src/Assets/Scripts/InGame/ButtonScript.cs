@@ -34,19 +34,19 @@ public class ButtonScript : MonoBehaviour
 
     void BuyItem(int id)
     {
-        InGameMenu par = transform.parent.parent.parent.parent.parent.GetComponentInChildren<InGameMenu>();
-        GameObject gLOgic = GameObject.FindGameObjectWithTag("Features");
-        if (gLOgic == null)
+        InGameMenu inGameMenu = transform.parent.parent.parent.parent.parent.GetComponentInChildren<InGameMenu>();
+        GameObject features = GameObject.FindGameObjectWithTag("Features");
+        if (features == null)
         {
             return;
         }
         switch (id)
         {
             case 0:
-                gLOgic.GetComponent<PauseMenu>().BuyMedipack();
+                features.GetComponent<PauseMenu>().BuyMedipack();
                 break;
             case 1:
-                gLOgic.GetComponent<PauseMenu>().BuyBazooka();
+                features.GetComponent<PauseMenu>().BuyBazooka();
                 break;
             case 2:
                 if (!isBootCampNextTaskDone && Application.loadedLevelName == "boot_camp")
@@ -58,16 +58,16 @@ public class ButtonScript : MonoBehaviour
                         bootCamp.NextTask();
                     }
                 }
-                gLOgic.GetComponent<PauseMenu>().BuyGrenades();
+                features.GetComponent<PauseMenu>().BuyGrenades();
                 break;
             case 3:
-                gLOgic.GetComponent<PauseMenu>().BuyParatrooper();
+                features.GetComponent<PauseMenu>().BuyParatrooper();
                 break;
             case 5:
-                gLOgic.GetComponent<PauseMenu>().BuyAirStrike();
+                features.GetComponent<PauseMenu>().BuyAirStrike();
                 break;
         }
         lastId = -1;
-        par.HideMenu();
+        inGameMenu.HideMenu();
     }
 }

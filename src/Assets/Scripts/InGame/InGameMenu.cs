@@ -304,8 +304,8 @@ public class InGameMenu : MonoBehaviour
         {
             for (int i = 0; i < go.Length; i++)
             {
-                CharacterBase cB = go[i].transform.GetComponent<CharacterBase>();
-                cB.isMoving = false;
+                CharacterBase character = go[i].transform.GetComponent<CharacterBase>();
+                character.isMoving = false;
             }
         }
     }
@@ -423,14 +423,14 @@ public class InGameMenu : MonoBehaviour
         if (MenuProperties.nextMissionIsZombie)
         {
             Instantiate(zombiePauseMenuPrefab, GameObject.FindWithTag("InGameButtons").transform.position + new Vector3(0f, -55f, -5f), GameObject.FindWithTag("InGameButtons").transform.rotation);
-            InGameButtons par = IngameMenuTree.transform.parent.GetComponentInChildren<InGameButtons>();
-            par.HideAllButtons();
+            InGameButtons inGameButtons = IngameMenuTree.transform.parent.GetComponentInChildren<InGameButtons>();
+            inGameButtons.HideAllButtons();
         }
         else
         {
-            GameObject gLOgic = GameObject.FindGameObjectWithTag("Features");
-            PauseMenu pauseMenu = gLOgic.GetComponent<PauseMenu>();
-            InGameButtons par = transform.parent.parent.GetComponentInChildren<InGameButtons>();
+            GameObject featuresObject = GameObject.FindGameObjectWithTag("Features");
+            PauseMenu pauseMenu = featuresObject.GetComponent<PauseMenu>();
+            InGameButtons inGameButtons = transform.parent.parent.GetComponentInChildren<InGameButtons>();
             selectedItemId = -1;
             if (isBootCampLevel)
             {
@@ -438,7 +438,7 @@ public class InGameMenu : MonoBehaviour
             }
             pauseMenu.ShowPauseMenu();
             UpdateButtons();
-            par.HideAllButtons();
+            inGameButtons.HideAllButtons();
             inGameMenuMove.ShowHQ(0f);
 
             SetPrice(0);
@@ -450,9 +450,9 @@ public class InGameMenu : MonoBehaviour
     public void HideMenu()
     {
         ResetSelection();
-        GameObject gLOgic = GameObject.FindGameObjectWithTag("Features");
-        PauseMenu pauseMenu = gLOgic.GetComponent<PauseMenu>();
-        InGameButtons par = transform.parent.parent.GetComponentInChildren<InGameButtons>();
+        GameObject featuresObject = GameObject.FindGameObjectWithTag("Features");
+        PauseMenu pauseMenu = featuresObject.GetComponent<PauseMenu>();
+        InGameButtons inGameButtons = transform.parent.parent.GetComponentInChildren<InGameButtons>();
         selectedItemId = -1;
         pauseMenu.HidePauseMenu();
         inGameMenuMove.HideHQ();

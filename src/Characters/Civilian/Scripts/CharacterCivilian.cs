@@ -118,10 +118,10 @@ public class CharacterCivilian : CharacterBase
 	
 	private void ObserveTargets()
 	{
-		Transform observeTarget_ = null;
-		observeTarget_ = Observe();
+		Transform observeTarget = null;
+		observeTarget = Observe();
 		
-		if (observeTarget_ != null)
+		if (observeTarget != null)
 		{
 			TriggerCharacter();
 			YellHelp();
@@ -316,41 +316,41 @@ public class CharacterCivilian : CharacterBase
 
 	public void AddObserveTarget(GameObject target)
 	{
-		CharacterSoldier s = target.transform.GetComponent<CharacterSoldier>();
-		if (s != null)
+		CharacterSoldier soldier = target.transform.GetComponent<CharacterSoldier>();
+		if (soldier != null)
 		{
-			GameObject[] go_;
-			go_ = new GameObject[observeTargetsSoldier.Length];
+			GameObject[] oldTargets;
+			oldTargets = new GameObject[observeTargetsSoldier.Length];
 			
-			for (int i=0; i<go_.Length; i++)
+			for (int i=0; i<oldTargets.Length; i++)
 			{
-				go_[i] = observeTargetsSoldier[i];
+				oldTargets[i] = observeTargetsSoldier[i];
 			}
 			
-			observeTargetsSoldier	= new GameObject[go_.Length+1];
-			for (int u=0; u<go_.Length; u++)
+			observeTargetsSoldier	= new GameObject[oldTargets.Length+1];
+			for (int u=0; u<oldTargets.Length; u++)
 			{
-				observeTargetsSoldier[u] = go_[u];
+				observeTargetsSoldier[u] = oldTargets[u];
 			}
 			observeTargetsSoldier[observeTargetsSoldier.Length-1] = target;
 		}
 		else
 		{
-			CharacterEnemy s2 = target.transform.GetComponent<CharacterEnemy>();
-			if (s2 != null)
+			CharacterEnemy enemy = target.transform.GetComponent<CharacterEnemy>();
+			if (enemy != null)
 			{
-				GameObject[] go_;
-				go_ = new GameObject[observeTargetsEnemy.Length];
+				GameObject[] oldTargets;
+				oldTargets = new GameObject[observeTargetsEnemy.Length];
 				
-				for (int i=0; i<go_.Length; i++)
+				for (int i=0; i<oldTargets.Length; i++)
 				{
-					go_[i] = observeTargetsEnemy[i];
+					oldTargets[i] = observeTargetsEnemy[i];
 				}
 				
-				observeTargetsEnemy	= new GameObject[go_.Length+1];
-				for (int u=0; u<go_.Length; u++)
+				observeTargetsEnemy	= new GameObject[oldTargets.Length+1];
+				for (int u=0; u<oldTargets.Length; u++)
 				{
-					observeTargetsEnemy[u] = go_[u];
+					observeTargetsEnemy[u] = oldTargets[u];
 				}
 				observeTargetsEnemy[observeTargetsEnemy.Length-1] = target;
 			}
