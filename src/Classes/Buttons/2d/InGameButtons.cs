@@ -16,7 +16,7 @@ public class InGameButtons : MonoBehaviour {
 	private GameObject barBackground;
 	private GameObject zombiePauseButton;
     private CommandPointsBarInGameButtons commandPointsBarInGameButtons;
-	private UIActionBtn tempuia;
+	private UIActionBtn actionButton;
 
 	private int granadeammoAmount = 0;
 	private int bazookaammoAmount = 0;
@@ -70,65 +70,65 @@ public class InGameButtons : MonoBehaviour {
 
 	private void DisableGranadeIcon()
 	{
-		tempuia = grenadebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Hidden);
-		tempuia.Text = string.Empty;
+		actionButton = grenadebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Hidden);
+		actionButton.Text = string.Empty;
 	}
 	
 	private void EnableGranadeIcon()
 	{
-		tempuia = grenadebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
-		tempuia.Text = LimitAmmo(granadeammoAmount).ToString();
+		actionButton = grenadebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
+		actionButton.Text = LimitAmmo(granadeammoAmount).ToString();
 	}
 	 
 	private void ActiveGranadeIcon()
 	{
-		tempuia = grenadebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Pressed);
-		tempuia.Text = LimitAmmo(granadeammoAmount).ToString();
+		actionButton = grenadebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Pressed);
+		actionButton.Text = LimitAmmo(granadeammoAmount).ToString();
 	}
 
 	private void DisableBazookaIcon()
 	{
-		tempuia = bazookabutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Hidden);
-		tempuia.Text = string.Empty;
+		actionButton = bazookabutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Hidden);
+		actionButton.Text = string.Empty;
 	}
 	
 	private void EnableBazookaIcon()
 	{
-		tempuia = bazookabutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
-		tempuia.Text = LimitAmmo(bazookaammoAmount).ToString();
+		actionButton = bazookabutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
+		actionButton.Text = LimitAmmo(bazookaammoAmount).ToString();
 	}
 	
 	private void ActiveBazookaIcon()
 	{
-		tempuia = bazookabutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Pressed);
-		tempuia.Text = LimitAmmo(bazookaammoAmount).ToString();
+		actionButton = bazookabutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Pressed);
+		actionButton.Text = LimitAmmo(bazookaammoAmount).ToString();
 	}
 
 	private void DisableAirStrikeIcon()
 	{
-		tempuia = airstrikebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Hidden);
-		tempuia.Text = string.Empty;
+		actionButton = airstrikebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Hidden);
+		actionButton.Text = string.Empty;
 	}
 	
 	private void EnableAirStrikeIcon()
 	{
-		tempuia = airstrikebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
-		tempuia.Text = LimitAmmo(airstrikeammoAmount).ToString();
+		actionButton = airstrikebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
+		actionButton.Text = LimitAmmo(airstrikeammoAmount).ToString();
 	}
 	 
 	private void ActiveAirStrikeIcon()
 	{
-		tempuia = airstrikebutton.GetComponent<UIActionBtn>();
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Pressed);
-		tempuia.Text = LimitAmmo(airstrikeammoAmount).ToString();
+		actionButton = airstrikebutton.GetComponent<UIActionBtn>();
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Pressed);
+		actionButton.Text = LimitAmmo(airstrikeammoAmount).ToString();
 	}
 
 	private bool MouseWheelUsed(float delta)
@@ -369,12 +369,12 @@ public class InGameButtons : MonoBehaviour {
 
 	public void HideAllButtons()
 	{
-		tempuia = pausebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(true);
+		actionButton = pausebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(true);
 		if (MenuProperties.nextMissionIsZombie)
 		{
-			tempuia = zombiePauseButton.GetComponent<UIActionBtn>();
-			tempuia.Hide(true);
+			actionButton = zombiePauseButton.GetComponent<UIActionBtn>();
+			actionButton.Hide(true);
 		}
 		AnimateButton animateScript = pausebutton.transform.GetComponent<AnimateButton>();
 		if (animateScript != null && animateScript.highlightTransform != null)
@@ -382,27 +382,27 @@ public class InGameButtons : MonoBehaviour {
 			animateScript.highlightTransform.renderer.enabled = false;
 		}
 
-		tempuia = mapbutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(true);
+		actionButton = mapbutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(true);
 		AnimateButton animateMapButtonScript = mapbutton.transform.GetComponent<AnimateButton>();
 		if (animateMapButtonScript != null && animateMapButtonScript.highlightTransform != null)
 		{
 			animateMapButtonScript.highlightTransform.renderer.enabled = false;
 		}
 
-		tempuia = grenadebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(true);
+		actionButton = grenadebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(true);
 		AnimateButton animateGrenadeButtonScript = grenadebutton.transform.GetComponent<AnimateButton>();
 		if (animateGrenadeButtonScript != null && animateGrenadeButtonScript.highlightTransform != null)
 		{
 			animateGrenadeButtonScript.highlightTransform.renderer.enabled = false;
 		}
 		
-		tempuia = bazookabutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(true);
+		actionButton = bazookabutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(true);
 		
-		tempuia = airstrikebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(true);
+		actionButton = airstrikebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(true);
 		
 		commandPointsBarInGameButtons.Hide();
 		
@@ -411,14 +411,14 @@ public class InGameButtons : MonoBehaviour {
 	
 	public void ShowHiddenedButtons()
 	{
-		tempuia = pausebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(false);
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
+		actionButton = pausebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(false);
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
 		if (MenuProperties.nextMissionIsZombie)
 		{
-			tempuia = zombiePauseButton.GetComponent<UIActionBtn>();
-			tempuia.Hide(false);
-			tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
+			actionButton = zombiePauseButton.GetComponent<UIActionBtn>();
+			actionButton.Hide(false);
+			actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
 		}
 		AnimateButton animateScript = pausebutton.transform.GetComponent<AnimateButton>();
 		if (animateScript != null && animateScript.highlightTransform != null)
@@ -426,28 +426,28 @@ public class InGameButtons : MonoBehaviour {
 			animateScript.highlightTransform.renderer.enabled = true;
 		}
 		
-		tempuia = mapbutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(false);
-		tempuia.SetControlState(UIButton.CONTROL_STATE.Normal);
+		actionButton = mapbutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(false);
+		actionButton.SetControlState(UIButton.CONTROL_STATE.Normal);
 		AnimateButton animateMapButtonScript = mapbutton.transform.GetComponent<AnimateButton>();
 		if (animateMapButtonScript != null && animateMapButtonScript.highlightTransform != null)
 		{
 			animateMapButtonScript.highlightTransform.renderer.enabled = true;
 		}
 		
-		tempuia = grenadebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(false);
+		actionButton = grenadebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(false);
 		AnimateButton animateGrenadeButtonScript = grenadebutton.transform.GetComponent<AnimateButton>();
 		if (LevelStatics.IsGrenades() && animateGrenadeButtonScript != null && animateGrenadeButtonScript.highlightTransform != null)
 		{
 			animateGrenadeButtonScript.highlightTransform.renderer.enabled = true;
 		}
 		
-		tempuia = bazookabutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(false);
+		actionButton = bazookabutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(false);
 		
-		tempuia = airstrikebutton.GetComponent<UIActionBtn>();
-		tempuia.Hide(false);
+		actionButton = airstrikebutton.GetComponent<UIActionBtn>();
+		actionButton.Hide(false);
 		
 		commandPointsBarInGameButtons.Show();
 		
