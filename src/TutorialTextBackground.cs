@@ -75,24 +75,24 @@ public class TutorialTextBackground : MonoBehaviour
 					//One text line
 					case 0:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio0LineBreak, 0.0f);
 						break;
 					//Two text lines
 					case 1:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio1LineBreak, 3.5f);
 						break;
 					//Three text lines 
 					case 2:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio2LineBreak, 7.5f);
 						break;
 					default:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.0f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.0f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio2LineBreak, 7.5f);
 						break;
 				};

@@ -9,7 +9,7 @@ public class BriefingShopTab : MonoBehaviour {
 	void Start () {
 		
 		// add a standard delaget to say it's active
-		((AutoSpriteControlBase)GetComponent<UIActionBtn>()).SetInputDelegate(new EZInputDelegate(this.ButtonInputDelegate));
+		GetComponent<UIActionBtn>().SetInputDelegate(new EZInputDelegate(this.ButtonInputDelegate));
 	
 	}
 	
@@ -22,7 +22,7 @@ public class BriefingShopTab : MonoBehaviour {
 	// Or set the active one after each update
 	void LateUpdate() {
 		if (id == transform.parent.parent.parent.GetComponent<BriefingStore>().selectedTab) {
-			((UIButton)GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+			GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 		}
 
 	}
@@ -45,7 +45,7 @@ public class BriefingShopTab : MonoBehaviour {
 			Transform parent = transform.parent;
 			for (int i = 0; i < parent.GetChildCount(); i++) {
 				if (parent.GetChild(i).GetComponent<BriefingShopTab>() != null && id != parent.GetChild(i).GetComponent<BriefingShopTab>().id) {
-					((UIButton)parent.GetChild(i).GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.NORMAL);
+					parent.GetChild(i).GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.NORMAL);
 				}
 			}
 		}

@@ -14,10 +14,10 @@ public class BriefingStore : MonoBehaviour {
 	void Awake () {
 		float scrollListUnitWidth = .448f;
 		
-	 	float a = Mathf.Abs((float)(Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)) - 
+	 	float a = Mathf.Abs((Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)) - 
     		Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,0,0))).x);
 
-	 	float b = Mathf.Abs((float)(Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)) - 
+	 	float b = Mathf.Abs((Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)) - 
     		Camera.main.ScreenToWorldPoint(new Vector3(0,Screen.height,0))).y);
 
         // calculate height

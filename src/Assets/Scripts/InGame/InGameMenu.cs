@@ -89,12 +89,12 @@ public class InGameMenu : MonoBehaviour
 
     void DisableBuyButton()
     {
-        ((UIActionBtn)buyButtonGO.GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.DISABLED);
+        buyButtonGO.GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.DISABLED);
     }
 
     void EnableBuyButton()
     {
-        ((UIActionBtn)buyButtonGO.GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.NORMAL);
+        buyButtonGO.GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.NORMAL);
     }
 
     void SetPurchasedIconOn(string name)
@@ -293,7 +293,7 @@ public class InGameMenu : MonoBehaviour
         if (doShowIntelMap)
         {
             inGameMenuMove.ShowMapOnUpdate();
-            ((UIActionBtn)GameObject.Find("IntelButton").GetComponent<UIActionBtn>()).SetControlState(UIButton.CONTROL_STATE.DISABLED);
+            GameObject.Find("IntelButton").GetComponent<UIActionBtn>().SetControlState(UIButton.CONTROL_STATE.DISABLED);
         }
     }
 
