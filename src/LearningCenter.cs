@@ -75,9 +75,7 @@ public static class LearningCenter
                     
                     if(learningScript != null)
                     {
-                        LearningData data = learningData;
-                        
-                        learningScript.ShowLearningScreen(data.header, data.text, delay, setTriggered, learningType);
+                        learningScript.ShowLearningScreen(learningData.header, learningData.text, delay, setTriggered, learningType);
                     }
                 }
             }

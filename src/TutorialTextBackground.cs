@@ -114,8 +114,7 @@ public class TutorialTextBackground : MonoBehaviour
 			transform.localScale = new Vector3(1,1,1);
 			
 			float spriteHeight = Mathf.Abs(spriteText.renderCamera.ScreenToWorldPoint(new Vector3(0.0f, 0, 0)).y - spriteText.renderCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y);
-			Vector2 myv2 = new Vector2(transform.collider.bounds.size.x, transform.collider.bounds.size.y);
-			float scaleY = spriteHeight / myv2.y * sizeHeightRatio * 0.01f;
+			float scaleY = spriteHeight / transform.collider.bounds.size.y * sizeHeightRatio * 0.01f;
 			
 			//Reposition the bg background
 			temp.y = normalPositionBGY + line;

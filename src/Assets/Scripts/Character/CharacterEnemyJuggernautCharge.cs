@@ -63,8 +63,7 @@ public class CharacterEnemyJuggernautCharge : CharacterEnemy
 	{
 		if( !isShooting )
 		{
-			Transform target = null;
-			target = Observe();
+			Transform target = Observe();
 			
 			if( target != null )
 			{

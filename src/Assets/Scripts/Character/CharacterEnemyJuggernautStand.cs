@@ -41,8 +41,7 @@ public class CharacterEnemyJuggernautStand : CharacterEnemy
 	{
 		if( !isShooting )
 		{
-			Transform target = null;
-			target = Observe();
+			Transform target = Observe();
 			
 			if( target != null )
 			{

@@ -87,8 +87,7 @@ public class CharacterEnemySpotter : CharacterEnemy
 	{
 		if( !isShooting )
 		{
-			Transform target = null;
-			target = Observe();
+			Transform target = Observe();
 			
 			if( target != null )
 			{

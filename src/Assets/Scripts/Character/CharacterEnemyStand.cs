@@ -37,8 +37,7 @@ public class CharacterEnemyStand : CharacterEnemy
 	{
 		if( !isShooting )
 		{
-			Transform target = null;
-			target = Observe();
+			Transform target = Observe();
 			
 			if( target != null )
 			{

@@ -118,8 +118,7 @@ public class CharacterCivilian : CharacterBase
 	
 	private void ObserveTargets()
 	{
-		Transform observeTarget = null;
-		observeTarget = Observe();
+		Transform observeTarget = Observe();
 		
 		if (observeTarget != null)
 		{
@@ -319,8 +318,7 @@ public class CharacterCivilian : CharacterBase
 		CharacterSoldier soldier = target.transform.GetComponent<CharacterSoldier>();
 		if (soldier != null)
 		{
-			GameObject[] oldTargets;
-			oldTargets = new GameObject[observeTargetsSoldier.Length];
+			GameObject[] oldTargets = new GameObject[observeTargetsSoldier.Length];
 			
 			for (int i=0; i<oldTargets.Length; i++)
 			{
@@ -339,8 +337,7 @@ public class CharacterCivilian : CharacterBase
 			CharacterEnemy enemy = target.transform.GetComponent<CharacterEnemy>();
 			if (enemy != null)
 			{
-				GameObject[] oldTargets;
-				oldTargets = new GameObject[observeTargetsEnemy.Length];
+				GameObject[] oldTargets = new GameObject[observeTargetsEnemy.Length];
 				
 				for (int i=0; i<oldTargets.Length; i++)
 				{

@@ -259,8 +259,7 @@ public class InGameButtons : MonoBehaviour {
 		if (Input.GetButtonDown(GameSettings.specialWeaponSelectionScrollButtonName)
 		    || MouseWheelUsed(mouseWheelDelta))
 		{
-			bool nextWeapon = true;
-			nextWeapon = MouseWheelNextWeapon(mouseWheelDelta);
+			bool nextWeapon = MouseWheelNextWeapon(mouseWheelDelta);
 
 			if (currentSpecialWeapon == Ammunition.AmmunitionType.Grenade)
 			{
