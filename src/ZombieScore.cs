@@ -3,7 +3,7 @@ using UnityEngine;
 public static class ZombieScore {
 
 	private static int score = 0;
-	private static int highScore = new int();
+	private static int highScore = 0;
 
 	public static void AddScore(int amount) {
 		score = score + amount;

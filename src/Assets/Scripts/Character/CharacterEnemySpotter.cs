@@ -111,7 +111,7 @@ public class CharacterEnemySpotter : CharacterEnemy
 		for( int i = 0; i < hitPositionIndicators.Length; i++ )
 		{
 			randomDistance = Random.value * randomDistanceFromCenter;
-			randomAngle += 3.1415926535897f * 2 / ( hitPositionIndicators.Length + 2 ) + Random.Range( 0, 0.35f );
+			randomAngle += Mathf.PI * 2 / ( hitPositionIndicators.Length + 2 ) + Random.Range( 0, 0.35f );
 			hitPositionIndicators[i].position = targetPosition + new Vector3( Mathf.Sin( randomAngle ) * randomDistance, hitPositionIndicatorPositionY, Mathf.Cos( randomAngle ) * randomDistance );
 			
 			int layerMask = 1 << LayerMask.NameToLayer( "Ground" );
