@@ -75,24 +75,24 @@ public class TutorialTextBackground : MonoBehaviour
 					//One text line
 					case 0:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio0LineBreak, 0.0f);
 						break;
 					//Two text lines
 					case 1:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio1LineBreak, 3.5f);
 						break;
 					//Three text lines 
 					case 2:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.9f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.9f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio2LineBreak, 7.5f);
 						break;
 					default:
 						//Reposition the text
-						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, (float)(normalPositionY + spriteText.characterSize * 0.0f), textTransform.localPosition.z);
+						textTransform.localPosition = new Vector3 (textTransform.localPosition.x, normalPositionY + spriteText.characterSize * 0.0f, textTransform.localPosition.z);
 						CountNewLocalScale(sizeHeightRatio2LineBreak, 7.5f);
 						break;
 				};
@@ -114,8 +114,7 @@ public class TutorialTextBackground : MonoBehaviour
 			transform.localScale = new Vector3(1,1,1);
 			
 			float spriteHeight = Mathf.Abs(spriteText.renderCamera.ScreenToWorldPoint(new Vector3(0.0f, 0, 0)).y - spriteText.renderCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y);
-			Vector2 myv2 = new Vector2(transform.collider.bounds.size.x, transform.collider.bounds.size.y);
-			float scaleY = spriteHeight / myv2.y * sizeHeightRatio * 0.01f;
+			float scaleY = spriteHeight / transform.collider.bounds.size.y * sizeHeightRatio * 0.01f;
 			
 			//Reposition the bg background
 			temp.y = normalPositionBGY + line;
