@@ -164,7 +164,7 @@ public class ZombieEndCheck : MonoBehaviour {
 		}
 	}
 
-	// Dead soldier (Character_Cematery): respawns at a respawn swap point between waves.
+	// Dead soldier (CharacterCematery): respawns at a respawn swap point between waves.
 	public void SetCharacterToRespawning (string characterName) {
 		charactersToRespawn.Add(characterName);
 	}
